@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker base type for modules shown through GroupNotification.
+/// </summary>
+public class BaseNotification : BaseModule
+{
+}

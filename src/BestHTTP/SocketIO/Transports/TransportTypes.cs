@@ -1,0 +1,11 @@
+namespace BestHTTP.SocketIO.Transports
+{
+    /// <summary>
+    /// Polling is 0, so the default transport is polling.
+    /// </summary>
+    public enum TransportTypes
+    {
+        Polling,
+        WebSocket,
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+public class ConsistentButton : MonoBehaviour {
+}

@@ -1,0 +1,24 @@
+using LanvaTia.App.Core.Data;
+using LanvaTia.Console;
+using LanvaTia.GameKit.InventoryManagement;
+using LanvaTia.GameKit.VirtualGoods.Structure;
+using Zenject;
+
+[Category("Feature", "Inventory")]
+[Alias("Info")]
+public class InventoryInfoCommand : DebugConsoleCommand
+{
+	/// <summary>
+	/// Execute does nothing, so this command has no effect.
+	/// </summary>
+	[Inject] private PlayerStorage _inventory;
+    
+    public override string HelpInfo()
+    {
+        return "Get current information of our inventory";
+    }
+
+    public override void Execute(string[] args)
+    {
+	}
+}

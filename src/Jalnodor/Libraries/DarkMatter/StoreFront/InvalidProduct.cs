@@ -1,0 +1,7 @@
+namespace Jalnodor.Libraries.DarkMatter.StoreFront
+{
+	/// <summary>
+	/// Invalid product delegate.
+	/// </summary>
+	public delegate void InvalidProduct(string productID, bool isRestoring);
+}

@@ -1,0 +1,3 @@
+namespace Jalnodor.Libraries.DarkMatter
+{
+}

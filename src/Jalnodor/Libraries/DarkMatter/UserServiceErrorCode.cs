@@ -1,0 +1,35 @@
+namespace Jalnodor.Libraries.DarkMatter
+{
+	/// <summary>
+	/// Values are explicit and contiguous from 3000 through 3021, so inserting a member anywhere
+	/// leaves the other codes unchanged.
+	/// </summary>
+	public enum UserServiceErrorCode
+	{
+		MANIFEST_ERROR = 3000,
+		INITIALIZE_DATA_MODEL = 3001,
+		INITIALIZE_DATA_MODEL_BANK = 3002,
+		INITIALIZE_DATA_MODEL_STORAGE = 3003,
+		INITIALIZE_DATA_MODEL_FETCH = 3004,
+		INITIALIZE_NEW_USER_FAILED = 3005,
+		INITIALIZE_NEW_USER_FAILED_NO_USERID = 3006,
+		SAVE_USER_PROFILE_FAILED = 3007,
+		UNSUPPORTED_TYPE = 3008,
+		INVALID_FETCH_ID = 3009,
+		FETCH_QUEUE_INVALID = 3010,
+		FETCH_ID_NOT_IN_MANIFEST = 3011,
+		INVALID_USER_ID = 3012,
+		ADD_INVALID_USER = 3013,
+		ADD_USER_ALREADY_EXISTS = 3014,
+		MAX_USER_FETCH_COUNT = 3015,
+		USER_PROFILE_NOT_FOUND = 3016,
+		INVALID_TYPE_ID = 3017,
+		PROFILE_LOAD_SERVER_ERROR = 3018,
+		PROFILE_LOAD_INVALID_SERVER_RESPONSE = 3019,
+		PROFILE_SAVE_SERVER_ERROR = 3020,
+		/// <summary>
+		/// A trailing comma after the final member is legal in C#.
+		/// </summary>
+		PROFILE_SAVE_INVALID_SERVER_RESPONSE = 3021,
+	};
+}

@@ -1,0 +1,8 @@
+namespace LanvaTia.App.Core
+{
+	/// <summary>
+	/// On load progress complete.
+	/// Process progress handler : Completed
+	/// </summary>
+	public delegate void OnLoadProgressComplete ();
+}

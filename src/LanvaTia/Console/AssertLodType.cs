@@ -1,0 +1,59 @@
+using LanvaTia.GameKit.Lod;
+using Zenject;
+
+namespace LanvaTia.Console
+{
+    [Category("System", "Lod")]
+    [Alias("High")]
+    internal class LodDefaulCommand : DebugConsoleCommand
+    {
+        [Inject]
+        LodManager _lodManager;
+
+        public override void Execute(string[] arg)
+        {
+            _lodManager.SetLevel(LodLevel.Default);
+        }
+
+        public override string HelpInfo()
+        {
+            return "Lod command sepcified version high of device";
+        }
+    }
+    
+    [Category("System", "Lod")]
+    [Alias("Medium")]
+    internal class LodMediumCommand : DebugConsoleCommand
+    {
+        [Inject]
+        LodManager _lodManager;
+
+        public override void Execute(string[] arg)
+        {
+            _lodManager.SetLevel(LodLevel.Medium);
+        }
+
+        public override string HelpInfo()
+        {
+            return "Lod command sepcified version medium of device";
+        }
+    }
+    
+    [Category("System", "Lod")]
+    [Alias("Low")]
+    internal class LodLowCommand : DebugConsoleCommand
+    {
+        [Inject]
+        LodManager _lodManager;
+
+        public override void Execute(string[] arg)
+        {
+            _lodManager.SetLevel(LodLevel.Low);
+        }
+
+        public override string HelpInfo()
+        {
+            return "Lod command sepcified version  low of device";
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using LanvaTia.GameKit.Match.GameResult;
+
+namespace LanvaTia.Console
+{
+    /// <summary>
+    /// Names used by the game-result cheat command, covering its actions and its flags.
+    /// </summary>
+    public static class GameResultCommand
+    {
+        #region constants
+
+        /// <summary>
+        /// Key under which the game-result cheat is enabled.
+        /// </summary>
+        public const string CHEAT_ENABLE_GAME_RESULT = "CheatGameResult";
+
+        /// <summary>
+        /// Action names: round outcomes, a round score entry, and whole-game outcomes.
+        /// </summary>
+        public const string WIN_ROUND = "win_round";
+        public const string LOSE_ROUND = "lose_round";
+        public const string TIE_ROUND = "tie_round";
+        public const string SCORE_ROUND = "score_round";
+        public const string WIN_GAME = "win_game";
+        public const string LOSE_GAME = "lose_game";
+
+        //Command flag names
+        public const string CHEAT_GAME_RESULT_PLAYER_1_SCORE = "Player1Score";
+        /// <summary>
+        /// Flag names follow one pattern per seat, numbered 1 to 4.
+        /// </summary>
+        public const string CHEAT_GAME_RESULT_PLAYER_2_SCORE = "Player2Score";
+        public const string CHEAT_GAME_RESULT_PLAYER_3_SCORE = "Player3Score";
+        public const string CHEAT_GAME_RESULT_PLAYER_4_SCORE = "Player4Score";
+
+        #endregion
+    }
+
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+using UnityEngine.Analytics;
+using LanvaTia.App.Core;
+using LanvaTia.GameKit.ConfigSystem;
+using LanvaTia.App.Core.Data;
+using LanvaTia.App.Core.Event;
+using LanvaTia.GameKit.ChurnLayers.DelayActions;
+using LanvaTia.GameKit.EasterEvent;
+using LanvaTia.ThirdParty.Flurry;
+using ConditionalExpression.Expressions;
+using LanvaTia.App.ExperimentSystem.UserAssigner;
+using LanvaTia.GameKit.RewardSystem;
+
+namespace LanvaTia.GameKit.BannerEvent
+{
+    /// <summary>
+    /// This system relays game-mode launch requests from banners to whoever subscribes.
+    /// </summary>
+    public class BannerEventManager : AbstractGameSystem
+    {
+        public delegate void EventPlayGameBanner(object obj);
+
+        public event EventPlayGameBanner OnPlayGameBanner;
+
+        /// <summary>
+        /// Nothing happens when there are no subscribers.
+        /// </summary>
+        public void PlayGameBanner(string typeGameMode)
+        {
+            OnPlayGameBanner?.Invoke(typeGameMode);
+
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace LanvaTia.Widget
+{
+    /// <summary>
+    /// Empty behaviour with no logic.
+    /// </summary>
+    public class WDrawerButton : MonoBehaviour
+    {
+        void Start()
+        {
+            
+        }
+
+        void Update()
+        {
+
+        }
+    }
+}

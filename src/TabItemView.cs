@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class TabItemView
+{
+	public TabHeader header;
+	public TabBody body;
+}
