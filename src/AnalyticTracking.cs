@@ -3,7 +3,7 @@ using LanvaTia.App.Core.Event;
 using LanvaTia.App.Core.Analytic;
 using Zenject;
 using System.Collections.Generic;
-using Hearts.AI.CardGameAI;
+using static Hearts.AI.CardGameAI;
 using LanvaTia.App.Core.Data;
 using LanvaTia.TrickBasedCardGame;
 using System;

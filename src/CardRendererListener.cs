@@ -9,7 +9,7 @@ using LanvaTia.CardEngine;
 using LanvaTia.App.Core.Event;
 using LanvaTia.GameKit.Player;
 using LanvaTia.App.Core.Data;
-using LanvaTia.App.Core.Context;
+using static LanvaTia.App.Core.Context;
 using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.Contexts.MainMenuScene;
 using Assets.Scripts.TrickBasedCardGame.ScoreForPower.SceneFSM;

@@ -1090,8 +1090,8 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
             if (data.ToString() == "Store" && activeCollection != null)
             {
                 var detail = _collectionManager.Database.GetCollectionWithId(activeCollection.CollectionId);
-                // Opening the store from a Permanent collection triggers an autofill.
-                if (detail.Type == CollectionGroupType.Permanent)
+                // Opening the store from a Crafted (permanent) collection triggers an autofill.
+                if (detail.Type == CollectionGroupType.Crafted)
                 {
                     AutoFill();
                 }

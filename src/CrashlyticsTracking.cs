@@ -6,8 +6,9 @@ using System;
 using LanvaTia.App.Core.Data;
 using LanvaTia.TrickBasedCardGame;
 using LanvaTia.App.Localization;
-using Hearts.AI.CardGameAI;
+using static Hearts.AI.CardGameAI;
 using System.Text;
+using Encoder = TinyJSON.Encoder;
 using Zenject;
 
 /// <summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using LanvaTia.GameKit.Match;
+using GameMode = LanvaTia.GameKit.Match.GameMode;
 using System.Collections.Generic;
 using LanvaTia.GameKit.RewardSystem;
 using DG.Tweening;

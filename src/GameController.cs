@@ -6,7 +6,7 @@ using LanvaTia.App.Core.Event;
 using Zenject;
 using LanvaTia.Contexts.MainMenuScene;
 using System;
-using LanvaTia.Contexts.MainMenuScene.SettingLayer.SettingLayer;
+using LanvaTia.Contexts.MainMenuScene.SettingLayer;
 using Hearts.UI.GenericDialog;
 using LanvaTia.App.Localization;
 using LanvaTia.Console;

@@ -218,7 +218,7 @@ public class GameModeGroupView : MonoBehaviour
             }
 
             // The match starts only from the ad's reward callback.
-            _advertisement.ShowRewardAd(PLAY_GAME_AD, () => PrefromPlay(data));
+            _advertisement.ShowRewardAd(PLAY_GAME_AD, () => PrefromPlay(data), null);
             return;
 		}
 
@@ -268,7 +268,7 @@ public class GameModeGroupView : MonoBehaviour
     protected float lastChangePage = 0;
     public const float CHANGE_PAGE_DELAY = 0.35f;
     public int _currentIndex = 0;
-    public void NextPage()
+    public void PreviousPage()
     {
         // Ignores taps within 0.35 s of the last page change, using real time so a paused
         // timescale has no effect.
@@ -279,8 +279,7 @@ public class GameModeGroupView : MonoBehaviour
         lastChangePage = Time.realtimeSinceStartup;
 
         var lastIndex = _currentIndex;
-        // NextPage steps the index down and PreviousPage steps it up; both wrap around. With 3
-        // modes, going down from 0 gives 2.
+        // Both page moves wrap around. With 3 modes, going down from 0 gives 2.
         _currentIndex--;
         if (_currentIndex < 0)
         {
@@ -290,7 +289,7 @@ public class GameModeGroupView : MonoBehaviour
         _eventManager.Track(-1903614144);
     }
 
-    public void PreviousPage()
+    public void NextPage()
     {
         if (Time.realtimeSinceStartup - lastChangePage < CHANGE_PAGE_DELAY)
         {

@@ -271,7 +271,7 @@ public class GameModeView : MonoBehaviour,IGameEventHandler {
             return;
         }
 
-        if(costs.Type == GameModeCostType.NONE)
+        if(costs.Type == GameModeCostType.FREE)
         {
             _costIcon.gameObject.SetActive(false);
             _costLabel.gameObject.SetActive(false);

@@ -1,5 +1,5 @@
 using DG.Tweening;
-using HutongGames.PlayMaker.FsmVariables;
+using static HutongGames.PlayMaker.FsmVariables;
 using Spine;
 using System.Collections;
 using System.Collections.Generic;

@@ -215,8 +215,8 @@ public class MatchResultOpponentController : MonoBehaviour{
             });
             rewardSeq.AppendInterval(0.75f);
             rewardSeq.AppendCallback(() => {
-                // A lost reward never clears _isAnimating here; only the fly branches reset it in
-                // their completion callbacks.
+                // Only the fly branches keep _isAnimating set, until their completion callbacks.
+                _isAnimating = _result.HasWinReward && _flagFlyAnim;
                 if (!_result.HasWinReward) {
                     _groupReward.DOFade(_fadeValueWhenFailedToReceiveReward, _failedReceiveFadeInDuration);
                     _failedReceiveIcon.gameObject.SetActive(true);

@@ -264,6 +264,10 @@ public class MissionItem : MonoBehaviour
 						OnCollectAnimationMiddle();
 					}
 				}
+				if (!items.Any(x => x.RewardId == GEM_REWARD_ID))
+				{
+					StartCoroutine(OnCollectAnimationMoney());
+				}
 				
 				// Aggregate throws on an empty sequence, so this needs AddRewardBundle to return
 				// at least one item.

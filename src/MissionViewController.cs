@@ -16,6 +16,7 @@ using LanvaTia.GameKit.Achievement.Mission;
 using LanvaTia.GameKit.Achievement.UnlockSystem;
 using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.GameKit.RewardSystem;
+using LanvaTia.GameKit.RewardSystem.Reward;
 using LanvaTia.GameKit.VirtualGoods;
 
 /// <summary>

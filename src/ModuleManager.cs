@@ -255,6 +255,8 @@ public class ModuleManager : AbstractGameSystem
     {
         _assetModules.Clear();
         _assetsRequesting.Clear();
+        foreach (var registry in new[] { typeof(Dialogs), typeof(Scenes), typeof(Notifications) })
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(registry.TypeHandle);
         LoadAssetByCategory(Modules.COMMON_CATEGORY);
     }
 

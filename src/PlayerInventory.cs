@@ -128,7 +128,7 @@ public class PlayerInventory : IProfileData
 			InventoryItem toUpdate = storage[itemId];
 
             // Add quantity for unlimited item
-			if (toUpdate.UsageType == UsageType.Unlimited) {
+			if (toUpdate.UsageType == UsageType.Consumable) {
                 // No lower bound here, so a negative amount can push the quantity below zero.
                 toUpdate.Quantity += addedQuantity;
                 NotifyItemUpdate(toUpdate, addedQuantity, source);
@@ -212,7 +212,7 @@ public class PlayerInventory : IProfileData
 		}
 		if (item != null)
 		{
-			if (item.UsageType == UsageType.Unlimited)
+			if (item.UsageType == UsageType.Consumable)
 			{
 				return quantity;
 			}

@@ -8,6 +8,7 @@ using LanvaTia.App.Core.Event;
 using LanvaTia.App.Localization;
 using LanvaTia.GameKit.Auth;
 using LanvaTia.GameKit.Match;
+using GameMode = LanvaTia.GameKit.Match.GameMode;
 using LanvaTia.GameKit.VirtualGoods;
 using LanvaTia.GameKit.InventoryManagement;
 
@@ -79,7 +80,7 @@ public class RedoDialog : BaseDialog
         GameMode.GameModeCost cost = redoConfig.cost;
         
 
-        if (cost == null || cost.Type == GameMode.GameModeCostType.NONE)
+        if (cost == null || cost.Type == GameMode.GameModeCostType.FREE)
         {
             imgCostIcon.gameObject.SetActive(false);
             tmpCostLabel.gameObject.SetActive(false);

@@ -67,7 +67,7 @@ public class StoreItemModel
         
         switch (data.costType)
         {
-            case StoreItem.CostType.IN_APP_PURCHASE:
+            case StoreItem.CostType.MONEY:
                 model.price     = purchase.GetPriceWithId(data.iapId);
                 if (priceSale != null)
                 {
@@ -98,7 +98,7 @@ public class StoreItemModel
                 switch (model.masterData.purchaseType)
                 {  
                     
-                    case StoreItem.PurchaseType.CONTINUE_PURCAHSE:
+                    case StoreItem.PurchaseType.ONE_TIME_PURCHASE:
                         model.display = DisplayMode.HIDE;
                         break;
                     
@@ -144,7 +144,7 @@ public class StoreItemModel
                                 switch (model.masterData.purchaseType)
                                 {  
                     
-                                    case StoreItem.PurchaseType.CONTINUE_PURCAHSE:
+                                    case StoreItem.PurchaseType.ONE_TIME_PURCHASE:
                                         model.display = DisplayMode.HIDE;
                                         break;
                     

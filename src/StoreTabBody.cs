@@ -182,7 +182,7 @@ public class StoreTabBody : TabBody
 		}
 
         UserStore userStore = _gameData.GetProfileData<UserStore>();
-        if (masterData.purchaseType == StoreItem.PurchaseType.ONE_TIME
+        if (masterData.purchaseType == StoreItem.PurchaseType.ONE_TIME_PURCHASE
 			&& userStore.AlreadyPurchased(masterData.id))
 		{
 			Debug.Log("Purchased, do not show again");

@@ -417,10 +417,10 @@ namespace LanvaTia.Console
         {
             FindAllCommands();
 
-            // An empty name does nothing here; the help list built in FindAllCommands is not
-            // logged.
+            // An empty name logs the help list built in FindAllCommands.
             if (string.IsNullOrEmpty(commandName))
             {
+                Log(_allCommandNamesHelpInfo, MessageFilter.SPECIAL);
             }
             else
             {
@@ -480,9 +480,9 @@ namespace LanvaTia.Console
             global::System.Type[] assemblyClassTypes = myAssembly.GetTypes();
             for( int i = 0; i < assemblyClassTypes.Length; i++)
             {
-                // Any subclass of DebugConsoleCommand in this assembly counts, including abstract
-                // ones, which will fail in Activator later.
-                if( (assemblyClassTypes[i] != baseType) && baseType.IsAssignableFrom(assemblyClassTypes[i]) )
+                // Any concrete subclass of DebugConsoleCommand in this assembly counts; abstract
+                // bases cannot be created, so they are not commands.
+                if( (assemblyClassTypes[i] != baseType) && baseType.IsAssignableFrom(assemblyClassTypes[i]) && !assemblyClassTypes[i].IsAbstract )
                 {
                     global::System.Type nextClassType = assemblyClassTypes[i];
                     _allCommandNames.Add( nextClassType.Name );

@@ -660,6 +660,7 @@ namespace LanvaTia.Console
         #region Unity Editor Callback
         public void GUIOnEndEdit(string val)
         {
+            BuiltInCommandHandler(val);
         }
         #endregion
         #endregion

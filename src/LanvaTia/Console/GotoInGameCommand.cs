@@ -14,7 +14,6 @@ using LanvaTia.GameKit.RewardSystem;
 using LanvaTia.InGame;
 using LanvaTia.InGame.Controller;
 using LanvaTia.TrickBasedCardGame;
-using LanvaTia.TrickBasedCardGame.GameData;
 
 namespace LanvaTia.Console
 {

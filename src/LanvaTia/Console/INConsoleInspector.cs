@@ -10,7 +10,7 @@ namespace LanvaTia.Console
     /// <summary>
     /// Tags a field with the category names it is listed under.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Field)]
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Field)]
     public class CategoryAttribute : Attribute
     {
         public string[] categories;
@@ -23,7 +23,7 @@ namespace LanvaTia.Console
     /// <summary>
     /// Marker for fields that should not get an editable entry.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Field)]
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Field)]
     public class HideAttribute : Attribute
     {
         public HideAttribute() { }

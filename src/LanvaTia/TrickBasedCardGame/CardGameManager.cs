@@ -319,7 +319,7 @@ namespace LanvaTia.TrickBasedCardGame
         /// Seat 0 is the local player; seat i takes enemys[i - 1], so the list needs at least three
         /// entries.
         /// </summary>
-        public void SetEnemyIDs(List<GameKit.Match.ChoosenOpponent> enemys)
+        public void SetEnemyIDs(List<ChoosenOpponent> enemys)
         {
             foreach(var player in Players)
             {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using BestHTTP;
 using UnityEngine;
 using Jalnodor.Libraries.DarkMatter.Nucleus;
+using TimeProvider = Jalnodor.Libraries.DarkMatter.Nucleus.TimeProvider;
 using Jalnodor.Libraries.DarkMatter.Nucleus.Hive;
 using RSG;
 using TinyJSON;

@@ -6,6 +6,7 @@ using UnityEngine;
 using RSG;
 using TinyJSON;
 using Jalnodor.Libraries.DarkMatter.Nucleus;
+using TimeProvider = Jalnodor.Libraries.DarkMatter.Nucleus.TimeProvider;
 using BestHTTP;
 
 namespace Jalnodor.Libraries.DarkMatter

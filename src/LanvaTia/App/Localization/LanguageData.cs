@@ -28,13 +28,23 @@ namespace LanvaTia.App.Localization
 		}
 
 		/// <summary>
-		/// The ID is the string hash of "group/key", for example "3/title". This hash is not
-		/// guaranteed to be the same across runtimes, so stored IDs must come from the same
-		/// runtime.
+		/// The ID is the string hash of "group/key", for example "3/title".
 		/// </summary>
 		public static int ConvertToTranslationID(int groupID, string key)
 		{
-			return string.Format("{0}/{1}", groupID, key).GetHashCode();
+			return ConvertToTranslationID(string.Format("{0}/{1}", groupID, key));
+		}
+
+		/// <summary>
+		/// The string hash the IDs were made with (h * 31 + c over the characters), the same on
+		/// every runtime.
+		/// </summary>
+		public static int ConvertToTranslationID(string key)
+		{
+			int hash = 0;
+			foreach (char c in key)
+				hash = unchecked(hash * 31 + c);
+			return hash;
 		}
 	}
 }

@@ -349,6 +349,14 @@ namespace LanvaTia.App.Localization
 			return GetString(LanguageData.ConvertToTranslationID(m_GroupIDs.GetIDForName(groupName), key));
 		}
 
+		/// <summary>
+		/// A key with no group: its ID is the string hash of the key itself.
+		/// </summary>
+		public string GetString(string key)
+		{
+			return GetString(LanguageData.ConvertToTranslationID(key));
+		}
+
 		public string GetString(int translationID)
 		{
 			if (!m_Translations.ContainsKey(translationID))

@@ -75,6 +75,8 @@ namespace LanvaTia.App.Localization
 				_loader = new LocalizationLoaderAsync(_localizationManager, _gameData, _eventManager);
 			else
 				_loader = new LocalizationLoaderSync(_localizationManager, _gameData, _eventManager);
+
+			_loader.OnInitialize();
 		}
 
 		/// <summary>

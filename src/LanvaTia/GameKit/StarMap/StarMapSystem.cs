@@ -113,11 +113,13 @@ namespace LanvaTia.GameKit.StarMap
         private void Awake()
         {
             _gameData.OnDefaultDataCleared += OnDefaultDataCleared;
+            _gameData.OnProfileDataLoaded += LoadModels;
         }
 
         private void OnDestroy()
         {
             _gameData.OnDefaultDataCleared -= OnDefaultDataCleared;
+            _gameData.OnProfileDataLoaded -= LoadModels;
         }
 
         void OnDefaultDataCleared()

@@ -30,6 +30,8 @@ namespace LanvaTia.GameKit.Store
 {
     public class StoreManager : AbstractGameSystem, IPurchaseListener
     {
+        public interface IPurchaseReceiptListener { }
+
         public struct PurchaseProcess
         {
             public string storeItemId;
@@ -385,7 +387,7 @@ namespace LanvaTia.GameKit.Store
             iapInfo.Add("receipt", purchasedProduct.Receipt);
             iapInfo.Add("transactionID", purchasedProduct.TransactionId);
 
-            if (purchasedProduct.Status == PurchaseStatus.Succeed)
+            if (purchasedProduct.Status == PurchaseStatus.Purchasing)
             {
                 _eventManager.Track(GameEventType.PURCHASE_SUCCESFULLY, iapInfo);
             }
@@ -461,7 +463,7 @@ namespace LanvaTia.GameKit.Store
                     WatchRewardAd(meta.adsPlacement, storeItem.rewardBundle, meta, storeItem.id);
                 }
             }
-            else if (storeItem.costType == StoreItem.CostType.PURCHASE)
+            else if (storeItem.costType == StoreItem.CostType.MONEY)
             {
                 if (!_purchase.OnCheckPriceCache())
                 {

@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using LanvaTia.App.Core.Event;
 using LanvaTia.GameKit.DailyReward;
 using LanvaTia.GameKit.InventoryManagement;
 using TMPro;

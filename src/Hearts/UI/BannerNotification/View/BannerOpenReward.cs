@@ -4,6 +4,7 @@ using Zenject;
 using LanvaTia.App.Core.Data;
 using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.GameKit.Match;
+using GameMode = LanvaTia.GameKit.Match.GameMode;
 using LanvaTia.GameKit.RewardSystem;
 using LanvaTia.GameKit.RewardSystem.Reward;
 

@@ -7,6 +7,7 @@ namespace Jalnodor.Libraries.DarkMatter.Analytics
     using System.Collections.Generic;
     
     using Jalnodor.Libraries.DarkMatter.Nucleus;
+    using TimeProvider = Jalnodor.Libraries.DarkMatter.Nucleus.TimeProvider;
     using TinyJSON;
     /// <summary>
     /// Manager for constructing and dispatching analytics events to a server.

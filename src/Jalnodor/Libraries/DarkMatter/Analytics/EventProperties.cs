@@ -4,6 +4,7 @@ using TinyJSON;
 using UnityEngine;
 using System.Text;
 using Jalnodor.Libraries.DarkMatter.Nucleus;
+using TimeProvider = Jalnodor.Libraries.DarkMatter.Nucleus.TimeProvider;
 
 namespace Jalnodor.Libraries.DarkMatter.Analytics
 {

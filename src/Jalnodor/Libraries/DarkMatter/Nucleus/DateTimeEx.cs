@@ -2,14 +2,14 @@ using System;
 
 namespace Jalnodor.Libraries.DarkMatter.Nucleus
 {
-	public class DateTimeEx
+	public static class DateTimeEx
 	{
 		/// <summary>
 		/// Returns whole seconds since the Unix epoch, with the fraction truncated; for example,
 		/// 00:00:01.9 on the epoch day gives 1. Subtract ignores DateTimeKind, so a local time is
 		/// treated as if it were UTC.
 		/// </summary>
-		public static long ToUTCUnixTimestamp( DateTime dateTime )
+		public static long ToUTCUnixTimestamp( this DateTime dateTime )
 		{
 			return (long) dateTime.Subtract( new DateTime(1970,1,1,0,0,0, DateTimeKind.Utc) ).TotalSeconds;
 		}

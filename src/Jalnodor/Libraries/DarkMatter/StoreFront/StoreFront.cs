@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Jalnodor.Libraries.DarkMatter;
 using Jalnodor.Libraries.DarkMatter.Nucleus;
+using TimeProvider = Jalnodor.Libraries.DarkMatter.Nucleus.TimeProvider;
 using Jalnodor.Libraries.DarkMatter.Nucleus.Promise;
 using Jalnodor.Libraries.DarkMatter.Chronos;
 

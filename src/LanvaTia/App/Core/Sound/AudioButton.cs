@@ -14,7 +14,7 @@ public class AudioButton : MonoBehaviour, IPointerClickHandler
     /// Key of the sound tied to this button. The manager comes from Zenject injection.
     /// </summary>
     [SerializeField]
-    private LanvaTia.App.Core.Sound.AudioKeys _audioKey;
+    private AudioKeys _audioKey;
     [Inject]
     private LanvaTia.App.Core.Sound.AudioManager _audioManager;
 

@@ -17,6 +17,7 @@ namespace LanvaTia.App.Core.Sound
 		/// </summary>
 		Event,
 		Scene,
-		Transition
+		Transition,
+		UnConditional = Event
 	}
 }

@@ -99,6 +99,11 @@ namespace LanvaTia.GameKit.Achievement.Mission
 
         private void OnProfileLoaded()
         {
+            MissionConfig config = _gameData.GetGlobalData<MissionConfig>();
+            _database.ClearCollection();
+            config.mission.ForEach(_database.AddMission);
+            LocalizationGroupKey = config.LocalizationGroupKey;
+            ReloadData(config.NumActiveMission);
             this.Initialize(_numActiveMission);
         }
 

@@ -61,6 +61,7 @@ namespace Jalnodor.Libraries.DarkMatter.Nucleus.DependencyQueue
         /// </summary>
         public override void Initialize()
         {
+            LinkDependencyNodes();
             for (int nodeIndex = 0; nodeIndex < m_Nodes.Count; ++nodeIndex)
             {
                 m_Nodes[nodeIndex].PreInitialize();

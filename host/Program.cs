@@ -1,0 +1,130 @@
+// The start: does Unity's part and no more. It points the data folder and the server setting at this
+// machine, starts the game-server stand-in, runs the [RuntimeInitializeOnLoadMethod] methods, loads the
+// first scene from data/ and runs the player loop. Standard input stands for the player's hands:
+// a line is typed into the focused input field and submitted; the host words are listed in the README.
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServerStandIn;
+using UnityEngine;
+using UnityEngine.UI;
+
+static class Program
+{
+	const string FirstScene = "Boot";
+	const int WaitFrames = 600;
+
+	static int Main(string[] args)
+	{
+		string root = FindRoot();
+		string data = Path.Combine(root, "data");
+		string saves = Environment.GetEnvironmentVariable("GAME_SAVE_DIR") ?? Path.Combine(root, ".save");
+		Directory.CreateDirectory(saves);
+
+		string server = Environment.GetEnvironmentVariable("GAME_SERVER_ADDRESS");
+		if (string.IsNullOrEmpty(server))
+			server = GameServer.Start(data);
+		ServerAddress.Value = server;
+
+		EngineHost.SetFolders(data, saves);
+		EngineHost.Start(FirstScene, typeof(GameServer).Assembly);
+
+		var lines = new BlockingCollection<string>();
+		new Thread(() =>
+		{
+			string line;
+			while ((line = Console.In.ReadLine()) != null) lines.Add(line);
+			lines.CompleteAdding();
+		}) { IsBackground = true }.Start();
+
+		int frameMs = int.TryParse(Environment.GetEnvironmentVariable("GAME_FRAME_MS"), out int ms) ? ms : 16;
+		while (!EngineHost.HasQuit)
+		{
+			if (lines.TryTake(out string line))
+			{
+				if (!Do(line.Trim())) break;
+			}
+			else if (lines.IsCompleted)
+				break;
+			Frame(frameMs);
+		}
+		if (!EngineHost.HasQuit) EngineHost.Quit();
+		GameServer.Stop();
+		return 0;
+	}
+
+	static void Frame(int frameMs)
+	{
+		EngineHost.Step();
+		if (frameMs > 0) Thread.Sleep(frameMs);
+	}
+
+	/// <summary>Runs one input line; false ends the program.</summary>
+	static bool Do(string line)
+	{
+		if (line.Length == 0 || line.StartsWith("#")) return true;
+		if (!line.StartsWith("/"))
+		{
+			InputField field = null;
+			if (!EngineHost.RunUntil(() => (field = InputField.focused) != null, WaitFrames))
+				Console.WriteLine("[host] no input field to type into");
+			else
+				field.Submit(line);
+			return true;
+		}
+		string word = line.Split(' ')[0];
+		string rest = line.Substring(word.Length).Trim();
+		switch (word)
+		{
+			case "/quit":
+				return false;
+			case "/wait":
+				EngineHost.RunFrames((int)(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) * 60));
+				return true;
+			case "/back":
+				Input.SimulateKeyDown(KeyCode.Escape);
+				return true;
+			case "/press":
+				Button button = null;
+				if (!EngineHost.RunUntil(() => (button = FindButton(rest)) != null, WaitFrames))
+					Console.WriteLine($"[host] no button '{rest}' to press");
+				else
+					button.Press();
+				return true;
+			case "/screen":
+				ShowScreen();
+				return true;
+			default:
+				Console.WriteLine($"[host] unknown word {word}: /press NAME, /back, /screen, /wait SECONDS, /quit");
+				return true;
+		}
+	}
+
+	static Button FindButton(string name) =>
+		UnityEngine.Object.FindObjectsOfType<Button>()
+			.Where(b => b.isActiveAndEnabled && b.interactable && (b.name == name || b.gameObject.name == name))
+			.LastOrDefault();
+
+	static void ShowScreen()
+	{
+		Console.WriteLine("[screen] scenes: " + string.Join(", ", Enumerable.Range(0, UnityEngine.SceneManagement.SceneManager.sceneCount)
+			.Select(i => UnityEngine.SceneManagement.SceneManager.GetSceneAt(i).name)));
+		foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text)))
+			Console.WriteLine($"[screen] {text.gameObject.name}: {text.text}");
+		foreach (var text in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text)))
+			Console.WriteLine($"[screen] {text.gameObject.name}: {text.text}");
+		foreach (var button in UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.isActiveAndEnabled && b.interactable))
+			Console.WriteLine($"[screen] button: {button.gameObject.name}");
+	}
+
+	static string FindRoot()
+	{
+		foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+				if (Directory.Exists(Path.Combine(dir.FullName, "data")) && File.Exists(Path.Combine(dir.FullName, "Game.csproj")))
+					return dir.FullName;
+		throw new DirectoryNotFoundException("the folder holding Game.csproj and data/ was not found");
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Places one instance of a prefab under this object; Create() makes it once, Get&lt;T&gt;() reads
+/// a component of that instance.
+/// </summary>
+public class AttachPrefab : MonoBehaviour
+{
+    public GameObject prefab;
+
+    private GameObject _instance;
+
+    public GameObject Instance { get { return _instance; } }
+
+    public void Create()
+    {
+        if (_instance == null)
+        {
+            _instance = Instantiate(prefab, transform, false);
+        }
+    }
+
+    public T Get<T>()
+    {
+        return _instance.GetComponent<T>();
+    }
+}

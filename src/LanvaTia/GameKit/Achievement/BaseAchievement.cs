@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+
+namespace LanvaTia.GameKit.Achievement
+{
+	/// <summary>
+	/// A trackable achievement: named counters (Properties, keyed by id) that are all met when it is
+	/// achieved. Saved in the profile with the missions that own it.
+	/// </summary>
+	public class BaseAchievement
+	{
+		public string Name;
+		public string Description;
+		public string Category;
+		public int Tier;
+		public bool Completed;
+		public bool Cancelled;
+		public AchievementMeta Metadata;
+		public Dictionary<string, BaseAchievementProperties> Properties = new Dictionary<string, BaseAchievementProperties>();
+
+		public void Initialize(string name, string description, List<BaseAchievementProperties> properties, string category, int tier)
+		{
+			Name = name;
+			Description = description;
+			Category = category;
+			Tier = tier;
+			Properties.Clear();
+			foreach (BaseAchievementProperties property in properties)
+			{
+				Properties[property.Id] = property;
+			}
+		}
+
+		public bool CheckAchievement()
+		{
+			if (Properties.Count == 0)
+				return false;
+			foreach (BaseAchievementProperties property in Properties.Values)
+			{
+				if (!property.IsActive)
+					return false;
+			}
+			return true;
+		}
+
+		public void SetAllProgress(float value)
+		{
+			foreach (BaseAchievementProperties property in Properties.Values)
+			{
+				property.SetValue(value);
+			}
+		}
+
+		public void SaveAllProgress()
+		{
+			foreach (BaseAchievementProperties property in Properties.Values)
+			{
+				property.Save();
+			}
+		}
+
+		public void UpdateOldValue()
+		{
+			foreach (BaseAchievementProperties property in Properties.Values)
+			{
+				property.UpdateOldValue();
+			}
+		}
+	}
+}
