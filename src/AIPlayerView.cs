@@ -9,7 +9,6 @@ using LanvaTia.App.Core.Data.V1;
 using LanvaTia.CardEngine;
 using LanvaTia.TrickBasedCardGame;
 using LanvaTia.TrickBasedCardGame.AI;
-using LanvaTia.TrickBasedCardGame.UI;
 using Zenject;
 using DG.Tweening;
 #pragma warning disable

@@ -4,15 +4,12 @@ using LanvaTia.App.Core.Data;
 using Jalnodor.Libraries.DarkMatter;
 using Jalnodor.Libraries.DarkMatter.Ads;
 using System;
-using LanvaTia.App.Core.DataRequester;
 using Zenject;
 using Facebook.Unity;
 using LanvaTia.App.Core.Event;
 using Hearts.UI.GenericDialog;
 using System.Collections;
 using System.Collections.Generic;
-using Hearts.UI.Dialog;
-using Hearts.Demo;
 
 /// <summary>
 /// This define what should happen when receiving the ad request.

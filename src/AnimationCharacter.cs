@@ -33,7 +33,7 @@ public class AnimationCharacter : MonoBehaviour {
     }
 
     [ContextMenu("PlayAnimation")]
-    public void PlayAnimation(string animName, bool loop) {
+    public void PlayAnimation(string animName, bool loop = false) {
         if (SkeletonGraphic.SkeletonDataAsset == null) {
             return;
         }

@@ -4,7 +4,6 @@ using DG.Tweening;
 using HutongGames.PlayMaker;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using LanvaTia.App.Core.Audio;
 using LanvaTia.App.Core.Event;
 using Zenject;
 
@@ -97,7 +96,7 @@ public class CardHandOnDraggingAction : BaseFanViewAction
             var touch        = Input.GetTouch(i);
             var isCheckPress = false;
             var isRelease    = false;
-            var pnt          = input.GetTouchPointer(touch, isCheckPress, out isRelease);
+            var pnt          = input.GetTouchPointer(touch, out isCheckPress, out isRelease);
             if (pnt.pointerId == _touchId)
             {
                 return isRelease;

@@ -1,21 +1,15 @@
 using UnityEngine.UI;
 using DG.Tweening;
 using LanvaTia.TrickBasedCardGame;
-using LanvaTia.Contexts.TrickCardGameConfigStage.Message;
-using LanvaTia.Contexts.TrickCardGameConfigStage.Scene;
 using Zenject;
-using LanvaTia.App.Core.Message;
 using LanvaTia.CardEngine;
 using LanvaTia.App.Core.Event;
-using LanvaTia.GameKit.Player;
 using LanvaTia.App.Core.Data;
 using static LanvaTia.App.Core.Context;
 using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.Contexts.MainMenuScene;
-using Assets.Scripts.TrickBasedCardGame.ScoreForPower.SceneFSM;
 using LanvaTia.Console;
 using Hearts.UI.GenericDialog;
-using WinRate;
 
 /// <summary>
 /// Rebuilds the themed object, then re-applies the card and the stored enable and highlight flags,

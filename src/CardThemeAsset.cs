@@ -7,7 +7,6 @@ using System;
 using LanvaTia.App.Core.Event;
 using Zenject;
 using LanvaTia.App.Core.Data;
-using LanvaTia.App.Core.UI;
 using LanvaTia.TrickBasedCardGame;
 using LanvaTia.GameKit.VirtualGoods;
 using LanvaTia.App.Core.AssetManagement;

@@ -7,7 +7,6 @@ using Invert.Data;
 using UnityEngine.EventSystems;
 using LanvaTia.App.Core.Data;
 using LanvaTia.CardEngine;
-using LanvaTia.App.Core.UI;
 using LanvaTia.App.Core.Event;
 using LanvaTia.App;
 using LanvaTia;

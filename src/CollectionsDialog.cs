@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Zenject;
-using Hearts;using Hearts.UI;using Hearts.UI.GenericDialog;using LanvaTia.App.Localization;using LanvaTia.GameKit;using LanvaTia.GameKit.InventoryManagement;using LanvaTia.GameKit.Boards;using LanvaTia.App.Core.AssetManagement;using LanvaTia.GameKit.RewardSystem.Reward;using LanvaTia.GameKit.RewardSystem;using LanvaTia.GameKit.Collection.Model;using LanvaTia.GameKit.Collection;using LanvaTia.App.Core.Event;using LanvaTia.GameKit.VirtualGoods;using LanvaTia.App.Core.Data;
+using Hearts;using Hearts.UI;using Hearts.UI.GenericDialog;using LanvaTia.App.Localization;using LanvaTia.GameKit;using LanvaTia.GameKit.InventoryManagement;using LanvaTia.App.Core.AssetManagement;using LanvaTia.GameKit.RewardSystem.Reward;using LanvaTia.GameKit.RewardSystem;using LanvaTia.GameKit.Collection.Model;using LanvaTia.GameKit.Collection;using LanvaTia.App.Core.Event;using LanvaTia.GameKit.VirtualGoods;using LanvaTia.App.Core.Data;
 using Spine.Unity;
 
 public class CollectionsDialog : BaseDialog, IGameEventHandler

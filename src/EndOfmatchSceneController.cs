@@ -14,8 +14,6 @@ using LanvaTia.App.Core.Event;
 using Hearts.Config;
 using Hearts.UI.GenericDialog;
 using LanvaTia.GameKit.VirtualGoods;
-using Hearts.UI.GUIExtension;
-using Hearts.Utility;
 using UnityEngine.UI;
 
 public class EndOfmatchSceneController : MonoBehaviour, IGameEventHandler

@@ -13,10 +13,8 @@ using LanvaTia.Console;
 using LanvaTia.GameKit.InventoryManagement;
 using System.Collections.Generic;
 using TMPro;
-using LanvaTia.App.SceneFlow;
 using HighlightingSystem;
 using LanvaTia.CardEngine;
-using LanvaTia.UI.Common;
 using DALLAREL.TwoPlayerUi;
 
 public class GameController : MonoBehaviour {

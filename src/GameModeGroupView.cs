@@ -21,7 +21,6 @@ using LanvaTia.GameKit.BannerEvent;
 using LanvaTia.GameKit.Collection;
 using DG.Tweening;
 using LanvaTia.App.Core.Event;
-using Hearts.Multipeer;
 using Hearts.UI.GenericDialog;
 
 /// <summary>

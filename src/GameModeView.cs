@@ -19,7 +19,6 @@ using HightlightUtility;
 using LanvaTia.GameKit.InventoryManagement;
 using DG.Tweening;
 using LanvaTia.App.Core.Event;
-using Hearts.Multipeer;
 using Hearts.UI.GenericDialog;
 
 /// <summary>

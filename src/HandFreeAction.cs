@@ -2,7 +2,6 @@ using HutongGames.PlayMaker;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using LanvaTia.App.Core.Audio;
 using LanvaTia.App.Core.Event;
 using Zenject;
 

@@ -23,11 +23,11 @@ public class HeartInput : StandaloneInputModule {
 		return GetLastPointerEventData (id);
 	}
 
-	public bool PointerData (int id, out PointerEventData data, bool create) {
+	public bool PointerData (int id, out PointerEventData data, bool create = false) {
 		return GetPointerData (id, out data, create);
 	}
 
-	public PointerEventData GetTouchPointer (Touch input, bool pressed, bool released) {
+	public PointerEventData GetTouchPointer (Touch input, out bool pressed, out bool released) {
 		return GetTouchPointerEventData (input, out pressed, out released);
 	}
 

@@ -6,7 +6,6 @@ using Hearts.UI.GenericDialog;
 using Jalnodor.Libraries.DarkMatter;
 using UnityEngine;
 using LanvaTia.App.Core.Bootstrapping;
-using LanvaTia.App.Core.Network;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
 using LanvaTia.App.Core.ManifestUtil;

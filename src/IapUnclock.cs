@@ -1,9 +1,6 @@
-using LanvaTia.App.Config;
 using LanvaTia.App.Core.Data;
 using LanvaTia.Console;
-using LanvaTia.GameKit.CurrencyModule;
 using LanvaTia.GameKit.VirtualGoods;
-using LanvaTia.GameKit.VirtualGoods.Structure;
 using Zenject;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
-using LanvaTia.GameKit.Localization;
 using LanvaTia.TrickBasedCardGame;
 using LanvaTia.App.Core.Event;
 using LanvaTia.GameKit.StarMap;

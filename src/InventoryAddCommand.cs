@@ -4,7 +4,6 @@ using LanvaTia.App.Core.Data;
 using LanvaTia.Console;
 using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.GameKit.VirtualGoods;
-using LanvaTia.GameKit.VirtualGoods.Structure;
 using Zenject;
 
 [Category("Feature", "Inventory")]

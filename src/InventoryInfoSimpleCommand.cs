@@ -1,7 +1,6 @@
 using LanvaTia.App.Core.Data;
 using LanvaTia.Console;
 using LanvaTia.GameKit.InventoryManagement;
-using LanvaTia.GameKit.VirtualGoods.Structure;
 using Zenject;
 
 [Category("Feature", "Inventory")]

@@ -13,7 +13,6 @@ using LanvaTia.Contexts;
 using Zenject;
 using Hearts.UI.GenericDialog;
 using LanvaTia.App.Localization;
-using LanvaTia.App.Data.Ver2.Data;
 using LanvaTia.App.InAppPurchaser.Data;
 using LanvaTia.App.Core.AssetManagement;
 using LanvaTia.GameKit.Collection;
@@ -25,7 +24,6 @@ using LanvaTia.GameKit.Lod;
 using LanvaTia.GameKit.Match;
 using LanvaTia.GameKit.VirtualGoods;
 using DG.Tweening;
-using LanvaTia.App.Core.IGUI.View;
 
 /// <summary>
 /// Main menu logic: feature unlock visibility, dialog buttons, background and panel fades.
@@ -214,7 +212,7 @@ public class MainMenuSceneController: MonoBehaviour, IGameEventHandler
 	public bool CheckPurchaseRemoveAd()
 	{
 		var inven = _gameData.GetProfileData<PlayerInventory>();
-		return inven.CheckPurchaseItem(ProductRewardType.REMOVE_ADS.ToString());
+		return inven.CheckPurchaseItem(InventoryDefineKey.KEY_REMOVE_ADS);
 	}
 	public void RemoveAds(string productKey)
 	{

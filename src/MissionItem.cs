@@ -10,7 +10,6 @@ using Zenject;
 using LanvaTia.App.Core.Analytic;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Localization;
-using LanvaTia.Entity;
 using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.GameKit.RewardSystem;
 using LanvaTia.GameKit.RewardSystem.Reward;

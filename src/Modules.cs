@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LanvaTia.Entity;
 using System;
 
 // Use when create class representative module

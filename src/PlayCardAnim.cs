@@ -4,7 +4,6 @@ using Zenject;
  using System;
 using LanvaTia.App.Core.Event;
 using LanvaTia.CardEngine;
-using LanvaTia.Core;
 using LanvaTia.TrickBasedCardGame;
 
 /// <summary>

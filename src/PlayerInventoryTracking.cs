@@ -1,8 +1,5 @@
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
-using LanvaTia.GameKit.Store.CardBack;
-using LanvaTia.GameKit.Store.CardFrame;
-using LanvaTia.GameKit.Store.ClothingAccessory;
 using Zenject;
 /// <summary>
 /// Registers for game events but currently ignores every one.

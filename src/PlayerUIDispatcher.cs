@@ -76,7 +76,7 @@ public class PlayerUIDispatcher : MonoBehaviour
     #region TrickPlayer Callbacks
     void OnInputRequired(TrickPlayer.InputType inputType)
     {
-        if (inputType == TrickPlayer.InputType.Card)
+        if (inputType == TrickPlayer.InputType.PLAY_CARD)
         {
             _playerUIView.OnPlayerTurnEffect();
         }

@@ -80,7 +80,7 @@ public class PlayerUIView : MonoBehaviour, TableTalkListener
     public void SetScore(int score, Team.ScoreType type)
     {
         // Tracked only when no player is set, the score was added, and the value actually changed.
-        if (_player == null && type == Team.ScoreType.ADD && _currentScore != score)
+        if (_player == null && type == Team.ScoreType.TRICK_WON && _currentScore != score)
         {
             _gameEvent.Track(EventName.PlayerScoreChange);
         }
@@ -93,7 +93,7 @@ public class PlayerUIView : MonoBehaviour, TableTalkListener
             return;
         }
         
-        if (type == Team.ScoreType.ADD)
+        if (type == Team.ScoreType.TRICK_WON)
         {
             this.SetScoreText(score, true);
             return;
@@ -189,7 +189,7 @@ public class PlayerUIView : MonoBehaviour, TableTalkListener
             _animationCharacter.PlayAnimation("Negative Reaction");
     }
 
-    public void PlayAnimation(string type, bool loop)
+    public void PlayAnimation(string type, bool loop = false)
     {
         if (_groupAvatar.gameObject.activeSelf)
             _animationCharacter.PlayAnimation(type, loop);

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 
 using LanvaTia.CardEngine;
 
-using LanvaTia.App.Core.Debugger;
 using LanvaTia.TrickBasedCardGame;
 
 using LanvaTia.GameKit.Match;

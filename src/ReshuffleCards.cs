@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
 using LanvaTia.App.Localization;
-using LanvaTia.GameKit.Auth;
 using LanvaTia.GameKit.Match;
 using Zenject;
 

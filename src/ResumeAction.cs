@@ -9,7 +9,6 @@ using LanvaTia.CardEngine;
 using Hearts;
 
 using LanvaTia.App.Core.Event;
-using LanvaTia.App.Core.Debugger;
 using LanvaTia.TrickBasedCardGame;
 
 using LanvaTia.GameKit.Match;

@@ -14,7 +14,6 @@ using Hearts.UI;
 using Hearts.UI.GenericDialog;
 
 using LanvaTia.App.Core.Event;
-using LanvaTia.App.Core.Debugger;
 using LanvaTia.TrickBasedCardGame;
 using LanvaTia.GameKit.InventoryManagement;
 
@@ -221,7 +220,7 @@ public class RoundCompleteAction : BaseGameAction
                             { "player_rank", playerRank - 1 },
                             { "round_number", Game.RoundNumber },
                         });
-                        if (respone == ReviveDialog.Respone.EXTEND)
+                        if (respone == ReviveDialog.Respone.Accepted)
                         {
                             // The extension cost is taken without a balance check.
                             _playerStorage.AddItem(revive.currency, -revive.cost, "round extendsion");

@@ -6,7 +6,6 @@ using LanvaTia.App;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
 using LanvaTia.CardEngine;
-using LanvaTia.GameKit.Extra;
 using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.GameKit.Match;
 using LanvaTia.TrickBasedCardGame;
@@ -219,7 +218,7 @@ public class RoundStartAction : BaseGameAction
                 { "average_rank",  GetEverageRank()},
                     { "reshuffled", false },
                 });
-            if (type == ReshuffleCards.Type.NoThanks)
+            if (type == ReshuffleCards.Type.OnComplete)
                 AnimRoundStart();
             else
                 AnimRoundStart();

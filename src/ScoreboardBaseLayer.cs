@@ -226,7 +226,7 @@ public class ScoreboardBaseLayer : BaseDialog
         // layer.
         var sDesc = _localization.GetString("HOW_TO_PLAY_DESC");
 
-        InitLayer(listPlayerData: listPlayerData, gameRule: string.Format("{0}\n\n{1}", sGameTitle, sDesc), args: args);
+        InitLayer(listPlayerViewData: listPlayerData, gameRule: string.Format("{0}\n\n{1}", sGameTitle, sDesc), args: args);
     }
 
     /// <summary>
@@ -318,6 +318,6 @@ public class ScoreboardBaseLayer : BaseDialog
 
         var sDesc = _localization.GetString("HOW_TO_PLAY_DESC");
 
-        InitLayer(listPlayerData: listPlayerData, gameRule: string.Format("{0}\n\n{1}", sGameTitle, sDesc), args: args);
+        InitLayer(listPlayerViewData: listPlayerData, gameRule: string.Format("{0}\n\n{1}", sGameTitle, sDesc), args: args);
     }
 }

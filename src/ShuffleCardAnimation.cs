@@ -43,7 +43,11 @@ public class ShuffleCardAnimation : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             float x = (i - (count - 1) * 0.5f) * config.separateDistance;
-            _sequence.Join(groups[i].DOLocalMove(new Vector3(x, 0, 0), config.separateTime));
+            Tweener separate = groups[i].DOLocalMove(new Vector3(x, 0, 0), config.separateTime);
+            if (i == 0)
+                _sequence.Append(separate);
+            else
+                _sequence.Join(separate);
         }
         _sequence.AppendInterval(config.waitBetweenState);
 
@@ -55,7 +59,7 @@ public class ShuffleCardAnimation : MonoBehaviour
         }
         _sequence.AppendInterval(config.waitBetweenState);
 
-        _sequence.AppendInterval(config.dealCardMoveTime + config.dealCardDelayEachCard * groups.Count);
+        _sequence.AppendInterval(config.dealCardMoveTime);
         _sequence.Append(deck.DOLocalMoveY(outOfScreenY, config.cardOutOfScreenMoveTime));
         _sequence.OnComplete(() =>
         {

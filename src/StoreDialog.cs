@@ -10,10 +10,11 @@ using LanvaTia.GameKit.Store;
 using Zenject;
 
 /// <summary>
-/// The store (Dialogs.Store): one tab per shown StoreConfig tab in tab order, each listing its items
-/// in item order. The optional argument names the tab to open on, else the first opens. A click buys
-/// the item through StoreManager; an item that costs more currency than the player holds opens the
-/// NEC dialog for its cost, any other failure a message.
+/// The store (Dialogs.Store): one tab per shown StoreConfig tab in tab order, headed by its name's
+/// Store_Context text and listing its items in item order. The optional argument names the tab to
+/// open on, else the first opens. A click buys the item through StoreManager; an item that costs
+/// more currency than the player holds opens the NEC dialog for its cost, any other failure a
+/// message.
 /// </summary>
 public class StoreDialog : BaseDialog
 {
@@ -56,7 +57,7 @@ public class StoreDialog : BaseDialog
                 item.OnClick = OnClickItem;
                 return item;
             }).ToList();
-            _tabs.Add(new TabItemModel { tab = tab, header = tab.name, items = items });
+            _tabs.Add(new TabItemModel { tab = tab, header = _localization.GetString(StoreItemView.CONTEXT, tab.name), items = items });
         }
         tabView.AddTabs(_tabs);
 

@@ -7,7 +7,6 @@ using Zenject;
 using LanvaTia.GameKit.Store;
 using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.App.Core.Data;
-using LanvaTia.App.Core.Storage;
 using LanvaTia.GameKit.RewardSystem;
 using LanvaTia.GameKit.RewardSystem.Reward;
 using LanvaTia.App.Core.AssetManagement;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LanvaTia.GameKit.MenuSystem;
 using Zenject;
 
 public class TabBody : MonoBehaviour

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using LanvaTia.App.Core.Data;
-using LanvaTia.GameKit.MenuSystem;
 using LanvaTia.GameKit.RewardSystem;
 using LanvaTia.GameKit.Store;
 using Zenject;

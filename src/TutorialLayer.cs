@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using LanvaTia.App.Core.Event;
-using LanvaTia.Tweening;
 using LanvaTia.Utilities;
 using Zenject;
 using Zenject.Internal;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using LanvaTia.Widget;
 using LanvaTia.App.Core;
-using LanvaTia.Manager;
 
 public class UIExample : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using Zenject;
 using UnityEngine;
-using LanvaTia.Core;
 
 namespace Hearts.InGame
 {

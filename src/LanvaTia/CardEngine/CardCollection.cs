@@ -74,20 +74,19 @@ namespace LanvaTia.CardEngine
         }
 
         /// <summary>
-        /// The indices range over the argument's length, yet m_Cards is the list being indexed;
-        /// m_Cards must hold at least cards.Count entries.
+        /// Removes every held card matching one of the given cards by rank and suit.
         /// </summary>
         public void RemoveCardList( List<Card> cards )
         {
             List<Card> cardsToRemove = new List<Card>();
 
-            for ( int j = 0; j < cards.Count; j++ )
+            for ( int j = 0; j < m_Cards.Count; j++ )
             {
                 for ( int k = 0; k < cards.Count; k++ )
                 {
-                    if ( m_Cards[j].Rank == m_Cards[k].Rank && m_Cards[j].Suit == m_Cards[k].Suit )
+                    if ( m_Cards[j].Rank == cards[k].Rank && m_Cards[j].Suit == cards[k].Suit )
                     {
-                        cardsToRemove.Add( cards[k] );
+                        cardsToRemove.Add( m_Cards[j] );
                     }
                 }
             }

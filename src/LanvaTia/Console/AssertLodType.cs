@@ -12,7 +12,7 @@ namespace LanvaTia.Console
 
         public override void Execute(string[] arg)
         {
-            _lodManager.SetLevel(LodLevel.Default);
+            _lodManager.SetLevel(LevelResolution.High);
         }
 
         public override string HelpInfo()
@@ -30,7 +30,7 @@ namespace LanvaTia.Console
 
         public override void Execute(string[] arg)
         {
-            _lodManager.SetLevel(LodLevel.Medium);
+            _lodManager.SetLevel(LevelResolution.Medium);
         }
 
         public override string HelpInfo()
@@ -48,7 +48,7 @@ namespace LanvaTia.Console
 
         public override void Execute(string[] arg)
         {
-            _lodManager.SetLevel(LodLevel.Low);
+            _lodManager.SetLevel(LevelResolution.Low);
         }
 
         public override string HelpInfo()

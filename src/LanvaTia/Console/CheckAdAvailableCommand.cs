@@ -6,7 +6,7 @@ namespace LanvaTia.Console
 	[Category(new string[] { "Feature", "Advertisement" })]
 	public class CheckAdAvailableCommand : DebugConsoleCommand
 	{
-		[Inject] private Advertisement.AdvertisementManager _adManager;
+		[Inject] private AdvertisementManager _adManager;
 
 		public override void Execute(string[] args)
 		{

@@ -3,10 +3,7 @@ using TMPro;
 using System;
 using LanvaTia.CardEngine;
 using LanvaTia.TrickBasedCardGame;
-using LanvaTia.TrickBasedCardGame.Events;
 using LanvaTia.Console;
-using LanvaTia.App.Core.Extensions.EventBus;
-using LanvaTia.TrickBasedCardGame.Datas;
 
 namespace LanvaTia.Console {
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LanvaTia.GameKit.Match.GameResult;
 
 namespace LanvaTia.Console
 {

@@ -11,10 +11,8 @@ using Hearts.UI.GenericDialog;
 using LanvaTia.App.AssetManagement;
 using LanvaTia.GameKit.RewardSystem;
 using LanvaTia.GameKit.VirtualGoods;
-using LanvaTia.TrickBasedCardGame.Startup_Pregame.Model;
 using UnityEngine;
 using LanvaTia.GameKit.Collection;
-using LanvaTia.InGame;
 using Zenject;
 
 namespace LanvaTia.Console

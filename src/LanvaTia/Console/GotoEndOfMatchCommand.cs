@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Hearts;
 using LanvaTia.App.AssetManagement;
-using LanvaTia.App.Config;
 using LanvaTia.GameKit.Achievement;
 using LanvaTia.GameKit.Achievement.Mission;
 using LanvaTia.GameKit.Achievement.UnlockSystem;

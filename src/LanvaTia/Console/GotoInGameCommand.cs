@@ -1,18 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using App.Localization;
 using Hearts;
 using Hearts.UI.GenericDialog;
 using LanvaTia.App.AssetManagement;
 using LanvaTia.App.Core;
-using LanvaTia.App.Core.Utility.Extensions;
 using LanvaTia.App.Localization;
-using LanvaTia.App.Startups;
 using LanvaTia.GameKit.Match;
 using LanvaTia.GameKit.RewardSystem;
-using LanvaTia.InGame;
-using LanvaTia.InGame.Controller;
 using LanvaTia.TrickBasedCardGame;
 
 namespace LanvaTia.Console

@@ -55,7 +55,7 @@ namespace LanvaTia.Console
 
         public override void Execute(string[] args)
         {
-            _modules.Show(Dialogs.NarrativeDialog, text, useLocalize, characterId, Position == NarrativeCharPosCmd.Left ? "left" : "right", animationName);
+            _modules.Show(Dialogs.NarrativeDialog, text, useLocalize, characterId, Position == NarrativeCharPosCmd.LEFT ? "left" : "right", animationName);
         }
 
         public override string HelpInfo()

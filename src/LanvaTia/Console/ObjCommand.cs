@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using LanvaTia.App.Core;
-using LanvaTia.App.Gameplay;
 
 namespace LanvaTia.Console
 {

@@ -1,7 +1,6 @@
 #if ENABLE_DEBUG_CONSOLE
 
 using LanvaTia.App.Core.Data;
-using LanvaTia.App.Core.Data.PerProfile;
 using LanvaTia.GameKit.RewardSystem;
 using LanvaTia.GameKit.RewardSystem.Reward;
 using Zenject;

@@ -22,7 +22,7 @@ namespace LanvaTia.TrickBasedCardGame
         
         public enum CardPassingStyle
         {
-            ALTERNATING,
+            CYCLE,
             LEFT,
             RIGHT,
             ACROSS,
@@ -93,7 +93,7 @@ namespace LanvaTia.TrickBasedCardGame
     {
         public enum WinCondition
         {
-            Point,
+            Score,
             Round,
         }
         public enum CompareCondition

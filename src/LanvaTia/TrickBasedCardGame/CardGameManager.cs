@@ -69,7 +69,7 @@ namespace LanvaTia.TrickBasedCardGame
         // opponent ids
         private List<string> m_OpponentIds = new List<string>();
 
-        private GameLogManager m_GameLogManager;
+        private GameLogManager m_GameLogManager = new GameLogManager();
 
         private bool m_Paused;
         private bool m_RequestWhenUnpaused;
@@ -534,8 +534,61 @@ namespace LanvaTia.TrickBasedCardGame
             m_GameData.SaveProfileData();
         }
 
+        /// <summary>
+        /// Writes the match between two tricks (the play area is empty) in the form LoadFromSaveData
+        /// reads: seats as indices, cards as ids.
+        /// </summary>
         public void Save()
         {
+            TrickBasedCardGameSaveData saveData = m_GameData.GetProfileData<TrickBasedCardGameSaveData>();
+            saveData.activeGame = true;
+            saveData.roundNumber = RoundNumber;
+            saveData.leadingPlayerIndex = leadingPlayerIndex;
+            saveData.activePlayerIndex = activePlayerIndex;
+            saveData.currentTrump = m_RoundData.TrumpSuit != null ? m_RoundData.TrumpSuit.name : null;
+            saveData.gameType = m_GameType;
+            saveData.difficult = m_Difficult;
+            m_RoundData.PrepareToSave(saveData.roundData);
+
+            saveData.teams.Clear();
+            foreach (var team in Teams)
+            {
+                var teamSaveData = new TeamSaveData();
+                team.PrepareToSave(teamSaveData);
+                saveData.teams.Add(teamSaveData);
+            }
+
+            saveData.previousRounds.Clear();
+            foreach (var round in m_PreviousRounds)
+            {
+                var roundSaveData = new RoundSaveData();
+                round.PrepareToSave(roundSaveData);
+                saveData.previousRounds.Add(roundSaveData);
+            }
+
+            saveData.playerSaveData.Clear();
+            foreach (var player in m_Players)
+            {
+                saveData.playerSaveData.Add(player.GetIndex(), new PlayerSaveData
+                {
+                    id = player.EnemyID,
+                    active = player.Active,
+                    hand = player.GetHand().GetCards().Select(c => c.UniqueID).ToList(),
+                    wonTricksPile = player.GetWonTricksPile().GetCards().Select(c => c.UniqueID).ToList(),
+                });
+            }
+
+            saveData.roundScore.Clear();
+            foreach (var teamScore in m_RoundScore.teamScores)
+            {
+                saveData.roundScore.Add(new TeamScore
+                {
+                    playerIdxs = teamScore.Key.GetPlayers().Select(p => p.GetIndex()).ToList(),
+                    scores = new List<int>(teamScore.Value),
+                });
+            }
+
+            m_GameData.SaveProfileData();
         }
 
         public TrickPlayer GetPlayerAtIndex(int index)

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LanvaTia.TrickBasedCardGame.UI;
 
 namespace LanvaTia.TrickBasedCardGame
 {

@@ -22,7 +22,7 @@ namespace LanvaTia.TrickBasedCardGame
         {
             CardPlayingConfig.LeadingPlayerChosen leadingPlayerChosen = m_Config.leadingPlayerChosen;
 
-            if (leadingPlayerChosen == CardPlayingConfig.LeadingPlayerChosen.HOLDING)
+            if (leadingPlayerChosen == CardPlayingConfig.LeadingPlayerChosen.HOLDING_SPECIFIC_CARD)
             {
                 string uniqueId = m_Config.leadingPlayerHoldsCard;
 

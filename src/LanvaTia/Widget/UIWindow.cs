@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using Stores;
 using Zenject;
 
 using AppCore = LanvaTia.App.Core;

@@ -159,8 +159,8 @@ namespace LanvaTia.Widget
                 }
                 // Sine of a quarter turn eases out: a step of 0.5 gives about 0.71.
                 float easingStep = Mathf.Sin((Mathf.PI / 2) * m_Step);
-                m_CurrentValue = Mathf.Lerp(m_SourceValue, m_DestinationValue, easingStep) / m_MaxValue;
-                m_ImageFill.fillAmount = m_CurrentValue;
+                m_CurrentValue = Mathf.Lerp(m_SourceValue, m_DestinationValue, easingStep);
+                m_ImageFill.fillAmount = GetProgressAsPercent();
                 m_TextLabel.text = String.Format("{0}%", (int)(GetProgressAsPercent() * 100f));
                 if (m_CurrentValue >= m_MaxValue && OnProgressBarAnimationFinished != null)
                 {

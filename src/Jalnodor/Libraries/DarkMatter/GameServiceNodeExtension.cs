@@ -8,12 +8,10 @@ using Jalnodor.Libraries.DarkMatter;
 using Hearts.UI.GenericDialog;
 using LanvaTia.App.Core.Analytic;
 using LanvaTia.App.Core.Bootstrapping;
-using LanvaTia.App.Core.Network;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
 using LanvaTia.App.Core.ManifestUtil;
 using LanvaTia.App.Localization;
-using DeviceManager = LanvaTia.App.Core.Device.DeviceManager;
 using LanvaTia.App.Core;
 
 namespace Jalnodor.Libraries.DarkMatter

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using Jalnodor.Libraries.DarkMatter.Common;
 
 namespace Jalnodor.Libraries.DarkMatter
 {

@@ -38,7 +38,7 @@ namespace Jalnodor.Libraries.DarkMatter
 
         if (this.data == null) {
           this.success = false;
-          this.error = new DarkMatterError(DarkMatterErrorCode.NULL_BODY, "The response JSON from the server was either null or invalid.");
+          this.error = new DarkMatterError((int)DarkMatterErrorCode.InvalidJSONResponse, "The response JSON from the server was either null or invalid.");
         }
       }
     }

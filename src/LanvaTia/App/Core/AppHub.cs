@@ -145,12 +145,12 @@ namespace LanvaTia.App.Core
                 if (has)
                 {
                     _eventManager.Track(1483911489, "initial online");
-                   _analytic.SendAnalyticsEvent("cst", "initial online");
+                   _analytic.SendAnalyticsEvent("cst", "initial online", string.Empty, string.Empty, string.Empty);
                 }
                 else
                 {
                     _eventManager.Track(1483911489, "initial offline");
-                    _analytic.SendAnalyticsEvent("cst", "initial offline");
+                    _analytic.SendAnalyticsEvent("cst", "initial offline", string.Empty, string.Empty, string.Empty);
                 }
             };
 
@@ -160,12 +160,12 @@ namespace LanvaTia.App.Core
                 if (has)
                 {
                     _eventManager.Track(1483911489, "switch online");
-                    _analytic.SendAnalyticsEvent("cst", "switch online");
+                    _analytic.SendAnalyticsEvent("cst", "switch online", string.Empty, string.Empty, string.Empty);
                 }
                 else
                 {
                     _eventManager.Track(1483911489, "switch offline");
-                    _analytic.SendAnalyticsEvent("cst", "switch offline");
+                    _analytic.SendAnalyticsEvent("cst", "switch offline", string.Empty, string.Empty, string.Empty);
                 }
             };
 
@@ -345,7 +345,7 @@ namespace LanvaTia.App.Core
 
         public void PrepareRebootScenes()
         {
-            _assetManager.ReloadBuitinAssetBundles();
+            StartCoroutine(_assetManager.ReloadBuitinAssetBundles());
         }
 
         /// <summary>

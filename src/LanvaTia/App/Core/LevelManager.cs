@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Zenject;
-using LanvaTia.Core;
 using UnityEngine.SceneManagement;
 
 namespace LanvaTia.App.Core

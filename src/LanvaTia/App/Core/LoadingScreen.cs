@@ -1,5 +1,4 @@
 using UnityEngine;
-using LanvaTia.Core;
 using Zenject;
 using LanvaTia.Widget;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Jalnodor.Libraries.JalnodorLog;
 
 namespace LanvaTia.App.Core
 {

@@ -10,8 +10,6 @@ using LanvaTia.App.Core.Analytic;
 using LanvaTia.App.Core.Bootstrapping;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
-using LanvaTia.App.Core.Log;
-using LanvaTia.App.Core.Node;
 using LanvaTia.App.Sys.IO;
 
 using Jalnodor.Libraries.DarkMatter.Nucleus.Hive;

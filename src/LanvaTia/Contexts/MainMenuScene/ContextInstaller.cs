@@ -1,31 +1,18 @@
 using Hearts.UI.GenericDialog;
 using LanvaTia.Contexts;
 using LanvaTia.App.Core;
-using LanvaTia.App.Core.Data.Local;
 using LanvaTia.App.Core.Data;
-using LanvaTia.App.Core.IGUI;
-using LanvaTia.App.Core.IGUI.View;
 using Zenject;
 using UnityEngine;
-using LanvaTia.Contexts.CountrySelect;
-using LanvaTia.App.Data.Ver2.Data;
 using LanvaTia.App.Localization;
-using LanvaTia.App.IGUI;
-using LanvaTia.App.Music;
 using LanvaTia.App.InAppPurchaser;
 using LanvaTia.App.InAppPurchaser.Interface;
-using LanvaTia.App.AdvertisementManager.Interface;
-using LanvaTia.App.AdvertisementManager;
 using LanvaTia.App.InAppPurchaser.Data;
 using LanvaTia.App.Core.AssetManagement;
-using LanvaTia.App.Core.Audio;
 using Adventures.Cutscene;
-using LanvaTia.App.IGUI.Data;
 using LanvaTia.GameKit.Store;
-using LanvaTia.App.PriceManagement;
 using LanvaTia.GameKit.Lod;
 using LanvaTia.GameKit.Match;
-using LanvaTia.GameKit.BotSystem;
 
 namespace LanvaTia.Contexts.MainMenuScene
 {

@@ -1,14 +1,8 @@
 using UnityEngine;
-using UnityEngine.Analytics;
 using LanvaTia.App.Core;
-using LanvaTia.GameKit.ConfigSystem;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
-using LanvaTia.GameKit.ChurnLayers.DelayActions;
-using LanvaTia.GameKit.EasterEvent;
 using LanvaTia.ThirdParty.Flurry;
-using ConditionalExpression.Expressions;
-using LanvaTia.App.ExperimentSystem.UserAssigner;
 using LanvaTia.GameKit.RewardSystem;
 
 namespace LanvaTia.GameKit.BannerEvent

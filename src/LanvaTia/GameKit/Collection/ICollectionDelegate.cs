@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using LanvaTia.App.Core.Extensions.Signal;
-using LanvaTia.GameKit.Achievement.Card.Model;
 using LanvaTia.GameKit.Collection.Model;
 using LanvaTia.GameKit.RewardSystem.Reward;
 

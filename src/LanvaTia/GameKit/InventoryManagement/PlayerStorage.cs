@@ -33,11 +33,10 @@ namespace LanvaTia.GameKit.InventoryManagement
 			_itemDatabase.OnDatabaseLoaded += OnDatabaseLoaded;
 		}
 
-		void OnDestroy()
-		{
-			_itemDatabase.OnDatabaseLoaded -= OnDatabaseLoaded;
-		}
-
+		/// <summary>
+		/// The catalogue is (re)loaded on profile load and on a new manifest: the reward bundles are
+		/// (re)loaded with it, and an empty inventory gets the default items.
+		/// </summary>
 		void OnDatabaseLoaded(object sender, GameItemDatabaseEventArg e)
 		{
 			RewardCollector collector = new RewardCollector();

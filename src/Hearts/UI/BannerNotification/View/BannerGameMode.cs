@@ -11,8 +11,6 @@ namespace Hearts.UI.BannerNotification.View
 {
     using GenericDialog;
     using UniStore;
-    using PopUp;
-    using App.Core;
     using LanvaTia.GameKit.BannerEvent;
 
     /// <summary>

@@ -11,8 +11,6 @@ namespace Hearts.UI.BannerNotification.View
 {
     using GenericDialog;
     using UniStore;
-    using PopUp;
-    using App.Core;
 
     /// <summary>
     /// Banner with no behaviour of its own beyond the base view.

@@ -1,10 +1,8 @@
 using Zenject;
 using DG.Tweening;
 using LanvaTia.GameKit.Store;
-using App.Core.Marketing.Handler;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.InAppPurchaser.Interface;
-using LanvaTia.App.InAppPurchaser.Interface.IAP;
 using UnityEngine;
 
 namespace Hearts.UI.BannerNotification.View

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Jalnodor.Libraries.DarkMatter.Chronos;
 using Jalnodor.Libraries.DarkMatter.Nucleus;
-using Jalnodor.Libraries.DarkMatter.Nucleus.Promise;
 using TinyJSON;
 
 namespace Jalnodor.Libraries.DarkMatter.StoreFront

@@ -7,7 +7,6 @@ using UnityEngine;
 using Jalnodor.Libraries.DarkMatter;
 using Jalnodor.Libraries.DarkMatter.Nucleus;
 using TimeProvider = Jalnodor.Libraries.DarkMatter.Nucleus.TimeProvider;
-using Jalnodor.Libraries.DarkMatter.Nucleus.Promise;
 using Jalnodor.Libraries.DarkMatter.Chronos;
 
 namespace Jalnodor.Libraries.DarkMatter.StoreFront

@@ -7,7 +7,6 @@ using LanvaTia.App.Core.Bootstrapping;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
 using LanvaTia.App.Localization;
-using Debug = LanvaTia.App.Core.Debug;
 
 namespace LanvaTia.App.Core.AssetManagement
 {

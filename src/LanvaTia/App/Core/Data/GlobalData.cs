@@ -13,7 +13,6 @@ using Hearts;
 using Hearts.Config;
 using LanvaTia.App.InAppPurchaser.Data;
 using Hearts.AI;
-using LanvaTia.Common;
 
 namespace LanvaTia.App.Core.Data
 {

@@ -1,4 +1,3 @@
-using LanvaTia.Core;
 using System.Collections.Generic;
 using UnityEngine;
 

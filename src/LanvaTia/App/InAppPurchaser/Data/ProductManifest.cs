@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LanvaTia.App.Core.Data.Model.Static;
 using LanvaTia.App.InAppPurchaser.Interface;
 
 namespace LanvaTia.App.InAppPurchaser.Data

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LanvaTia.App.Core.Extensions.EventBus;
 using LanvaTia.App.InAppPurchaser.Events;
 using LanvaTia.App.InAppPurchaser.Interface;
 

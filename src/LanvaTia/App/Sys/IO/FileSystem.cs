@@ -74,7 +74,7 @@ namespace LanvaTia.App.Sys.IO
                 var minIndexOf = destinationPath.LastIndexOf("/");
                 var maxIndexOf = destinationPath.LastIndexOf("/");
                 
-                var directory = destinationPath.Substring(0, Math.Max(maxIndexOf, minIndexOf));
+                var directory = destinationPath.Substring(0, System.Math.Max(maxIndexOf, minIndexOf));
 
                 CreateDirectory(directory, true);
             }
@@ -248,7 +248,7 @@ namespace LanvaTia.App.Sys.IO
                 var minIndexOf = path.LastIndexOf("/");
                 var maxIndexOf = path.LastIndexOf("/");
 
-                var directory = path.Substring(0, Math.Max(maxIndexOf, minIndexOf));
+                var directory = path.Substring(0, System.Math.Max(maxIndexOf, minIndexOf));
 
                 CreateDirectory(directory, true);
             }
@@ -296,7 +296,7 @@ namespace LanvaTia.App.Sys.IO
                 var minIndexOf = path.LastIndexOf("/");
                 var maxIndexOf = path.LastIndexOf("/");
 
-                var directory = path.Substring(0, Math.Max(maxIndexOf, minIndexOf));
+                var directory = path.Substring(0, System.Math.Max(maxIndexOf, minIndexOf));
 
                 CreateDirectory(directory, true);
             }

@@ -37,15 +37,15 @@ namespace LanvaTia.Contexts.MainMenuScene.SettingLayer
         {
             // Only the toggle being turned on acts; the one turning off passes false and is
             // ignored.
-            if (isOn) UpdateGameDifficult((int)Hearts.AI.CardGameAI.BaseDifficulty.Easy);
+            if (isOn) UpdateGameDifficult((int)Hearts.AI.CardGameAI.BaseDifficulty.EASY);
         }
         public void OnToggleGameDifficulty_Normal(bool isOn)
         {
-            if (isOn) UpdateGameDifficult((int)Hearts.AI.CardGameAI.BaseDifficulty.Normal);
+            if (isOn) UpdateGameDifficult((int)Hearts.AI.CardGameAI.BaseDifficulty.MEDIUM);
         }
         public void OnToggleGameDifficulty_Hard(bool isOn)
         {
-            if (isOn) UpdateGameDifficult((int)Hearts.AI.CardGameAI.BaseDifficulty.Hard);
+            if (isOn) UpdateGameDifficult((int)Hearts.AI.CardGameAI.BaseDifficulty.HARD);
         }
 
         void UpdateGameDifficult(int gameDifficult)

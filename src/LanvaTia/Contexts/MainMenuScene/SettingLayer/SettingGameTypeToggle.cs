@@ -1,8 +1,6 @@
-using Hearts.Normal.Setting;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
-using LanvaTia.GameKit.Gameplay.Data;
 using System.Collections.Generic;
 
 namespace LanvaTia.Contexts.MainMenuScene.SettingLayer

@@ -1,10 +1,7 @@
 using UnityEngine;
 using Zenject;
-using Jalnodor.Development.Debugger;
 using Jalnodor.Libraries.DarkMatter;
 using Hearts.UI.GenericDialog;
-using LanvaTia.GameKit.Gameplay.Data;
-using LanvaTia.Contexts.MainMenuScene.MainMenuLayer;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Sound;
 using LanvaTia.App.Localization;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using LanvaTia.GameKit.Analytic;
 
 namespace LanvaTia.GameKit.Achievement.Mission
 {

@@ -8,7 +8,6 @@ using Zenject;
 using LanvaTia.App.Core;
 using LanvaTia.App.Core.Analytic;
 using LanvaTia.App.Core.Data;
-using LanvaTia.App.Core.Events;
 using LanvaTia.App.Localization;
 using LanvaTia.GameKit.Achievement.UnlockSystem;
 using LanvaTia.GameKit.InventoryManagement;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Jalnodor.Libraries.DarkMatter.Nucleus.Async;
 using TinyJSON;
 using UnityEngine;
 using LanvaTia.App.Core.Data;

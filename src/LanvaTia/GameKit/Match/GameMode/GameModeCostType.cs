@@ -1,4 +1,3 @@
-using LanvaTia.GameKit.Match.GameMode.Model;
 
 namespace LanvaTia.GameKit.Match.GameMode
 {

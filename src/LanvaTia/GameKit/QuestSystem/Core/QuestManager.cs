@@ -28,6 +28,7 @@ namespace LanvaTia.GameKit.QuestSystem.Core
         void Start()
         {
             _gameData.OnPrepareSwitchProfileData += OnSwitchProfile;
+            _gameData.OnProfileDataLoaded += Initialize;
         }
         
         void OnSwitchProfile()
@@ -151,9 +152,8 @@ namespace LanvaTia.GameKit.QuestSystem.Core
             
             foreach (QuestSaveModel actQuest in questInventory.ActiveQuests)
             {
-                // The saved GraphName is looked up as a quest id. Ids missing from the database
-                // are left out.
-                var quest = _questDB.GetQuestWithId(actQuest.GraphName);
+                // Ids missing from the database are left out.
+                var quest = _questDB.GetQuestWithId(actQuest.QuestId);
                 if (quest != null)
                 {
                     result.Add(quest);
@@ -169,7 +169,7 @@ namespace LanvaTia.GameKit.QuestSystem.Core
 
             foreach (var comQuest in questInventory.CompletedQuest)
             {
-                var quest = _questDB.GetQuestWithId(comQuest.GraphName);
+                var quest = _questDB.GetQuestWithId(comQuest.QuestId);
                 if (quest != null)
                 {
                     result.Add(quest);
@@ -185,7 +185,7 @@ namespace LanvaTia.GameKit.QuestSystem.Core
             
             foreach (var abaQuest in questInventory.AbandonedQuest)
             {
-                var quest = _questDB.GetQuestWithId(abaQuest.GraphName);
+                var quest = _questDB.GetQuestWithId(abaQuest.QuestId);
                 if (quest != null)
                 {
                     result.Add(quest);

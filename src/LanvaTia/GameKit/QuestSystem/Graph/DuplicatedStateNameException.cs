@@ -1,9 +1,6 @@
 using Framework.Graph.Data;
-using LanvaTia.App.Data;
-using LanvaTia.App.Session;
 using TinyJSON;
 using Framework.Graph.Visualize.Core;
-using ConditionalExpression;
 
 namespace LanvaTia.GameKit.QuestSystem.Graph {
 /// <summary>

@@ -41,9 +41,9 @@ namespace LanvaTia.GameKit.QuestSystem.Graph
                     asset.QuestId = graphId.QuestId;
                     _fsm.Add(asset);
 
-                    // Only AUTO quests are started by RunAutoGraph; others wait for a RunGraph
+                    // Only RunAtStartUp quests are started by RunAutoGraph; others wait for a RunGraph
                     // call.
-                    if (graphId.Activation == QuestActivation.AUTO) {
+                    if (graphId.Activation == ActivationType.RunAtStartUp) {
                         _autoRunFSM.Add(asset);
                     }
                 }

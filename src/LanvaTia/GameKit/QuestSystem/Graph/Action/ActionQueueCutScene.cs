@@ -72,7 +72,7 @@ namespace LanvaTia.GameKit.QuestSystem.Graph.Action
                                                         {
                                                             hasCharacter = nar._hasCharacter,
                                                             characterId = nar.characterId,
-                                                            localize = new Adventures.Cutscene.LocalizeSetting()
+                                                            localize = new LocalizeSetting()
                                                                        {
                                                                            UseLocalize = nar._useLocalize,
                                                                            LocalizeGroup = nar._localizeGroup,

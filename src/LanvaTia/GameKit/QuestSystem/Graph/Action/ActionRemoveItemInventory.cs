@@ -1,5 +1,4 @@
 using Framework.Graph.Visualize.Core;
-using HTTP;
 using System;
 using System.Linq;
 using TinyJSON;

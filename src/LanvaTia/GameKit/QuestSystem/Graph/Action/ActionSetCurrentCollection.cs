@@ -7,7 +7,6 @@ using LanvaTia.GameKit.Collection;
 using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.GameKit.Subscription;
 using Zenject;
-using App.Model.InventorySystem.Storage;
 using System.Linq;
 
 namespace LanvaTia.GameKit.QuestSystem.Graph.Action

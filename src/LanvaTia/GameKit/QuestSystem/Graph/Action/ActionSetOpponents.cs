@@ -6,7 +6,6 @@ using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.GameKit.VirtualGoods;
 using Zenject;
 using LanvaTia.GameKit.Collection;
-using App.Model.InventorySystem.Storage;
 
 namespace LanvaTia.GameKit.QuestSystem.Graph.Action
 {

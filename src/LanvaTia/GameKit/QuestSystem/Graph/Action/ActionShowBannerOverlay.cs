@@ -3,7 +3,6 @@ using UnityEngine;
 using Framework.Graph.Visualize.Core;
 using LanvaTia.App.Core.Data;
 using Zenject;
-using LanvaTia.App.Util;
 using Hearts.UI;
 using LanvaTia.App.Localization;
 

@@ -2,12 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using Adventures;
 using Adventures.Cutscene;
-using LanvaTia.App.Data;
 using Zenject;
 using Framework.Graph.Visualize.Core;
 using UnityEngine;
 using TinyJSON;
-using LanvaTia.App.Core.UI;
 
 namespace LanvaTia.GameKit.QuestSystem.Graph.Action {
 

@@ -1,6 +1,5 @@
 using Zenject;
 using Framework.Graph.Visualize.Core;
-using LanvaTia.App.Core.UI;
 
 namespace LanvaTia.GameKit.QuestSystem.Graph.Action {
     [System.Serializable]

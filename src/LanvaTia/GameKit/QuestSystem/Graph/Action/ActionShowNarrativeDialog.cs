@@ -3,7 +3,6 @@ using Framework.Graph.Visualize.Core;
 using LanvaTia.App.Localization;
 using TinyJSON;
 using UnityEngine;
-using LanvaTia.App.Core.UI;
 
 namespace LanvaTia.GameKit.QuestSystem.Graph.Action {
 [System.Serializable]
@@ -57,7 +56,7 @@ public class ActionShowNarrativeDialog : GraphBaseAction {
         // set and literal text otherwise.
         _moduleManager
           .Show(Dialogs.NarrativeDialog, _useLocalize ? _localizationMgr.GetString(_localizeGroup, _narrative) : _narrative,
-               false, characterId, Position == NarrativeCharPosAction.LEFT ? "left": "right", animationName)
+               false, characterId, Position == NarrativeCharPosAction.Left ? "left": "right", animationName)
           .OnHide(() => {
             // Finishing on hide makes the graph wait until the player closes the dialog.
             Finish();

@@ -2,7 +2,6 @@ using Zenject;
 using Framework.Graph.Visualize.Core;
 using TinyJSON;
 using UnityEngine;
-using LanvaTia.App.Core.UI;
 using LanvaTia.App.Localization;
 
 namespace LanvaTia.GameKit.QuestSystem.Graph.Action {

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using Framework.Graph.Visualize.Core;
 using LanvaTia.App.Core.Event;
-using LanvaTia.App.Core.Factory;
 using Zenject;
 
 namespace LanvaTia.GameKit.QuestSystem.Graph.Action {

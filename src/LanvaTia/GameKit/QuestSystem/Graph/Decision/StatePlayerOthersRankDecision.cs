@@ -4,10 +4,7 @@ using UnityEngine;
 using Zenject;
 
 using LanvaTia.App.Core.Event;
-using LanvaTia.Data.Event;
 using LanvaTia.TrickBasedCardGame;
-using LanvaTia.TrickBasedCardGame.Data;
-using LanvaTia.TrickBasedCardGame.Data.Model;
 
 namespace LanvaTia.GameKit.QuestSystem.Graph.Decision
 {
