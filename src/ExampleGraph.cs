@@ -1,6 +1,5 @@
 using Framework.Graph.Visualize.Core;
 
-using LanvaTia.GameKit.QuestSystem.Graph.Graph;
 
 /// <summary>
 /// An empty FSM subclass that only adds an asset menu entry for creating example graphs.

@@ -16,18 +16,16 @@ public static class GameDataExt
 	}
 
 	/// <summary>
-	/// True while the player has neither rated nor declined, has played at least the configured
-	/// number of games (and at least one) and sessions, and the last game's place is one the config
-	/// lists (any place when the list is empty).
+	/// True while the player has neither rated nor declined, has played the configured number of
+	/// games and sessions, and finished the last game in one of the configured places.
 	/// </summary>
 	public static bool IsShowRateMe(this GameData gameData)
 	{
 		RateMeData data = gameData.GetProfileData<RateMeData>();
 		RateMeConfig config = gameData.GetGlobalData<RateMeConfig>();
-		if (data == null || config == null || data.state != RateMeData.State.NotRateYet)
-			return false;
-		if (data.totalGamePlayed < System.Math.Max(1, config.totalGamePlayed) || data.totalSession < config.totalSession)
-			return false;
-		return config.lastGamePlace == null || config.lastGamePlace.Count == 0 || config.lastGamePlace.Contains(data.lastGamePlace);
+		return data.state == RateMeData.State.NotRateYet
+			&& data.totalGamePlayed >= config.totalGamePlayed
+			&& data.totalSession >= config.totalSession
+			&& config.lastGamePlace.Contains(data.lastGamePlace);
 	}
 }

@@ -7,9 +7,6 @@ using Zenject;
 [Alias("Info")]
 public class InventoryInfoCommand : DebugConsoleCommand
 {
-	/// <summary>
-	/// Execute does nothing, so this command has no effect.
-	/// </summary>
 	[Inject] private PlayerStorage _inventory;
     
     public override string HelpInfo()
@@ -19,5 +16,6 @@ public class InventoryInfoCommand : DebugConsoleCommand
 
     public override void Execute(string[] args)
     {
+        DebugConsole.LogNote(TinyJSON.JSON.Dump(_inventory.GetAllItems(), TinyJSON.EncoderOptions.PrettyPrint));
 	}
 }

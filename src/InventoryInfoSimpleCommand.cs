@@ -16,13 +16,14 @@ public class InventoryInfoSimpleCommand : DebugConsoleCommand
 
     public override void Execute(string[] args)
     {
-        // Builds one "id: quantity" line per item, but the text is never printed.
+        // Builds one "id: quantity" line per item.
         var allItems = _inventory.GetAllItems();
         var result = string.Empty;
         foreach (var inventoryItem in allItems)
         {
             result += "\n" + inventoryItem.ItemId + ": " + inventoryItem.Quantity;
         }
+        DebugConsole.LogNote(result);
         
     }
 }

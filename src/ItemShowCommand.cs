@@ -17,7 +17,7 @@ public class ItemShowCommand : DebugConsoleCommand
     public override void Execute(string[] args)
     {
         // An empty ItemType lists the whole database; otherwise only items of that type are
-        // listed. Either way the text is built but not printed.
+        // listed.
         if (string.IsNullOrEmpty(ItemType))
         {
             var result = "=====ITEM DATABASE====\n\n";
@@ -29,6 +29,7 @@ public class ItemShowCommand : DebugConsoleCommand
             }
 
             result += "\n=======END=======";
+            DebugConsole.LogNote(result);
         }
         else
         {
@@ -41,6 +42,7 @@ public class ItemShowCommand : DebugConsoleCommand
             }
 
             result += "\n=======END=======";
+            DebugConsole.LogNote(result);
         }
     }
 }

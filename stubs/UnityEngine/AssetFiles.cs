@@ -166,6 +166,7 @@ namespace UnityEngine
 		readonly List<(Component target, JsonElement json)> m_Components = new List<(Component, JsonElement)>();
 		readonly HashSet<(object, string)> m_ExplicitNull = new HashSet<(object, string)>();
 		readonly HashSet<object> m_Finished = new HashSet<object>(ReferenceEqualityComparer.Instance);
+		readonly Dictionary<string, Object> m_SubAssets = new Dictionary<string, Object>();
 
 		internal static string Str(JsonElement e, string key) =>
 			e.ValueKind == JsonValueKind.Object && e.TryGetProperty(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : null;
@@ -420,7 +421,9 @@ namespace UnityEngine
 		{
 			if (v.ValueKind == JsonValueKind.String) return AssetRef(v.GetString(), t);
 			if (v.ValueKind != JsonValueKind.Object) throw new FormatException($"expected a reference for {t.Name}");
-			if (Str(v, "$ref") is string path) return SceneRef(path, Str(v, "$component"), t);
+			if (Str(v, "$ref") is string path)
+				return !path.StartsWith("#") ? SceneRef(path, Str(v, "$component"), t)
+					: m_SubAssets.TryGetValue(path.Substring(1), out var sub) && t.IsInstanceOfType(sub) ? sub : null;
 			if (Str(v, "$asset") is string asset) return AssetRef(asset, t);
 			var type = Str(v, "$type") is string tn ? Engine.FindType(tn) : t;
 			if (type == null || !t.IsAssignableFrom(type) || type.IsAbstract || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
@@ -433,6 +436,7 @@ namespace UnityEngine
 				{
 					obj = Engine.CreateScriptableObject(type, false);
 					obj.name = Str(v, "name") ?? "";
+					if (Str(v, "$id") is string id) m_SubAssets[id] = obj;
 					FillObject(obj, v, null);
 				}
 				finally { Engine.s_AssetDepth--; }

@@ -203,9 +203,6 @@ namespace LanvaTia.Console
             }
         }
 
-        /// <summary>
-        /// The text is built here but never logged or returned.
-        /// </summary>
         public override void Execute(string[] args)
         {
             var strBuilder = new StringBuilder();
@@ -214,6 +211,7 @@ namespace LanvaTia.Console
             {
                 strBuilder.AppendFormat(" | {0}", g);
             }
+            DebugConsole.LogNote(strBuilder.ToString());
         }
         public override string HelpInfo()
         {

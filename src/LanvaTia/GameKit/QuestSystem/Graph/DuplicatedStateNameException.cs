@@ -1,4 +1,3 @@
-using Framework.Graph.Data;
 using TinyJSON;
 using Framework.Graph.Visualize.Core;
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using LanvaTia.App.Core.Data;
 using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.GameKit.Match;
-using LanvaTia.GameKit.QuestSystem.Graph.Variable;
 using Zenject;
 
 namespace LanvaTia.GameKit.QuestSystem.Graph.Action

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using LanvaTia.App.Core.Data;
 using LanvaTia.GameKit.Achievement.Mission;
-using LanvaTia.GameKit.QuestSystem.Graph.Variable;
 using Zenject;
 
 namespace LanvaTia.GameKit.QuestSystem.Graph.Action

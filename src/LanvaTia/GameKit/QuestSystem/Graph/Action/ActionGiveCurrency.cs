@@ -8,12 +8,8 @@ using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
 using LanvaTia.App.Localization;
 using LanvaTia.GameKit.Achievement;
-using LanvaTia.GameKit.ExternalAction;
 using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.GameKit.Match;
-using LanvaTia.GameKit.QuestSystem.Graph.Variable;
-using LanvaTia.GameKit.Sound;
-using LanvaTia.GameKit.Subscription;
 using LanvaTia.GameKit.VirtualGoods;
 using Zenject;
 

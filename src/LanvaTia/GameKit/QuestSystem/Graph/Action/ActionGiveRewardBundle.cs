@@ -6,14 +6,10 @@ using UnityEngine.UI;
 using LanvaTia.App.Core.Data;
 using LanvaTia.App.Core.Event;
 using LanvaTia.GameKit.Achievement;
-using LanvaTia.GameKit.ExternalAction;
 using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.GameKit.Match;
-using LanvaTia.GameKit.QuestSystem.Graph.Variable;
 using LanvaTia.GameKit.RewardSystem;
 using LanvaTia.GameKit.RewardSystem.Reward;
-using LanvaTia.GameKit.Sound;
-using LanvaTia.GameKit.Subscription;
 using Zenject;
 
 namespace LanvaTia.GameKit.QuestSystem.Graph.Action

@@ -9,9 +9,6 @@ using LanvaTia.App.Core.Event;
 using LanvaTia.GameKit.Achievement;
 using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.GameKit.Match;
-using LanvaTia.GameKit.QuestSystem.Graph.Variable;
-using LanvaTia.GameKit.Sound;
-using LanvaTia.GameKit.Subscription;
 using Zenject;
 using LanvaTia.GameKit.VirtualGoods;
 

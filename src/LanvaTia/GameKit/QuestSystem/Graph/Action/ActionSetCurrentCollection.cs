@@ -5,7 +5,6 @@ using Hearts.UI;
 using LanvaTia.GameKit.Achievement;
 using LanvaTia.GameKit.Collection;
 using LanvaTia.GameKit.InventoryManagement;
-using LanvaTia.GameKit.Subscription;
 using Zenject;
 using System.Linq;
 

@@ -7,7 +7,6 @@ using Hearts.UI;
 using TinyJSON;
 using LanvaTia.App.Localization;
 using LanvaTia.GameKit.Achievement;
-using LanvaTia.GameKit.ExternalAction;
 using LanvaTia.GameKit.Match;
 using LanvaTia.GameKit.VirtualGoods;
 using Zenject;

@@ -1,4 +1,3 @@
-using LanvaTia.GameKit.QuestSystem.Graph.Graph;
 using UnityEngine;
 using LanvaTia.GameKit.QuestSystem.Graph.Action;
 

@@ -1,4 +1,3 @@
-using LanvaTia.GameKit.QuestSystem.Graph.Graph;
 using LanvaTia.GameKit.QuestSystem.Graph.State;
 using UnityEngine;
 using Zenject;
