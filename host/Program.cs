@@ -8,6 +8,8 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using GameServerStandIn;
+using LanvaTia.App.Core;
+using LanvaTia.Console;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,6 +17,7 @@ static class Program
 {
 	const string FirstScene = "Boot";
 	const int WaitFrames = 600;
+	const int BootFrames = 60 * 120;
 
 	static int Main(string[] args)
 	{
@@ -29,7 +32,8 @@ static class Program
 		ServerAddress.Value = server;
 
 		EngineHost.SetFolders(data, saves);
-		EngineHost.Start(FirstScene, typeof(GameServer).Assembly);
+		Application.logMessageReceived += (message, stack, type) => { s_LastUnityLog = message; s_LastUnityStack = stack + message; };
+		EngineHost.Start(FirstScene, typeof(AppHub).Assembly);
 
 		var lines = new BlockingCollection<string>();
 		new Thread(() =>
@@ -40,6 +44,9 @@ static class Program
 		}) { IsBackground = true }.Start();
 
 		int frameMs = int.TryParse(Environment.GetEnvironmentVariable("GAME_FRAME_MS"), out int ms) ? ms : 16;
+		// A person starts typing once the first context is on screen.
+		for (int frame = 0; frame < BootFrames && s_Context == null && !EngineHost.HasQuit; frame++)
+			Frame(frameMs);
 		while (!EngineHost.HasQuit)
 		{
 			if (lines.TryTake(out string line))
@@ -55,10 +62,33 @@ static class Program
 		return 0;
 	}
 
+	static string s_Context, s_LastUnityLog, s_LastUnityStack;
+
 	static void Frame(int frameMs)
 	{
 		EngineHost.Step();
+		Watch();
 		if (frameMs > 0) Thread.Sleep(frameMs);
+	}
+
+	/// <summary>Prints the console's own messages and each context the game reaches.</summary>
+	static void Watch()
+	{
+		var handler = DebugConsole.CustomMessageHandling;
+		if (handler == null || !handler.GetInvocationList().Contains((DebugConsole.MessageFormattingDelegate)PrintConsole))
+			DebugConsole.CustomMessageHandling += PrintConsole;
+		string context = UnityEngine.Object.FindObjectOfType<AppHub>()?.currentApplicationScreenData?.contextName;
+		if (context != null && context != s_Context && UnityEngine.Object.FindObjectOfType<AppHub>().currentApplicationScreen != null)
+		{
+			s_Context = context;
+			Console.WriteLine("[host] context loaded: " + context);
+		}
+	}
+
+	static void PrintConsole(LogInfo info)
+	{
+		if (info.message != s_LastUnityLog && info.message != s_LastUnityStack)
+			Console.WriteLine("[console] " + info.message);
 	}
 
 	/// <summary>Runs one input line; false ends the program.</summary>
@@ -104,20 +134,24 @@ static class Program
 
 	static Button FindButton(string name) =>
 		UnityEngine.Object.FindObjectsOfType<Button>()
-			.Where(b => b.isActiveAndEnabled && b.interactable && (b.name == name || b.gameObject.name == name))
+			.Where(b => Shown(b) && b.interactable && b.gameObject.name == name)
 			.LastOrDefault();
 
 	static void ShowScreen()
 	{
 		Console.WriteLine("[screen] scenes: " + string.Join(", ", Enumerable.Range(0, UnityEngine.SceneManagement.SceneManager.sceneCount)
 			.Select(i => UnityEngine.SceneManagement.SceneManager.GetSceneAt(i).name)));
-		foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text)))
+		foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => Shown(t) && !string.IsNullOrEmpty(t.text)))
 			Console.WriteLine($"[screen] {text.gameObject.name}: {text.text}");
-		foreach (var text in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text)))
+		foreach (var text in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => Shown(t) && !string.IsNullOrEmpty(t.text)))
 			Console.WriteLine($"[screen] {text.gameObject.name}: {text.text}");
-		foreach (var button in UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.isActiveAndEnabled && b.interactable))
+		foreach (var button in UnityEngine.Object.FindObjectsOfType<Button>().Where(b => Shown(b) && b.interactable))
 			Console.WriteLine($"[screen] button: {button.gameObject.name}");
 	}
+
+	/// <summary>Active, and under no disabled canvas.</summary>
+	static bool Shown(Behaviour behaviour) =>
+		behaviour.isActiveAndEnabled && behaviour.GetComponentsInParent<Canvas>(true).All(canvas => canvas.enabled);
 
 	static string FindRoot()
 	{

@@ -90,7 +90,11 @@ namespace GameServerStandIn
 				if (path.StartsWith("/manifest/"))
 					payload = Json(ManifestAnswer(path.EndsWith("/hasnew/"), request.QueryString["saved_hash"]));
 				else if (path == "/users/identify")
+				{
+					response.AddHeader("mcs-install-id", request.Headers["mcs-install-id"] ?? Guid.NewGuid().ToString("N"));
+					response.AddHeader("mcs-nonce", Guid.NewGuid().ToString("N"));
 					payload = Json($"{{\"user_id\":\"{IdentifyUser(body)}\",\"user_token\":\"{Guid.NewGuid():N}\"}}");
+				}
 				else if (path.EndsWith("/collect.php"))
 				{
 					lock (s_Lock) s_AnalyticsBatches.Add(body);

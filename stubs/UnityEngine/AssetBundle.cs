@@ -149,8 +149,8 @@ namespace UnityEngine
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{
-			if (unloadAllLoadedObjects)
-				foreach (var key in m_LoadedKeys) AssetFiles.Forget(key);
+			foreach (var key in m_LoadedKeys)
+				if (unloadAllLoadedObjects) AssetFiles.Forget(key); else AssetFiles.Detach(key);
 			s_Loaded.Remove(this);
 			m_Destroyed = true;
 		}

@@ -79,6 +79,8 @@ namespace UnityEngine
 			s_Cache.Remove(key);
 		}
 
+		internal static void Detach(string key) => s_Cache.Remove(key);
+
 		internal static Object LoadFile(string fullPath, Type wanted)
 		{
 			if (!s_Cache.TryGetValue(fullPath, out var asset) || !Object.IsAlive(asset))

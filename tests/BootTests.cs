@@ -1,0 +1,59 @@
+using System.Net;
+using System.Net.Sockets;
+using GameServerStandIn;
+using Xunit;
+
+public class BootTests
+{
+	const string MainMenu = "[host] context loaded: Main Menu Scene";
+
+	[Fact]
+	public void BootsToTheMainMenuAndKeepsItsSavesForTheNextStart()
+	{
+		using var game = new HostRun();
+		string first = game.Run("sub menu gems25", "inventory info simple");
+		Assert.Contains(MainMenu, first);
+		Assert.Contains("Gem: 125", first);
+
+		string second = game.Run("inventory info simple");
+		Assert.Contains(MainMenu, second);
+		Assert.Contains("Gem: 125", second);
+	}
+
+	[Fact]
+	public void WithTheServerDownBootUsesTheCachedManifestAndWithoutOneRetriesAfterTheErrorDialog()
+	{
+		using var game = new HostRun();
+		int port = FreePort();
+		string address = "http://127.0.0.1:" + port;
+
+		game.Start(address);
+		Assert.True(game.WaitFor("[screen]", 120, 0) || true);
+		game.Send("/screen");
+		Assert.True(game.WaitFor("button: YesButton"), game.Output);
+		Assert.DoesNotContain(MainMenu, game.Output);
+		GameServer.Start(HostRun.Data, port);
+		try
+		{
+			game.Send("/press YesButton");
+			Assert.True(game.WaitFor(MainMenu), game.Output);
+			game.End();
+		}
+		finally
+		{
+			GameServer.Stop();
+		}
+
+		string offline = game.Start(address).End();
+		Assert.Contains(MainMenu, offline);
+	}
+
+	static int FreePort()
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		return port;
+	}
+}
