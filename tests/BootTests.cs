@@ -28,9 +28,12 @@ public class BootTests
 		string address = "http://127.0.0.1:" + port;
 
 		game.Start(address);
-		Assert.True(game.WaitFor("[screen]", 120, 0) || true);
-		game.Send("/screen");
-		Assert.True(game.WaitFor("button: YesButton"), game.Output);
+		for (int tries = 0; tries < 30 && !game.Output.Contains("button: YesButton"); tries++)
+		{
+			int mark = game.Output.Length;
+			game.Send("/screen", "/wait 2").WaitFor("[screen] scenes", 30, mark);
+		}
+		Assert.Contains("button: YesButton", game.Output);
 		Assert.DoesNotContain(MainMenu, game.Output);
 		GameServer.Start(HostRun.Data, port);
 		try
