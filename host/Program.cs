@@ -30,6 +30,7 @@ static class Program
 		if (string.IsNullOrEmpty(server))
 			server = GameServer.Start(data);
 		ServerAddress.Value = server;
+		WatchServer(new Uri(server));
 
 		EngineHost.SetFolders(data, saves);
 		Application.logMessageReceived += (message, stack, type) => { s_LastUnityLog = message; s_LastUnityStack = stack + message; };
@@ -64,8 +65,19 @@ static class Program
 
 	static string s_Context, s_LastUnityLog, s_LastUnityStack;
 
+	static volatile bool s_ServerAnswers = true;
+
+	/// <summary>The device is online while the game's server answers (Application.internetReachability follows it).</summary>
+	static void WatchServer(Uri server) => new Thread(() =>
+	{
+		for (; ; Thread.Sleep(500))
+			try { using var client = new System.Net.Sockets.TcpClient(server.Host, server.Port); s_ServerAnswers = true; }
+			catch (System.Net.Sockets.SocketException) { s_ServerAnswers = false; }
+	}) { IsBackground = true }.Start();
+
 	static void Frame(int frameMs)
 	{
+		Application.internetReachability = s_ServerAnswers ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 		EngineHost.Step();
 		Watch();
 		if (frameMs > 0) Thread.Sleep(frameMs);
@@ -117,25 +129,68 @@ static class Program
 				Input.SimulateKeyDown(KeyCode.Escape);
 				return true;
 			case "/press":
-				Button button = null;
+				Selectable button = null;
 				if (!EngineHost.RunUntil(() => (button = FindButton(rest)) != null, WaitFrames))
 					Console.WriteLine($"[host] no button '{rest}' to press");
+				else if (button is Toggle toggle)
+					toggle.isOn = !toggle.isOn;
 				else
-					button.Press();
+					((Button)button).Press();
 				return true;
 			case "/screen":
 				ShowScreen();
 				return true;
+			case "/pause":
+			case "/resume":
+				EngineHost.Pause(word == "/pause");
+				return true;
+			case "/tap":
+				// A finger's tap on an object that is no button (a card: its object is named after the card, e.g. Q_SPADES).
+				UnityEngine.EventSystems.EventTrigger[] tapped = null;
+				if (!EngineHost.RunUntil(() => (tapped = FindTappable(rest)).Length > 0, WaitFrames))
+					Console.WriteLine($"[host] nothing named '{rest}' to tap");
+				else
+					foreach (var target in tapped)
+						UnityEngine.EventSystems.ExecuteEvents.Execute(target.gameObject, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current),
+							UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
+				return true;
+			case "/focus":
+				InputField input = null;
+				if (!EngineHost.RunUntil(() => (input = FindLabelled<InputField>(rest)) != null, WaitFrames))
+					Console.WriteLine($"[host] no input field '{rest}' to focus");
+				else
+					input.ActivateInputField();
+				return true;
+			case "/choose":
+				Dropdown dropdown = null;
+				string label = rest.Split(' ')[0], option = rest.Substring(label.Length).Trim();
+				if (!EngineHost.RunUntil(() => (dropdown = FindLabelled<Dropdown>(label)) != null, WaitFrames))
+					Console.WriteLine($"[host] no dropdown '{label}'");
+				else if (dropdown.options.FindIndex(o => o.text == option) is int index && index < 0)
+					Console.WriteLine($"[host] dropdown '{label}' has no option '{option}'");
+				else
+					dropdown.value = index;
+				return true;
 			default:
-				Console.WriteLine($"[host] unknown word {word}: /press NAME, /back, /screen, /wait SECONDS, /quit");
+				Console.WriteLine($"[host] unknown word {word}: /press NAME, /tap NAME, /focus FIELD, /choose DROPDOWN OPTION, /back, /screen, /wait SECONDS, /pause, /resume, /quit");
 				return true;
 		}
 	}
 
-	static Button FindButton(string name) =>
-		UnityEngine.Object.FindObjectsOfType<Button>()
-			.Where(b => Shown(b) && b.interactable && b.gameObject.name == name)
+	/// <summary>A shown widget named so, or the one beside a shown label of that text (a form's field).</summary>
+	static T FindLabelled<T>(string name) where T : Selectable =>
+		UnityEngine.Object.FindObjectsOfType<T>().Where(w => Shown(w) && w.interactable).LastOrDefault(w => w.gameObject.name == name
+			|| w.transform.parent != null && w.transform.parent.GetComponentsInChildren<Text>().Any(t => t.transform.parent == w.transform.parent && Shown(t) && t.text == name));
+
+	/// <summary>A shown button or toggle that takes input, by its object's name.</summary>
+	static Selectable FindButton(string name) =>
+		UnityEngine.Object.FindObjectsOfType<Selectable>()
+			.Where(b => (b is Button || b is Toggle) && Shown(b) && b.IsInteractable() && b.gameObject.name == name)
 			.LastOrDefault();
+
+	static UnityEngine.EventSystems.EventTrigger[] FindTappable(string name) =>
+		UnityEngine.Object.FindObjectsOfType<UnityEngine.EventSystems.EventTrigger>()
+			.Where(t => t.isActiveAndEnabled && (t.gameObject.name == name || t.gameObject.name == "CardView_" + name)).ToArray();
 
 	static void ShowScreen()
 	{
@@ -145,8 +200,10 @@ static class Program
 			Console.WriteLine($"[screen] {text.gameObject.name}: {text.text}");
 		foreach (var text in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => Shown(t) && !string.IsNullOrEmpty(t.text)))
 			Console.WriteLine($"[screen] {text.gameObject.name}: {text.text}");
-		foreach (var button in UnityEngine.Object.FindObjectsOfType<Button>().Where(b => Shown(b) && b.interactable))
-			Console.WriteLine($"[screen] button: {button.gameObject.name}");
+		foreach (var button in UnityEngine.Object.FindObjectsOfType<Button>().Where(b => Shown(b) && b.IsInteractable()))
+			Console.WriteLine($"[screen] button: {button.gameObject.name}" + (button.image != null && button.image.sprite != null ? $" ({button.image.sprite.name})" : ""));
+		foreach (var toggle in UnityEngine.Object.FindObjectsOfType<Toggle>().Where(b => Shown(b) && b.IsInteractable()))
+			Console.WriteLine($"[screen] toggle: {toggle.gameObject.name} {(toggle.isOn ? "on" : "off")}");
 	}
 
 	/// <summary>Active, and under no disabled canvas.</summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Zenject;
 
 /// <summary>
 /// Places one instance of a prefab under this object; Create() makes it once, Get&lt;T&gt;() reads
@@ -8,6 +9,9 @@ public class AttachPrefab : MonoBehaviour
 {
     public GameObject prefab;
 
+    [Inject]
+    private DiContainer _container;
+
     private GameObject _instance;
 
     public GameObject Instance { get { return _instance; } }
@@ -16,7 +20,7 @@ public class AttachPrefab : MonoBehaviour
     {
         if (_instance == null)
         {
-            _instance = Instantiate(prefab, transform, false);
+            _instance = _container.InstantiatePrefab(prefab, transform);
         }
     }
 

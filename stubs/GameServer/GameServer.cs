@@ -93,12 +93,12 @@ namespace GameServerStandIn
 				{
 					response.AddHeader("mcs-install-id", request.Headers["mcs-install-id"] ?? Guid.NewGuid().ToString("N"));
 					response.AddHeader("mcs-nonce", Guid.NewGuid().ToString("N"));
-					payload = Json($"{{\"user_id\":\"{IdentifyUser(body)}\",\"user_token\":\"{Guid.NewGuid():N}\"}}");
+					payload = Json($"{{\"user_id\":\"{Field(body, "user_id") ?? Guid.NewGuid().ToString("N")}\",\"user_token\":\"{Guid.NewGuid():N}\"}}");
 				}
 				else if (path.EndsWith("/collect.php"))
 				{
 					lock (s_Lock) s_AnalyticsBatches.Add(body);
-					payload = Json("{}");
+					payload = Json($"{{\"jalnodor_id\":\"{Field(body, "uid") ?? Guid.NewGuid().ToString("N")}\"}}");
 				}
 				else if (path == "/purchase/validate")
 					payload = Json("{\"isValid\":false}");
@@ -147,9 +147,10 @@ namespace GameServerStandIn
 			return answer.Append('}').ToString();
 		}
 
-		static string IdentifyUser(string body)
+		/// <summary>A non-empty string field of a JSON body, or null.</summary>
+		static string Field(string body, string name)
 		{
-			const string key = "\"user_id\":\"";
+			string key = $"\"{name}\":\"";
 			int start = body.IndexOf(key, StringComparison.Ordinal);
 			if (start >= 0)
 			{
@@ -158,7 +159,7 @@ namespace GameServerStandIn
 				if (end > start)
 					return body.Substring(start, end - start);
 			}
-			return Guid.NewGuid().ToString("N");
+			return null;
 		}
 
 		static string ContentFile(string relative)

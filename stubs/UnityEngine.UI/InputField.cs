@@ -111,6 +111,7 @@ namespace UnityEngine.UI
 		[SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
 
 		public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
+		public List<OptionData> options => m_Options;
 
 		// An index into options; onValueChanged fires on a change.
 		public int value

@@ -31,6 +31,7 @@ namespace LanvaTia.Console
                 output += string.Format("Mission index {0}:\n{1}", index, activeMission.ToString());
                 index++;
             }
+            DebugConsole.LogNote(output);
         }
 
         public override string HelpInfo()

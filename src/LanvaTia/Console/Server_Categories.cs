@@ -43,6 +43,7 @@ namespace LanvaTia.Console
                         message += "-";
                     }
                 }
+                DebugConsole.LogNote(message);
             }
         }
 

@@ -33,7 +33,7 @@ namespace LanvaTia.Console
     {
         public override void Execute(string[] args)
         {
-            // Each quest's ToString is collected into m, one per line, and m is not output.
+            // Each quest's ToString is collected into m, one per line.
             var actives = _questMgr.GetActiveQuest();
             var m  = string.Empty;
             foreach (var active in actives)
@@ -41,6 +41,7 @@ namespace LanvaTia.Console
                 m += active.ToString();
                 m += "\n";
             }
+            DebugConsole.LogNote(m);
         }
 
         public override string HelpInfo()
@@ -62,6 +63,7 @@ namespace LanvaTia.Console
                 m += complete.ToString();
                 m += "\n";
             }
+            DebugConsole.LogNote(m);
         }
 
         public override string HelpInfo()
@@ -83,6 +85,7 @@ namespace LanvaTia.Console
                 m += abandon.ToString();
                 m += "\n";
             }
+            DebugConsole.LogNote(m);
         }
 
         public override string HelpInfo()
@@ -104,6 +107,7 @@ namespace LanvaTia.Console
                 m += all.ToString();
                 m += "\n";
             }
+            DebugConsole.LogNote(m);
         }
 
         public override string HelpInfo()

@@ -77,6 +77,8 @@ namespace Hearts.UI.GenericDialog
 			var module = handler.Module;
 			presenting.Remove(handler);
 			presenting.Add(handler);
+			// A prefab kept inactive wakes here, after its injection.
+			module.gameObject.SetActive(true);
 
 			if (imgBlack != null)
 			{

@@ -50,12 +50,17 @@ namespace LanvaTia.GameKit.Achievement
 			}
 		}
 
+		/// <summary>
+		/// Commits the progress; an achievement whose targets are all reached becomes Completed.
+		/// </summary>
 		public void SaveAllProgress()
 		{
 			foreach (BaseAchievementProperties property in Properties.Values)
 			{
 				property.Save();
 			}
+			if (CheckAchievement())
+				Completed = true;
 		}
 
 		public void UpdateOldValue()
@@ -64,6 +69,17 @@ namespace LanvaTia.GameKit.Achievement
 			{
 				property.UpdateOldValue();
 			}
+		}
+
+		/// <summary>
+		/// "name: id current/target, ..." and its state, e.g. "mission_win_match: win 0/1".
+		/// </summary>
+		public override string ToString()
+		{
+			string text = Name + ":";
+			foreach (BaseAchievementProperties property in Properties.Values)
+				text += " " + property.Id + " " + property.CurrentValue + "/" + property.TargetValue;
+			return text + (Completed ? " completed" : "") + (Cancelled ? " cancelled" : "") + "\n";
 		}
 	}
 }

@@ -113,13 +113,19 @@ namespace LanvaTia.GameKit.StarMap
         private void Awake()
         {
             _gameData.OnDefaultDataCleared += OnDefaultDataCleared;
-            _gameData.OnProfileDataLoaded += LoadModels;
+            _assetManager.OnLoadFromLocalDone += OnAssetBundlesLoaded;
         }
 
         private void OnDestroy()
         {
             _gameData.OnDefaultDataCleared -= OnDefaultDataCleared;
-            _gameData.OnProfileDataLoaded -= LoadModels;
+            _assetManager.OnLoadFromLocalDone -= OnAssetBundlesLoaded;
+        }
+
+        // The constellations live in an asset bundle: the models are built once the boot has loaded the bundles, after the profile.
+        void OnAssetBundlesLoaded(bool isSuccess)
+        {
+            LoadModels();
         }
 
         void OnDefaultDataCleared()

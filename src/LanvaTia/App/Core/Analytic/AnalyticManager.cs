@@ -17,6 +17,14 @@ namespace LanvaTia.App.Core.Analytic
         {
         }
 
+        void Awake()
+        {
+            AddAnalytic(new FBAnalytic());
+            AddAnalytic(new FirebaseAnalytic());
+            AddAnalytic(new FlurryAnalytics());
+            AddAnalytic(new DarkMatterAnalytic());
+        }
+
         /// <summary>
         /// Keeps one tracker per concrete type. A second instance of a type already registered is
         /// ignored, and the first one stays.

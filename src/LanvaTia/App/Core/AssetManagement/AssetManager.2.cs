@@ -496,11 +496,9 @@ namespace LanvaTia.App.Core.AssetManagement
             {
                 downloadingBundleProgress = downloadedBundles / _downloadingBundles.Count * DOWNLOAD_ASSET_BUNDLE_WEIGHT;
             }
-            else // Zero downloading bundle, return 1
+            else // Zero downloading bundle, the bundle part is complete
             {
-                // With an empty list this term is 1 and not 0.7, so adding the manifest part can
-                // report up to 1.3.
-                downloadingBundleProgress = 1;
+                downloadingBundleProgress = DOWNLOAD_ASSET_BUNDLE_WEIGHT;
             }
             float manifestProgress = _updateManifestProgress * DOWNLOAD_MANIFEST_WEIGHT;
             float finalProgress = downloadingBundleProgress + manifestProgress;

@@ -54,6 +54,7 @@ namespace LanvaTia.App.Core.ScreenManagement
 		/// <param name="globalWindowDataList">List of global window data whose scenes to load.</param>
 		public void LoadGlobalWindows(List<GlobalWindowData> globalWindowDataList)
 		{
+			sceneNames.Clear();
 			for(int i=0; i<globalWindowDataList.Count; i++)
 			{
 				sceneNames.Add(globalWindowDataList[i].sceneName);

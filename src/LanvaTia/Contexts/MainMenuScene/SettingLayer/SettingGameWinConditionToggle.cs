@@ -31,6 +31,7 @@ namespace LanvaTia.Contexts.MainMenuScene.SettingLayer
 		private ToggleGroup _groupToggle;
 
 		private CardGameData	_cardGameData;
+		[SerializeField]
 		private List<EndOfGameConfig>  _endOfGameConfigs;
 
 		private bool		_bFistOpen = true;

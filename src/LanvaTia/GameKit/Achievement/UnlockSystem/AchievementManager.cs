@@ -6,7 +6,8 @@ namespace LanvaTia.GameKit.Achievement.UnlockSystem
 	/// <summary>
 	/// Keeps the achievements being tracked, by name, and routes progress to their counters:
 	/// UpdateProgress stages a change, SaveProgress commits it and raises OnAchievementSaved
-	/// (achievement name, counter id). Completed achievements take no more progress.
+	/// (achievement name, counter id); an achievement whose targets are all reached then becomes
+	/// Completed. Completed achievements take no more progress.
 	/// </summary>
 	public class AchievementManager : AbstractGameSystem
 	{
@@ -80,6 +81,8 @@ namespace LanvaTia.GameKit.Achievement.UnlockSystem
 
 		private void Saved(string achievementName, string propertyName)
 		{
+			if (_tracked[achievementName].CheckAchievement())
+				_tracked[achievementName].Completed = true;
 			if (OnAchievementSaved != null)
 				OnAchievementSaved(achievementName, propertyName);
 		}

@@ -15,6 +15,7 @@ namespace LanvaTia.GameKit.QuestSystem.Core
         [Inject] private GraphFSMManager _fsmManager;
         [Inject] private GameData        _gameData;
         [Inject] private DiContainer     _diContainer;
+        [Inject] private LanvaTia.App.Core.AssetManagement.AssetManager _assetManager;
 
         public QuestInventory  questInventory;
 
@@ -28,7 +29,8 @@ namespace LanvaTia.GameKit.QuestSystem.Core
         void Start()
         {
             _gameData.OnPrepareSwitchProfileData += OnSwitchProfile;
-            _gameData.OnProfileDataLoaded += Initialize;
+            // The quest graphs live in an asset bundle: they start once the boot has loaded the bundles, after the profile.
+            _assetManager.OnLoadFromLocalDone += isSuccess => Initialize();
         }
         
         void OnSwitchProfile()

@@ -12,5 +12,10 @@ namespace LanvaTia.GameKit.QuestSystem.Model
         public string QuestId;
         public string GraphId;
         public ActivationType Activation;
+
+        public override string ToString()
+        {
+            return QuestId + " (graph " + GraphId + ", " + Activation + ")";
+        }
     }
 }

@@ -1,0 +1,55 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using GameServerStandIn;
+using Xunit;
+
+/// <summary>Ads and analytics from the program's start.</summary>
+[Collection("GameServer")]
+public class AdsTests
+{
+	const string MainMenu = "[host] context loaded: Main Menu Scene";
+
+	[Fact]
+	public void ARewardedAdFromTheStorePaysOutAndAddsAdPlaySessions()
+	{
+		using var game = new HostRun();
+		string output = game.Run("watch ad.info", "inventory info simple",
+			"/press StoreButton", "/wait 1", "/press store_free_gems", "/wait 3", "inventory info simple", "watch ad.info");
+		Assert.Contains("[MoPub] show rewarded video store_watch_ad", output);
+		var gems = Regex.Matches(output, @"Gem: (\d+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+		Assert.True(gems.Length == 2 && gems[1] > gems[0], output);
+		var sessions = Regex.Matches(output, @"Session current (\d+) reward session (\d+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+		Assert.True(sessions.Length == 2 && sessions[1] > sessions[0], output);
+	}
+
+	[Fact]
+	public void TheMainMenuInterstitialShowsUntilAdsAreRemovedAndTheTrackersEventsReachTheCollector()
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		string address = GameServer.Start(HostRun.Data, port);
+		try
+		{
+			using var game = new HostRun();
+			string first = game.Start(address).End("/wait 5",
+				"/press LogButton", "/press Feature", "/press Inventory", "/press Add Item",
+				"/choose ItemId remove_advertise", "/focus Quantity", "1", "/press Execute", "/focus CommandLine", "inventory info simple");
+			Assert.Contains("[MoPub] show interstitial main_menu", first);
+			Assert.Contains("remove_advertise: 1", first);
+			Assert.Contains(GameServer.AnalyticsBatches, batch => batch.Contains("\"n\":\"dost\"") && batch.Contains("LocalizationNode"));
+
+			string second = game.Start(address).End("/wait 5", "inventory info simple");
+			Assert.Contains(MainMenu, second);
+			Assert.DoesNotContain("[MoPub] show interstitial", second);
+		}
+		finally
+		{
+			GameServer.Stop();
+		}
+	}
+}
