@@ -52,7 +52,9 @@ static class Program
 		{
 			if (lines.TryTake(out string line))
 			{
-				if (!Do(line.Trim())) break;
+				// Input is dispatched from the player loop in Unity, which logs what a handler throws.
+				try { if (!Do(line.Trim())) break; }
+				catch (Exception e) { Debug.LogException(e); }
 			}
 			else if (lines.IsCompleted)
 				break;

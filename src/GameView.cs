@@ -191,7 +191,11 @@ public class GameView : MonoBehaviour
 
     public void StartOrResume()
     {
-        StartGame();
+        var saveData = _gameData.GetProfileData<TrickBasedCardGameSaveData>();
+        if (saveData.activeGame)
+            ResumGame(saveData);
+        else
+            StartGame();
     }
 
 

@@ -46,6 +46,7 @@ namespace LanvaTia.TrickBasedCardGame
             }
             roundSaveData.cardBeenBroken = this.cardBeenBroken;
             roundSaveData.trickNumber = this.trickNumber;
+            roundSaveData.dealer = this.m_Dealer.GetIndex();
         }
 
         /// <summary>
@@ -62,6 +63,7 @@ namespace LanvaTia.TrickBasedCardGame
             }
             this.cardBeenBroken = roundSaveData.cardBeenBroken;
             this.trickNumber = roundSaveData.trickNumber;
+            this.m_Dealer = manager.GetPlayerAtIndex(roundSaveData.dealer);
         }
 
         public int GetNumberOfWonTricks(TrickPlayer player)

@@ -26,6 +26,8 @@ namespace LanvaTia.TrickBasedCardGame {
         public Dictionary<int, int> numberOfWonTricksSaveData = new Dictionary<int, int>();
 
         public int trickNumber = 1;
+
+        public int dealer = 0;
     }
     
     public class TeamSaveData

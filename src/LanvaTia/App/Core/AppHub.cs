@@ -238,6 +238,7 @@ namespace LanvaTia.App.Core
             else
             {
                 m_AppHubEventGenerator.ApplicationResume();
+                if (IsNeedFetchNewData()) SilentFetchData();
             }
         }
 
