@@ -7,6 +7,11 @@ using Xunit;
 public class MatchTests
 {
 	const string InGame = "[host] context loaded: Main Game Scene";
+	const string MainMenu = "[host] context loaded: Main Menu Scene";
+
+	/// <summary>The main menu's Play on the free mode, for a player without the opponent select screen.</summary>
+	static readonly string[] PlayFreeMode = { "/press LogButton", "/press Feature", "/press Inventory", "/press Remove",
+		"/choose ItemId feature_opponent_select", "/focus Quantiy", "1", "/press Execute", "/press LogButton", "/press PlayButton" };
 
 	static List<string> Hand(HostRun game)
 	{
@@ -24,9 +29,10 @@ public class MatchTests
 	{
 		using var game = new HostRun();
 		game.Start();
-		Assert.True(game.WaitFor("[host] context loaded: Main Menu Scene"), game.Output);
-		game.Send("goto in game");
+		Assert.True(game.WaitFor(MainMenu), game.Output);
+		game.Send(PlayFreeMode);
 		Assert.True(game.WaitFor(InGame), game.Output);
+		game.Send("/wait 8");
 
 		// The pass: three cards chosen by tapping each twice, then Pass; the hand keeps 13 cards.
 		var hand = Hand(game);
@@ -54,14 +60,24 @@ public class MatchTests
 
 		// The rest of the match: each turn the cards in hand are tapped; the game plays the first legal one.
 		var end = DateTime.UtcNow.AddMinutes(8);
-		while (!game.Output.Contains("EndOfMatchScene") && DateTime.UtcNow < end)
+		while (!game.Output.Contains("context loaded: EndOfMatchScene") && DateTime.UtcNow < end)
 		{
 			foreach (var card in Hand(game)) Tap(game, card);
 			int mark = game.Output.Length;
 			game.Send("/press PassButton", "/screen", "/press CloseButton", "/wait 2");
 			game.WaitFor("[screen] scenes", 60, mark);
 		}
-		Assert.Contains("EndOfMatchScene", game.Output);
+		Assert.Contains("context loaded: EndOfMatchScene", game.Output);
+
+		// The end of the match: each opponent's rank and the player's medal, the rewards; Next goes back to the menu.
+		int eom = game.Output.IndexOf("context loaded: EndOfMatchScene", StringComparison.Ordinal);
+		game.Send("/wait 10", "/screen");
+		Assert.True(game.WaitFor("[screen] Rank:", 60, eom), game.Output.Substring(eom));
+		string result = game.Output.Substring(eom);
+		Assert.Equal(3, Regex.Matches(result, @"\[screen\] Number: [1-4]").Count);
+		Assert.Contains("[screen] Message: Reward_Rank_1", result);
+		game.Send("/press NextButton");
+		Assert.True(game.WaitFor(MainMenu, 60, eom), game.Output.Substring(eom));
 
 		// The scoreboard after each round: the totals grow by 26 (78 when the moon is shot), and the match
 		// ends when one reaches 100.
@@ -82,5 +98,72 @@ public class MatchTests
 		Assert.True(rounds[^1].Max() >= 100, string.Join(",", rounds[^1]));
 		Assert.True(rounds.Take(rounds.Count - 1).All(t => t.Max() < 100));
 		Console.WriteLine("final scores: " + string.Join(", ", rounds[^1]));
+	}
+
+	[Fact]
+	public void AMatchLeftInTheMiddleResumesAtTheSameTrick()
+	{
+		using var game = new HostRun();
+		game.Start();
+		Assert.True(game.WaitFor(MainMenu), game.Output);
+		game.Send(PlayFreeMode);
+		Assert.True(game.WaitFor(InGame), game.Output);
+		game.Send("/wait 8");
+		Hand(game).Skip(10).ToList().ForEach(card => Tap(game, card));
+		game.Send("/press PassButton", "/wait 8");
+		for (int turn = 0; turn < 3; turn++)
+		{
+			foreach (var card in Hand(game)) Tap(game, card);
+			game.Send("/wait 8");
+		}
+		var left = Hand(game);
+		Assert.InRange(left.Count, 1, 12);
+		game.End();
+
+		game.Start();
+		Assert.True(game.WaitFor(MainMenu), game.Output);
+		game.Send("/press PlayButton");
+		Assert.True(game.WaitFor(InGame), game.Output);
+		game.Send("/wait 3");
+		Assert.Equal(left, Hand(game));
+		foreach (var card in left) Tap(game, card);
+		game.Send("/wait 8");
+		Assert.Equal(left.Count - 1, Hand(game).Count);
+		game.End();
+	}
+
+	[Fact]
+	public void TheConsolesSimulationPlaysMatchesBetweenComputerSeats()
+	{
+		using var game = new HostRun();
+		string output = game.Run("/press LogButton", "/press System", "/press AI Simulation", "/press Manifest Lv",
+			"/choose gameMode game_mode_classic", "/focus numberGame", "2",
+			"/choose AI_0_Level 1", "/choose AI_1_Level 2", "/choose AI_2_Level 3", "/choose AI_3_Level 1", "/press Execute", "/wait 120");
+		var matches = Regex.Matches(output, @"Simulation (\d)/2:(?: AI \d: (\d+) pts, rank (\d);){4}");
+		Assert.Equal(2, matches.Count);
+		foreach (Match match in matches)
+		{
+			var scores = match.Groups[2].Captures.Select(c => int.Parse(c.Value)).ToList();
+			Assert.True(scores.Max() >= 100, match.Value);
+			Assert.True(scores.Sum() % 26 == 0, match.Value);
+		}
+		Assert.Contains("AI 3 (level 1): 1st", output);
+	}
+
+	[Fact]
+	public void APaidModeTakesItsCostAndWithTooLittleTheNotEnoughCurrencyDialogOpensInstead()
+	{
+		using var game = new HostRun();
+		string paid = game.Run(PlayFreeMode.Take(PlayFreeMode.Length - 1).Concat(new[] { "/press NextMode", "/wait 1", "/press PlayButton", "/wait 5",
+			"/focus CommandLine", "inventory info simple" }).ToArray());
+		Assert.Contains(InGame, paid);
+		Assert.Contains("Gem: 90", paid);
+
+		// The pager reopens on the mode last shown.
+		string poor = game.Run("/press LogButton", "/press Feature", "/press Inventory", "/press Remove", "/choose ItemId Gem", "/focus Quantiy", "85",
+			"/press Execute", "/press LogButton", "/press PlayButton", "/wait 3", "/screen", "/focus CommandLine", "inventory info simple");
+		Assert.Contains("button: MoreOptionsButton", poor);
+		Assert.DoesNotContain(InGame, poor);
+		Assert.Contains("Gem: 5", poor);
 	}
 }
