@@ -1,5 +1,11 @@
 // Stand-in for Unity's scene, prefab and asset files (Unity engine, headless): plain JSON under the data folder,
 // deserialized as Unity does (serialized fields, references inside the file, asset references by path).
+// A scene is an array of root objects; a prefab one object: {"name", "active", "tag", "layer", "components":
+// [{"$type": component type, field: value ...}], "children": [...]}. A ScriptableObject asset is {"$type", fields}.
+// Values: numbers, strings, bools, enum names, arrays for vectors, "#hex" colours, lists, nested objects ("$type"
+// picks a subclass), {"$ref": "Root/Child", "$component": type} for an object of the same file, {"$ref": "#id"}
+// for an inline asset marked "$id", and a plain string path under data/ for an asset. A bundle is a folder of
+// such files; a bundle file is {"bundle": folder} or {"name", "assets": {name: asset}}.
 #pragma warning disable SYSLIB0050
 using System;
 using System.Collections;
