@@ -68,6 +68,8 @@ public class MatchTests
 			game.WaitFor("[screen] scenes", 60, mark);
 		}
 		Assert.Contains("context loaded: EndOfMatchScene", game.Output);
+		// The end of the game reaches the ads: the post-match interstitial.
+		Assert.Contains("[MoPub] show interstitial post_match", game.Output);
 
 		// The end of the match: each opponent's rank and the player's medal, the rewards; Next goes back to the menu.
 		int eom = game.Output.IndexOf("context loaded: EndOfMatchScene", StringComparison.Ordinal);

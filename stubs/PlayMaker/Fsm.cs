@@ -105,12 +105,26 @@ namespace HutongGames.PlayMaker
 			}
 		}
 
-		void Bind(FsmStateAction action)
+		// Variables are bound in the action's fields and in the [Serializable] objects and lists it holds
+		// (e.g. ApplicationAction's parameter list).
+		void Bind(object action, bool held = false)
 		{
-			for (var t = action.GetType(); t != typeof(FsmStateAction); t = t.BaseType)
+			for (var t = action.GetType(); t != typeof(FsmStateAction) && t != typeof(object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!typeof(NamedVariable).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract || f.IsInitOnly) continue;
+					if (!typeof(NamedVariable).IsAssignableFrom(f.FieldType))
+					{
+						var value = !held && f.FieldType.IsClass && f.FieldType != typeof(string) && !typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) ? f.GetValue(action) : null;
+						if (value is System.Collections.IList list)
+						{
+							foreach (var item in list)
+								if (item != null && item.GetType().IsDefined(typeof(SerializableAttribute), false) && !(item is NamedVariable)) Bind(item, true);
+						}
+						else if (value != null && f.FieldType.IsDefined(typeof(SerializableAttribute), false) && !(value is FsmEvent) && !(value is FsmOwnerDefault))
+							Bind(value, true);
+						continue;
+					}
+					if (f.FieldType.IsAbstract || f.IsInitOnly) continue;
 					var v = (NamedVariable)f.GetValue(action);
 					if (v == null)
 					{
@@ -120,8 +134,7 @@ namespace HutongGames.PlayMaker
 					}
 					else if (!v.IsNone && v.UseVariable)
 						f.SetValue(action, Variables.Lookup(f.FieldType, v.Name, false)
-							?? FsmVariables.GlobalVariables.Lookup(f.FieldType, v.Name, false)
-							?? Variables.Lookup(f.FieldType, v.Name, true));
+							?? FsmVariables.GlobalVariables.Lookup(f.FieldType, v.Name, true));
 				}
 		}
 

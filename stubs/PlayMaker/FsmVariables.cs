@@ -4,7 +4,8 @@ using UnityEngine;
 
 namespace HutongGames.PlayMaker
 {
-	// In an action, UseVariable with a Name binds the field to the FSM's (or the global) variable of that name;
+	// In an action, UseVariable with a Name binds the field to the FSM's variable of that name, or else to the global one
+	// (made if not yet set, like a global declared in PlayMaker's globals);
 	// UseVariable with no Name, or a field the data leaves out, is "None".
 	[Serializable]
 	public abstract class NamedVariable

@@ -37,6 +37,8 @@ namespace LanvaTia.GameKit.Match
         {
             _modes.Clear();
             _modes.AddRange(_gameData.GetGlobalData<GameModeConfig>().Modes);
+            // The opponent select screen reads the playing mode's cost when the main menu loads, before a mode is played.
+            _playingMode = _modes.FirstOrDefault();
         }
 
         public GameModeData[] GetModes()
