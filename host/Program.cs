@@ -206,6 +206,8 @@ static class Program
 			Console.WriteLine($"[screen] button: {button.gameObject.name}" + (button.image != null && button.image.sprite != null ? $" ({button.image.sprite.name})" : ""));
 		foreach (var toggle in UnityEngine.Object.FindObjectsOfType<Toggle>().Where(b => Shown(b) && b.IsInteractable()))
 			Console.WriteLine($"[screen] toggle: {toggle.gameObject.name} {(toggle.isOn ? "on" : "off")}");
+		foreach (var source in UnityEngine.Object.FindObjectsOfType<UnityEngine.AudioSource>())
+			Console.WriteLine($"[screen] audio: {(source.clip != null ? source.clip.name : "-")}{(source.isPlaying ? " playing" : "")}{(source.mute ? " muted" : "")}");
 	}
 
 	/// <summary>Active, and under no disabled canvas.</summary>

@@ -26,6 +26,30 @@ public class AdsTests
 	}
 
 	[Fact]
+	public void TheModePaidByAdStartsItsMatchOnlyFromTheRewardedAd()
+	{
+		using var game = new HostRun();
+		string output = game.Run("/press PreviousMode", "/wait 1", "/press PlayButton", "/wait 3",
+			"/press SpinButton", "/wait 8", "/press FightButton", "/wait 5");
+		int finished = output.IndexOf("[MoPub] finished play_game_ad");
+		Assert.True(finished > 0 && output.IndexOf("[MoPub] show rewarded video play_game_ad") < finished, output);
+		Assert.True(output.IndexOf("[host] context loaded: Main Game Scene") > finished, output);
+	}
+
+	[Fact]
+	public void PastTheDailyQuotaPlayShowsARewardedAdWhoseRewardOpensPlayAgain()
+	{
+		using var game = new HostRun();
+		string output = game.Run("watch ad.show", "/press PlayButton", "/wait 3", "watch ad.info", "/screen",
+			"/press PlayButton", "/wait 2", "/screen");
+		Assert.Contains("[MoPub] show rewarded video play_game_ad", output);
+		Assert.Contains("Session current 3 ", output);
+		var screens = output.Split("[screen] scenes");
+		Assert.DoesNotContain("button: SpinButton", screens[1]);
+		Assert.Contains("button: SpinButton", screens[2]);
+	}
+
+	[Fact]
 	public void TheMainMenuInterstitialShowsUntilAdsAreRemovedAndTheTrackersEventsReachTheCollector()
 	{
 		var listener = new TcpListener(IPAddress.Loopback, 0);

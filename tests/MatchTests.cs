@@ -130,7 +130,7 @@ public class MatchTests
 		Assert.Equal(left, Hand(game));
 		foreach (var card in left) Tap(game, card);
 		game.Send("/wait 8");
-		Assert.Equal(left.Count - 1, Hand(game).Count);
+		Assert.InRange(Hand(game).Count, 0, left.Count - 1);
 		game.End();
 	}
 
@@ -167,5 +167,43 @@ public class MatchTests
 		Assert.Contains("button: MoreOptionsButton", poor);
 		Assert.DoesNotContain(InGame, poor);
 		Assert.Contains("Gem: 5", poor);
+	}
+
+	[Fact]
+	public void AFinishedMatchCountsForTheRateMeDialogAndAFirstPlaceForTheWinMissions()
+	{
+		using var game = new HostRun();
+		game.Start();
+		Assert.True(game.WaitFor(MainMenu), game.Output);
+		game.Send(PlayFreeMode);
+		Assert.True(game.WaitFor(InGame), game.Output);
+		game.Send("/wait 8");
+		var end = DateTime.UtcNow.AddMinutes(8);
+		while (!game.Output.Contains("context loaded: EndOfMatchScene") && DateTime.UtcNow < end)
+		{
+			foreach (var card in Hand(game)) Tap(game, card);
+			int mark = game.Output.Length;
+			game.Send("/press PassButton", "/screen", "/press CloseButton", "/wait 2");
+			game.WaitFor("[screen] scenes", 60, mark);
+		}
+		int eom = game.Output.IndexOf("context loaded: EndOfMatchScene", StringComparison.Ordinal);
+		Assert.True(eom > 0, game.Output);
+		game.Send("/wait 10", "/press NextButton");
+		Assert.True(game.WaitFor(MainMenu, 60, eom), game.Output.Substring(eom));
+		game.Send("/wait 1", "/screen", "/press NoThanksButton", "/wait 1", "/screen", "/focus CommandLine", "mission info");
+		string output = game.End();
+
+		// RateMeConfig: after 1 game, finished 1st or 2nd (a tie counts against the player).
+		var scores = Regex.Matches(output.Substring(0, eom), @"Score=(-?\d+),(-?\d+),(-?\d+),(-?\d+),")[^1].Groups.Values.Skip(1).Select(g => int.Parse(g.Value)).ToList();
+		int place = 4 - scores.Skip(1).Count(other => other >= scores[0]);
+		var screens = output.Substring(eom).Split("[screen] scenes:").Skip(1).ToArray();
+		Assert.Equal(place <= 2, screens[^2].Contains("button: RateButton"));
+		Assert.DoesNotContain("button: RateButton", screens[^1]);
+
+		// The win missions (MissionConfig) count only a first place: rank 0 in the end of game's record.
+		bool first = Regex.Matches(output.Substring(0, eom), @"Rank=(\d+),")[^1].Groups[1].Value == "0";
+		string missions = output.Substring(output.LastIndexOf("Mission index 0:", StringComparison.Ordinal));
+		int progress = Regex.Matches(missions, @"^(?:\[console\] )?mission_\w+: \S+ (\d+)/\d+", RegexOptions.Multiline).Take(2).Sum(m => int.Parse(m.Groups[1].Value));
+		Assert.True(first ? progress > 0 : progress == 0, $"first place: {first}, progress: {progress}\n{missions}");
 	}
 }

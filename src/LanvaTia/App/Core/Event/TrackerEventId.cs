@@ -15,7 +15,7 @@ namespace LanvaTia.App.Core.Event
 		public const int END_ROUND = 1102;
 		public const int EVENT_UPSIGHT_VIEWED = 1103;
 		public const int FAIL_TO_PURCHASE = 1104;
-		public const int FINISH_GAME = 1105;
+		public const int FINISH_GAME = 1991799220;
 		public const int INIT_USER_DATA = 1106;
 		public const int NEW_SESSION = 1107;
 		public const int ON_CONNECT_IAP_FAILED = 1108;
