@@ -10,7 +10,8 @@ public class MatchTests
 	const string MainMenu = "[host] context loaded: Main Menu Scene";
 
 	/// <summary>The main menu's Play on the free mode, for a player without the opponent select screen.</summary>
-	static readonly string[] PlayFreeMode = { "/press LogButton", "/press Feature", "/press Inventory", "/press Remove",
+	// First the welcome quest's greeting is answered, as a player does before sitting down at the table.
+	static readonly string[] PlayFreeMode = { "/wait 3", "/press Next", "/wait 1", "/press YesButton", "/press LogButton", "/press Feature", "/press Inventory", "/press Remove",
 		"/choose ItemId feature_opponent_select", "/focus Quantiy", "1", "/press Execute", "/press LogButton", "/press PlayButton" };
 
 	static List<string> Hand(HostRun game)
