@@ -23,17 +23,23 @@ public class MatchTests
 		return Regex.Matches(line, @"\(([^)]+)\)").Select(m => m.Groups[1].Value).ToList();
 	}
 
+	/// <summary>Boots, plays the free mode from the main menu and waits for the deal.</summary>
+	static void SitDown(HostRun game)
+	{
+		game.Start();
+		Assert.True(game.WaitFor(MainMenu), game.Output);
+		game.Send(PlayFreeMode);
+		Assert.True(game.WaitFor(InGame), game.Output);
+		game.Send("/wait 8");
+	}
+
 	static void Tap(HostRun game, string card) => game.Send("/tap " + card, "/tap " + card, "/wait 0.4");
 
 	[Fact]
 	public void AWholeMatchIsPlayedByTappingCardsAndTheScoresAddUp()
 	{
 		using var game = new HostRun();
-		game.Start();
-		Assert.True(game.WaitFor(MainMenu), game.Output);
-		game.Send(PlayFreeMode);
-		Assert.True(game.WaitFor(InGame), game.Output);
-		game.Send("/wait 8");
+		SitDown(game);
 
 		// The pass: three cards chosen by tapping each twice, then Pass; the hand keeps 13 cards.
 		var hand = Hand(game);
@@ -107,11 +113,7 @@ public class MatchTests
 	public void AMatchLeftInTheMiddleResumesAtTheSameTrick()
 	{
 		using var game = new HostRun();
-		game.Start();
-		Assert.True(game.WaitFor(MainMenu), game.Output);
-		game.Send(PlayFreeMode);
-		Assert.True(game.WaitFor(InGame), game.Output);
-		game.Send("/wait 8");
+		SitDown(game);
 		Hand(game).Skip(10).ToList().ForEach(card => Tap(game, card));
 		game.Send("/press PassButton", "/wait 8");
 		for (int turn = 0; turn < 3; turn++)
@@ -174,11 +176,7 @@ public class MatchTests
 	public void AFinishedMatchCountsForTheRateMeDialogAndAFirstPlaceForTheWinMissions()
 	{
 		using var game = new HostRun();
-		game.Start();
-		Assert.True(game.WaitFor(MainMenu), game.Output);
-		game.Send(PlayFreeMode);
-		Assert.True(game.WaitFor(InGame), game.Output);
-		game.Send("/wait 8");
+		SitDown(game);
 		var end = DateTime.UtcNow.AddMinutes(8);
 		while (!game.Output.Contains("context loaded: EndOfMatchScene") && DateTime.UtcNow < end)
 		{
