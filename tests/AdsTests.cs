@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
+using System.Threading;
 using GameServerStandIn;
 using Xunit;
 
@@ -49,14 +50,19 @@ public class AdsTests
 		Assert.Contains("button: SpinButton", screens[2]);
 	}
 
-	[Fact]
-	public void TheMainMenuInterstitialShowsUntilAdsAreRemovedAndTheTrackersEventsReachTheCollector()
+	static string StartServer()
 	{
 		var listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
 		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
 		listener.Stop();
-		string address = GameServer.Start(HostRun.Data, port);
+		return GameServer.Start(HostRun.Data, port);
+	}
+
+	[Fact]
+	public void TheMainMenuInterstitialShowsUntilAdsAreRemovedAndTheTrackersEventsReachTheCollector()
+	{
+		string address = StartServer();
 		try
 		{
 			using var game = new HostRun();
@@ -70,6 +76,32 @@ public class AdsTests
 			string second = game.Start(address).End("/wait 5", "inventory info simple");
 			Assert.Contains(MainMenu, second);
 			Assert.DoesNotContain("[MoPub] show interstitial", second);
+		}
+		finally
+		{
+			GameServer.Stop();
+		}
+	}
+
+	[Fact]
+	public void APlayedMatchsEventsReachTheCollectorInTheBatchSentWhenTheGameGoesToTheBackground()
+	{
+		string address = StartServer();
+		try
+		{
+			using var game = new HostRun();
+			MatchTests.SitDown(game, serverAddress: address);
+			MatchTests.Hand(game).Skip(10).ToList().ForEach(card => MatchTests.Tap(game, card));
+			game.Send("/press PassButton", "/wait 8");
+			foreach (var card in MatchTests.Hand(game)) MatchTests.Tap(game, card);
+			game.Send("/wait 3", "/pause");
+			// The match's start ("ms") and the player's card ("cp") go out at the latest with the session's end.
+			var end = DateTime.UtcNow.AddSeconds(30);
+			while (!string.Join("\n", GameServer.AnalyticsBatches).Contains("\"n\":\"cp\"") && DateTime.UtcNow < end) Thread.Sleep(200);
+			string batches = string.Join("\n", GameServer.AnalyticsBatches);
+			Assert.Contains("\"n\":\"ms\"", batches);
+			Assert.Contains("\"n\":\"cp\"", batches);
+			game.End("/resume");
 		}
 		finally
 		{

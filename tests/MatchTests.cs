@@ -14,7 +14,10 @@ public class MatchTests
 	static readonly string[] PlayFreeMode = { "/wait 3", "/press Next", "/wait 1", "/press YesButton", "/press LogButton", "/press Feature", "/press Inventory", "/press Remove",
 		"/choose ItemId feature_opponent_select", "/focus Quantiy", "1", "/press Execute", "/press LogButton", "/press PlayButton" };
 
-	static List<string> Hand(HostRun game)
+	/// <summary>The same for the mode paid by a watched ad, which adds a bundle to every finished match.</summary>
+	static readonly string[] PlayAdMode = PlayFreeMode.SkipLast(1).Concat(new[] { "/press PreviousMode", "/wait 1", "/press PlayButton" }).ToArray();
+
+	internal static List<string> Hand(HostRun game)
 	{
 		int mark = game.Output.Length;
 		game.Send("print player hand index");
@@ -24,16 +27,16 @@ public class MatchTests
 	}
 
 	/// <summary>Boots, plays the free mode from the main menu and waits for the deal.</summary>
-	static void SitDown(HostRun game)
+	internal static void SitDown(HostRun game, string[] play = null, string serverAddress = null)
 	{
-		game.Start();
+		game.Start(serverAddress);
 		Assert.True(game.WaitFor(MainMenu), game.Output);
-		game.Send(PlayFreeMode);
+		game.Send(play ?? PlayFreeMode);
 		Assert.True(game.WaitFor(InGame), game.Output);
 		game.Send("/wait 8");
 	}
 
-	static void Tap(HostRun game, string card) => game.Send("/tap " + card, "/tap " + card, "/wait 0.4");
+	internal static void Tap(HostRun game, string card) => game.Send("/tap " + card, "/tap " + card, "/wait 0.4");
 
 	[Fact]
 	public void AWholeMatchIsPlayedByTappingCardsAndTheScoresAddUp()
@@ -173,10 +176,10 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void AFinishedMatchCountsForTheRateMeDialogAndAFirstPlaceForTheWinMissions()
+	public void AFinishedMatchPaysItsRewardsCountsForTheRateMeDialogAndAFirstPlaceForTheWinMissions()
 	{
 		using var game = new HostRun();
-		SitDown(game);
+		SitDown(game, PlayAdMode.Prepend("inventory info simple").ToArray());
 		var end = DateTime.UtcNow.AddMinutes(8);
 		while (!game.Output.Contains("context loaded: EndOfMatchScene") && DateTime.UtcNow < end)
 		{
@@ -187,10 +190,19 @@ public class MatchTests
 		}
 		int eom = game.Output.IndexOf("context loaded: EndOfMatchScene", StringComparison.Ordinal);
 		Assert.True(eom > 0, game.Output);
-		game.Send("/wait 10", "/press NextButton");
+		game.Send("/wait 10", "/screen", "/press NextButton");
 		Assert.True(game.WaitFor(MainMenu, 60, eom), game.Output.Substring(eom));
-		game.Send("/wait 1", "/screen", "/press NoThanksButton", "/wait 1", "/screen", "/focus CommandLine", "mission info");
+		game.Send("/wait 1", "/screen", "/press NoThanksButton", "/wait 1", "/screen", "/focus CommandLine", "mission info", "inventory info simple");
 		string output = game.End();
+
+		// The rewards shown are in the inventory: the mode's bundle (a Star) whatever the place, and the
+		// Gems of the rank reward for 1st (30) or 2nd (10).
+		int rank = int.Parse(Regex.Matches(output.Substring(0, eom), @"Rank=(\d+),")[^1].Groups[1].Value);
+		Assert.Contains("[screen] Message: Reward_Match_Played", output.Substring(eom));
+		int Count(string text, string item) => Regex.Matches(text, @"^" + item + @": (\d+)", RegexOptions.Multiline).Select(m => int.Parse(m.Groups[1].Value)).LastOrDefault();
+		int Gained(string item) => Count(output.Substring(eom), item) - Count(output.Substring(0, output.IndexOf(InGame, StringComparison.Ordinal)), item);
+		Assert.True(Gained("Star") >= 1, output.Substring(eom));
+		Assert.True(Gained("Gem") >= (rank == 0 ? 30 : rank == 1 ? 10 : 0), $"rank {rank}\n{output.Substring(eom)}");
 
 		// RateMeConfig: after 1 game, finished 1st or 2nd (a tie counts against the player).
 		var scores = Regex.Matches(output.Substring(0, eom), @"Score=(-?\d+),(-?\d+),(-?\d+),(-?\d+),")[^1].Groups.Values.Skip(1).Select(g => int.Parse(g.Value)).ToList();
@@ -200,7 +212,7 @@ public class MatchTests
 		Assert.DoesNotContain("button: RateButton", screens[^1]);
 
 		// The win missions (MissionConfig) count only a first place: rank 0 in the end of game's record.
-		bool first = Regex.Matches(output.Substring(0, eom), @"Rank=(\d+),")[^1].Groups[1].Value == "0";
+		bool first = rank == 0;
 		string missions = output.Substring(output.LastIndexOf("Mission index 0:", StringComparison.Ordinal));
 		int progress = Regex.Matches(missions, @"^(?:\[console\] )?mission_\w+: \S+ (\d+)/\d+", RegexOptions.Multiline).Take(2).Sum(m => int.Parse(m.Groups[1].Value));
 		Assert.True(first ? progress > 0 : progress == 0, $"first place: {first}, progress: {progress}\n{missions}");

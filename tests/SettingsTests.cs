@@ -59,6 +59,6 @@ public class SettingsTests
 		int inGame = output.IndexOf("[host] context loaded: Main Game Scene");
 		Assert.True(inGame > 0, output);
 		// The match's own record at its start: rule set, round, win condition, the AI's difficulty, the speed.
-		Assert.Matches(@"\[Crashlytics\] Log : [\d.]+,Classic,1,100 [^,]*,HARD,Fast,", output.Substring(inGame));
+		Assert.Matches(@"\[Crashlytics\] Log \w*: [\d.]+,Classic,1,100 [^,]*,HARD,Fast,", output.Substring(inGame));
 	}
 }

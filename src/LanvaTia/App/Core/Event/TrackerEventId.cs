@@ -2,7 +2,8 @@ namespace LanvaTia.App.Core.Event
 {
 	/// <summary>
 	/// Events heard by the trackers. The three LOAD_* ids are the boot loaders' done events
-	/// (VersionTracking waits for all three loaders).
+	/// (VersionTracking waits for all three loaders). CARD_PLAY and START_ROUND are the ids PlayerView and
+	/// RoundStartAnim send.
 	/// </summary>
 	public static class EventId
 	{
@@ -11,7 +12,7 @@ namespace LanvaTia.App.Core.Event
 		public const int LOAD_LOCALIZE_CONFIG = EventID.CORE_EVENT_ID_BOOSTRAP_LOCALIZATION_DONE;
 
 		public const int BANNER_READY_CLICK = 1100;
-		public const int CARD_PLAY = 1101;
+		public const int CARD_PLAY = -1747051674;
 		public const int END_ROUND = 1102;
 		public const int EVENT_UPSIGHT_VIEWED = 1103;
 		public const int FAIL_TO_PURCHASE = 1104;
@@ -31,7 +32,7 @@ namespace LanvaTia.App.Core.Event
 		public const int ROUND_EXTENSION = 1118;
 		public const int SHOOT_THE_MOON = 1119;
 		public const int START_GAME = 1120;
-		public const int START_ROUND = 1121;
+		public const int START_ROUND = -442728045;
 		public const int TUTORIAL_FINISH = 1122;
 		public const int TUTORIAL_HAVE_PLAYED_BEFORE = 1123;
 		public const int TUTORIAL_PAGE_SWITCH = 1124;
