@@ -14,6 +14,10 @@ public class MatchTests
 	static readonly string[] PlayFreeMode = { "/wait 3", "/press Next", "/wait 1", "/press YesButton", "/press LogButton", "/press Feature", "/press Inventory", "/press Remove",
 		"/choose ItemId feature_opponent_select", "/focus Quantiy", "1", "/press Execute", "/press LogButton", "/press PlayButton" };
 
+	/// <summary>The free mode for a player who owns the feature item too, added through the console's Add Item.</summary>
+	internal static string[] PlayFreeModeOwning(string item) => PlayFreeMode.SkipLast(2)
+		.Concat(new[] { "/press Add Item", "/choose ItemId " + item, "/focus Quantity", "1", "/press Execute" }).Concat(PlayFreeMode.TakeLast(2)).ToArray();
+
 	/// <summary>The same for the mode paid by a watched ad, which adds a bundle to every finished match.</summary>
 	static readonly string[] PlayAdMode = PlayFreeMode.SkipLast(1).Concat(new[] { "/press PreviousMode", "/wait 1", "/press PlayButton" }).ToArray();
 
@@ -34,6 +38,22 @@ public class MatchTests
 		game.Send(play ?? PlayFreeMode);
 		Assert.True(game.WaitFor(InGame), game.Output);
 		game.Send("/wait 8");
+	}
+
+	/// <summary>Plays the rest of the match: each turn the cards in hand are tapped (the game plays the first legal one),
+	/// the pass made and the scoreboard closed. Returns where the end-of-match scene's load stands in the output, -1
+	/// when it is not reached within 8 minutes.</summary>
+	internal static int PlayToTheEnd(HostRun game)
+	{
+		var end = DateTime.UtcNow.AddMinutes(8);
+		while (!game.Output.Contains("context loaded: EndOfMatchScene") && DateTime.UtcNow < end)
+		{
+			foreach (var card in Hand(game)) Tap(game, card);
+			int mark = game.Output.Length;
+			game.Send("/press PassButton", "/screen", "/press CloseButton", "/wait 2");
+			game.WaitFor("[screen] scenes", 60, mark);
+		}
+		return game.Output.IndexOf("context loaded: EndOfMatchScene", StringComparison.Ordinal);
 	}
 
 	internal static void Tap(HostRun game, string card) => game.Send("/tap " + card, "/tap " + card, "/wait 0.4");
@@ -68,21 +88,12 @@ public class MatchTests
 			Assert.DoesNotContain(legal, Hand(game));
 		}
 
-		// The rest of the match: each turn the cards in hand are tapped; the game plays the first legal one.
-		var end = DateTime.UtcNow.AddMinutes(8);
-		while (!game.Output.Contains("context loaded: EndOfMatchScene") && DateTime.UtcNow < end)
-		{
-			foreach (var card in Hand(game)) Tap(game, card);
-			int mark = game.Output.Length;
-			game.Send("/press PassButton", "/screen", "/press CloseButton", "/wait 2");
-			game.WaitFor("[screen] scenes", 60, mark);
-		}
+		int eom = PlayToTheEnd(game);
 		Assert.Contains("context loaded: EndOfMatchScene", game.Output);
 		// The end of the game reaches the ads: the post-match interstitial.
 		Assert.Contains("[MoPub] show interstitial post_match", game.Output);
 
 		// The end of the match: each opponent's rank and the player's medal, the rewards; Next goes back to the menu.
-		int eom = game.Output.IndexOf("context loaded: EndOfMatchScene", StringComparison.Ordinal);
 		game.Send("/wait 10", "/screen");
 		Assert.True(game.WaitFor("[screen] Rank:", 60, eom), game.Output.Substring(eom));
 		string result = game.Output.Substring(eom);
@@ -180,15 +191,7 @@ public class MatchTests
 	{
 		using var game = new HostRun();
 		SitDown(game, PlayAdMode.Prepend("inventory info simple").ToArray());
-		var end = DateTime.UtcNow.AddMinutes(8);
-		while (!game.Output.Contains("context loaded: EndOfMatchScene") && DateTime.UtcNow < end)
-		{
-			foreach (var card in Hand(game)) Tap(game, card);
-			int mark = game.Output.Length;
-			game.Send("/press PassButton", "/screen", "/press CloseButton", "/wait 2");
-			game.WaitFor("[screen] scenes", 60, mark);
-		}
-		int eom = game.Output.IndexOf("context loaded: EndOfMatchScene", StringComparison.Ordinal);
+		int eom = PlayToTheEnd(game);
 		Assert.True(eom > 0, game.Output);
 		game.Send("/wait 10", "/screen", "/press NextButton");
 		Assert.True(game.WaitFor(MainMenu, 60, eom), game.Output.Substring(eom));

@@ -55,15 +55,7 @@ public class MissionTests
 		game.Start();
 		Assert.True(game.WaitFor("[host] context loaded: Main Menu Scene"), game.Output);
 		game.Send("mission info", "/press PlayButton");
-		var end = DateTime.UtcNow.AddMinutes(8);
-		while (!game.Output.Contains("context loaded: EndOfMatchScene") && DateTime.UtcNow < end)
-		{
-			foreach (var card in MatchTests.Hand(game)) MatchTests.Tap(game, card);
-			int mark = game.Output.Length;
-			game.Send("/press PassButton", "/screen", "/press CloseButton", "/wait 2");
-			game.WaitFor("[screen] scenes", 60, mark);
-		}
-		int eom = game.Output.IndexOf("context loaded: EndOfMatchScene", StringComparison.Ordinal);
+		int eom = MatchTests.PlayToTheEnd(game);
 		Assert.True(eom > 0, game.Output);
 		string output = game.End("/wait 10", "/press NextButton", "/wait 3", "/focus CommandLine", "mission info");
 		Assert.Equal("0", Regex.Matches(output.Substring(0, eom), @"Rank=(\d+),")[^1].Groups[1].Value);

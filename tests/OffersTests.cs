@@ -6,17 +6,12 @@ using Xunit;
 /// <summary>The match's paid offers from the program's start.</summary>
 public class OffersTests
 {
-	/// <summary>MatchTests' free mode, with the feature item bought through the console's Add Item before Play.</summary>
-	static string[] PlayFreeModeOwning(string item) => new[] { "/wait 3", "/press Next", "/wait 1", "/press YesButton", "/press LogButton", "/press Feature",
-		"/press Inventory", "/press Remove", "/choose ItemId feature_opponent_select", "/focus Quantiy", "1", "/press Execute",
-		"/press Add Item", "/choose ItemId " + item, "/focus Quantity", "1", "/press Execute", "/press LogButton", "/focus CommandLine", "inventory info simple" };
-
 	/// <summary>Plays the free mode owning the reshuffle, reads the hand at 2 s (the offer shows about 3 s into the round
 	/// and runs out after ReshuffleData.Time, 5 s), answers with the button, then reads the hand and the Gems again.</summary>
 	static (string before, string after, int[] gems) Reshuffle(string button)
 	{
 		using var game = new HostRun();
-		MatchTests.SitDown(game, PlayFreeModeOwning("feature_reshuffle").Concat(new[] { "/press PlayButton", "/wait 2", "print player hand index",
+		MatchTests.SitDown(game, MatchTests.PlayFreeModeOwning("feature_reshuffle").Prepend("inventory info simple").Concat(new[] { "/wait 2", "print player hand index",
 			"/press " + button, "/wait 3", "print player hand index", "inventory info simple" }).ToArray());
 		string output = game.End();
 		int answered = output.IndexOf("\"reshuffled\":", StringComparison.Ordinal);

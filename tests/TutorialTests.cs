@@ -4,16 +4,11 @@ using Xunit;
 
 public class TutorialTests
 {
-	/// <summary>The free mode without the opponent select screen, for a player who owns feature_first_time_play_game.</summary>
-	static readonly string[] PlayFirstMatch = { "/wait 3", "/press Next", "/wait 1", "/press YesButton", "/press LogButton", "/press Feature", "/press Inventory", "/press Remove",
-		"/choose ItemId feature_opponent_select", "/focus Quantiy", "1", "/press Execute",
-		"/press Add Item", "/choose ItemId feature_first_time_play_game", "/focus Quantity", "1", "/press Execute", "/press LogButton", "/press PlayButton" };
-
 	[Fact]
 	public void TheFirstMatchOffersTheTutorialWhosePagesAreTurnedToTheEndThenTheRoundGoesOnToThePass()
 	{
 		using var game = new HostRun();
-		MatchTests.SitDown(game, PlayFirstMatch);
+		MatchTests.SitDown(game, MatchTests.PlayFreeModeOwning("feature_first_time_play_game"));
 
 		// The round-start offer; its answer that opens the tutorial (tracked as YES) is the one RoundStartAction
 		// passes first, which the confirm dialog takes as its no button.

@@ -70,6 +70,23 @@ namespace UnityEngine
 			return art;
 		}
 
+		// A JSON array as an array or list (type t) of element type e, each item read by read.
+		internal static object Collection(JsonElement v, Type t, Type e, Func<JsonElement, object> read)
+		{
+			var items = new List<object>();
+			if (v.ValueKind == JsonValueKind.Array)
+				foreach (var item in v.EnumerateArray()) items.Add(read(item));
+			if (t.IsArray)
+			{
+				var array = Array.CreateInstance(e, items.Count);
+				for (int i = 0; i < items.Count; i++) array.SetValue(items[i], i);
+				return array;
+			}
+			var list = (IList)Activator.CreateInstance(t);
+			foreach (var item in items) list.Add(item);
+			return list;
+		}
+
 		internal static Object Pick(Object asset, Type wanted)
 		{
 			if (wanted == null || wanted.IsInstanceOfType(asset)) return asset;
@@ -332,18 +349,7 @@ namespace UnityEngine
 			}
 			if (e != null)
 			{
-				var items = new List<object>();
-				if (v.ValueKind == JsonValueKind.Array)
-					foreach (var item in v.EnumerateArray()) items.Add(Convert(item, e, null));
-				if (t.IsArray)
-				{
-					var array = Array.CreateInstance(e, items.Count);
-					for (int i = 0; i < items.Count; i++) array.SetValue(items[i], i);
-					return array;
-				}
-				var list = (IList)Activator.CreateInstance(t);
-				foreach (var item in items) list.Add(item);
-				return list;
+				return AssetFiles.Collection(v, t, e, item => Convert(item, e, null));
 			}
 			if (t.IsGenericType && (Serializer.IsDictionary(t) || t.GetGenericTypeDefinition() == typeof(IDictionary<,>)))
 			{

@@ -129,18 +129,7 @@ namespace UnityEngine
 			var e = ElementType(t);
 			if (e != null)
 			{
-				var items = new List<object>();
-				if (v.ValueKind == JsonValueKind.Array)
-					foreach (var item in v.EnumerateArray()) items.Add(ReadValue(item, e, null, depth + 1));
-				if (t.IsArray)
-				{
-					var array = Array.CreateInstance(e, items.Count);
-					for (int i = 0; i < items.Count; i++) array.SetValue(items[i], i);
-					return array;
-				}
-				var list = (IList)Activator.CreateInstance(t);
-				foreach (var item in items) list.Add(item);
-				return list;
+				return AssetFiles.Collection(v, t, e, item => ReadValue(item, e, null, depth + 1));
 			}
 			if (typeof(Object).IsAssignableFrom(t)) return existing;
 			if (t == typeof(string)) return v.ValueKind == JsonValueKind.String ? v.GetString() : existing;
