@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
 using GameServerStandIn;
@@ -50,19 +48,10 @@ public class AdsTests
 		Assert.Contains("button: SpinButton", screens[2]);
 	}
 
-	static string StartServer()
-	{
-		var listener = new TcpListener(IPAddress.Loopback, 0);
-		listener.Start();
-		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop();
-		return GameServer.Start(HostRun.Data, port);
-	}
-
 	[Fact]
 	public void TheMainMenuInterstitialShowsUntilAdsAreRemovedAndTheTrackersEventsReachTheCollector()
 	{
-		string address = StartServer();
+		string address = GameServer.Start(HostRun.Data, HostRun.FreePort());
 		try
 		{
 			using var game = new HostRun();
@@ -86,7 +75,7 @@ public class AdsTests
 	[Fact]
 	public void APlayedMatchsEventsReachTheCollectorInTheBatchSentWhenTheGameGoesToTheBackground()
 	{
-		string address = StartServer();
+		string address = GameServer.Start(HostRun.Data, HostRun.FreePort());
 		try
 		{
 			using var game = new HostRun();

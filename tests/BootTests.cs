@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using GameServerStandIn;
 using Xunit;
 
@@ -24,7 +22,7 @@ public class BootTests
 	public void WithTheServerDownBootUsesTheCachedManifestAndWithoutOneRetriesAfterTheErrorDialog()
 	{
 		using var game = new HostRun();
-		int port = FreePort();
+		int port = HostRun.FreePort();
 		string address = "http://127.0.0.1:" + port;
 
 		game.Start(address);
@@ -49,14 +47,5 @@ public class BootTests
 
 		string offline = game.Start(address).End();
 		Assert.Contains(MainMenu, offline);
-	}
-
-	static int FreePort()
-	{
-		var listener = new TcpListener(IPAddress.Loopback, 0);
-		listener.Start();
-		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop();
-		return port;
 	}
 }

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using GameServerStandIn;
 using Xunit;
@@ -15,7 +13,7 @@ public class ContentTests
 	[Fact]
 	public void AFailedDownloadIsRetriedAndANewerBundleAndLanguageAreTakenAtTheNextStartThroughTheRebootPrompt()
 	{
-		string served = CopyData(), address = Serve(served);
+		string served = CopyData(), address = GameServer.Start(served, HostRun.FreePort());
 		string quests = Path.Combine(served, "AssetBundles/Android/quests");
 		try
 		{
@@ -29,7 +27,7 @@ public class ContentTests
 			Assert.True(game.WaitFor(MainMenu), game.Output);
 			game.End();
 
-			string quest = File.ReadAllText(Path.Combine(HostRun.Data, "bundles/quests/Quest_Welcome.json")).Replace("Welcome to the table!", "Welcome to the new table!");
+			string quest = File.ReadAllText(Path.Combine(HostRun.Data, "bundles/quests/Quest_Welcome.json")).Replace("FTUE_Dialog_Step_1", "FTUE_Dialog_Step_5");
 			File.WriteAllText(quests, "{\"name\":\"quests\",\"assets\":{\"Quest_Welcome\":\n" + quest + "\n}}");
 			string manifest = Path.Combine(served, "AssetBundles/Android/bundle_manifest");
 			File.WriteAllText(manifest, Regex.Replace(File.ReadAllText(manifest), "(\"quests\": *\")[0-9a-f]+", "${1}0123456789abcdef0123456789abcdef"));
@@ -44,7 +42,7 @@ public class ContentTests
 			Assert.True(game.WaitFor("\"new_context\":\"Main Menu Scene\"", 60, reboot), game.Output);
 			game.End();
 
-			Assert.Contains("Welcome to the new table!", File.ReadAllText(Path.Combine(game.Saves, "Downloaded Content/quests")));
+			Assert.Contains("FTUE_Dialog_Step_5", File.ReadAllText(Path.Combine(game.Saves, "Downloaded Content/quests")));
 			string next = game.Start(address).End("/wait 5", "/screen");
 			Assert.Contains(MainMenu, next);
 			Assert.DoesNotContain("Message: New content: restart", next);
@@ -59,7 +57,7 @@ public class ContentTests
 	[Fact]
 	public void StoppingAndStartingTheServerIsReportedAsOfflineAndOnline()
 	{
-		string address = Serve(HostRun.Data);
+		string address = GameServer.Start(HostRun.Data, HostRun.FreePort());
 		try
 		{
 			using var game = new HostRun();
@@ -80,7 +78,7 @@ public class ContentTests
 	[Fact]
 	public void AResumeAfterTheExpiryTimeRefreshesTheManifestAndBundlesSilently()
 	{
-		string served = CopyData(), address = Serve(served);
+		string served = CopyData(), address = GameServer.Start(served, HostRun.FreePort());
 		Replace(Path.Combine(served, "manifest.json"), "\"expireDataTime\": 15", "\"expireDataTime\": 0");
 		try
 		{
@@ -113,15 +111,6 @@ public class ContentTests
 		string content = File.ReadAllText(file);
 		Assert.Contains(text, content);
 		File.WriteAllText(file, content.Replace(text, by));
-	}
-
-	static string Serve(string data)
-	{
-		var listener = new TcpListener(IPAddress.Loopback, 0);
-		listener.Start();
-		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop();
-		return GameServer.Start(data, port);
 	}
 
 	static string CopyData()

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
@@ -83,6 +85,16 @@ public sealed class HostRun : IDisposable
 	{
 		if (m_Process != null && !m_Process.HasExited) m_Process.Kill(true);
 		try { Directory.Delete(Saves, true); } catch (IOException) { }
+	}
+
+	/// <summary>A loopback port that nothing listens on now.</summary>
+	public static int FreePort()
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		return port;
 	}
 
 	static string FindRoot()

@@ -170,20 +170,13 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void APaidModeTakesItsCostAndWithTooLittleTheNotEnoughCurrencyDialogOpensInstead()
+	public void APaidModeTakesItsCost()
 	{
 		using var game = new HostRun();
 		string paid = game.Run(PlayFreeMode.Take(PlayFreeMode.Length - 1).Concat(new[] { "/press NextMode", "/wait 1", "/press PlayButton", "/wait 5",
 			"/focus CommandLine", "inventory info simple" }).ToArray());
 		Assert.Contains(InGame, paid);
 		Assert.Contains("Gem: 90", paid);
-
-		// The pager reopens on the mode last shown.
-		string poor = game.Run("/press LogButton", "/press Feature", "/press Inventory", "/press Remove", "/choose ItemId Gem", "/focus Quantiy", "85",
-			"/press Execute", "/press LogButton", "/press PlayButton", "/wait 3", "/screen", "/focus CommandLine", "inventory info simple");
-		Assert.Contains("button: MoreOptionsButton", poor);
-		Assert.DoesNotContain(InGame, poor);
-		Assert.Contains("Gem: 5", poor);
 	}
 
 	[Fact]

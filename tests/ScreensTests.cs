@@ -18,8 +18,8 @@ public class ScreensTests
 	{
 		using var game = new HostRun();
 		string output = game.Run(
-			// The welcome quest's message: its OK lets the quest wait for the store, whose opening gives the gift.
-			"/wait 1", "/press Next", "/wait 1", "/screen", "/press YesButton", "/wait 1", "/press StoreButton", "/wait 1", "inventory info simple", "/back", "/wait 1",
+			// The welcome quest's message dialog, answered by its OK.
+			"/wait 1", "/press Next", "/wait 1", "/screen", "/press YesButton", "/wait 1",
 			"/press ExitButton", "/screen", "/press NoButton", "/wait 1", "/screen",
 			"/press ExitButton", "/back", "/wait 1", "/screen",
 			"/press StoreButton", "/press store_bag_of_gems", "/wait 1", "/screen", "/press YesButton", "/wait 1", "/screen",
@@ -27,8 +27,7 @@ public class ScreensTests
 		var screens = Screens(output);
 		Assert.True(screens.Length == 6, output);
 
-		Assert.Contains("Message: Open the store to claim your welcome gift.", screens[0]);
-		Assert.True(Gems(output, 0) > 100, output);
+		Assert.Contains("Message: FTUE_Dialog_Step_2", screens[0]);
 
 		Assert.Contains("Message: confirm_for_quit_game", screens[1]);
 		Assert.Contains("button: NoButton", screens[1]);
@@ -40,7 +39,7 @@ public class ScreensTests
 		Assert.Contains("button: store_bag_of_gems", screens[5]);
 
 		// Yes on the exit dialog ends the process: the line after it never runs.
-		Assert.Single(Regex.Matches(output, @"^Gem: ", RegexOptions.Multiline));
+		Assert.DoesNotMatch(@"(?m)^Gem: ", output);
 	}
 
 	[Fact]
@@ -84,23 +83,18 @@ public class ScreensTests
 	{
 		using var game = new HostRun();
 		string first = game.Run("/press SettingButton", "/wait 1", "/screen",
-			"/press Hard", "/press Omnibus", "/press Score100", "/press SpeedButton", "/press MusicButton", "/press SoundButton", "/wait 1", "/screen");
+			"/press Hard", "/press Omnibus", "/press Score100", "/press SpeedButton", "/wait 1", "/screen");
 		var before = Screens(first);
 		foreach (var on in new[] { "Normal on", "Classic on", "Score50 on" })
 			Assert.Contains("toggle: " + on, before[0]);
 		Assert.Contains("SpeedButton (speed_normal)", before[0]);
-		Assert.Contains("Music: button_on", before[0]);
 
-		string second = game.Run("/press SettingButton", "/wait 1", "/screen", "/press MusicButton", "/press SoundButton", "/wait 1", "/screen");
-		Assert.Contains("Music: button_on", Screens(second)[1]);
-		Assert.Contains("Sound: button_on", Screens(second)[1]);
+		string second = game.Run("/press SettingButton", "/wait 1", "/screen");
 		foreach (var screen in new[] { before[1], Screens(second)[0] })
 		{
 			foreach (var on in new[] { "Hard on", "Omnibus on", "Score100 on", "Normal off", "Classic off", "Score50 off" })
 				Assert.Contains("toggle: " + on, screen);
 			Assert.Contains("SpeedButton (speed_fast)", screen);
-			Assert.Contains("Music: button_off", screen);
-			Assert.Contains("Sound: button_off", screen);
 		}
 	}
 

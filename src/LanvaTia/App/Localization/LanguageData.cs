@@ -36,8 +36,8 @@ namespace LanvaTia.App.Localization
 		}
 
 		/// <summary>
-		/// The string hash the IDs were made with (h * 31 + c over the characters), the same on
-		/// every runtime.
+		/// The ID of a key, alone or as "group/key": a string hash (h * 31 + c over the characters) that
+		/// is the same on every runtime, used to look texts up in the language pack.
 		/// </summary>
 		public static int ConvertToTranslationID(string key)
 		{
