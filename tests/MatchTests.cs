@@ -99,8 +99,23 @@ public class MatchTests
 		string result = game.Output.Substring(eom);
 		Assert.Equal(3, Regex.Matches(result, @"\[screen\] Number: [1-4]").Count);
 		Assert.Contains("[screen] Message: Reward_Rank_1", result);
+
+		// The results scoreboard comes from its bundle: the scoreboard button shows each player's final total,
+		// the player's beside "YOU".
+		int mark = game.Output.Length;
+		game.Send("/press ScoreboardButton", "/wait 2", "/screen", "/press CloseButton");
+		Assert.True(game.WaitFor("[screen] button: CloseButton", 60, mark), game.Output.Substring(mark));
+		string results = game.Output.Substring(mark);
+		var scores = Regex.Matches(game.Output, @"Score=(-?\d+),(-?\d+),(-?\d+),(-?\d+),")[^1].Groups.Values.Skip(1).Select(g => int.Parse(g.Value)).ToList();
+		var shown = Regex.Matches(results, @"\[screen\] Total: (-?\d+)").Select(m => int.Parse(m.Groups[1].Value));
+		Assert.Equal(scores.OrderBy(s => s), shown.OrderBy(s => s));
+		Assert.Equal(scores[0], int.Parse(Regex.Match(results, @"\[screen\] Name: YOU\s+\[screen\] Total: (-?\d+)").Groups[1].Value));
 		game.Send("/press NextButton");
 		Assert.True(game.WaitFor(MainMenu, 60, eom), game.Output.Substring(eom));
+		// So does the background: from the match's end back to the menu, nothing fails.
+		string finish = game.Output.Substring(game.Output.IndexOf("[MoPub] show interstitial post_match", StringComparison.Ordinal));
+		Assert.DoesNotContain("Error: ", finish);
+		Assert.DoesNotContain("Exception: ", finish);
 
 		// The scoreboard after each round: the totals grow by 26 (78 when the moon is shot), and the match
 		// ends when one reaches 100.
