@@ -11,8 +11,8 @@ using LanvaTia.TrickBasedCardGame.Operations;
 using Zenject;
 
 /// <summary>
-/// Listens for round start, completed tricks and the local player's turns. It passes chosen lines
-/// to the listeners of the speaking character.
+/// Listens for round start, completed tricks and rounds, and the local player's turns. It passes
+/// chosen lines to the listeners of the speaking character.
 /// </summary>
 public class TableTalkSystem : MonoBehaviour, IGameEventHandler
 {
@@ -57,6 +57,7 @@ public class TableTalkSystem : MonoBehaviour, IGameEventHandler
     {
         _cardGame = cardGame;
         _cardGame.TrickCompleteState.onComplete += TrickComplete;
+        _cardGame.RoundCompleteState.onComplete += RoundComplete;
         _cardGame.Players[0].onInputRequired += InputRequired;
         _cardGame.Players[0].onCardPlayed += PlayerCard;
     }
