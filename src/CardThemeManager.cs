@@ -15,6 +15,7 @@ using System.Linq;
 using LanvaTia.GameKit.InventoryManagement;
 using LanvaTia.App.Core;
 using LanvaTia.Console;
+using Jalnodor.Libraries.DarkMatter.Nucleus.Hive;
 
 /// <summary>
 /// Owns the active CardThemeAsset, resolves themes from virtual goods of type "CardTheme", and
@@ -29,6 +30,7 @@ public class CardThemeManager : AbstractGameSystem
     [Inject] GameEventManager _gameEvent;
     [Inject] GameData _gameData;
     [Inject] PlayerStorage _playerStorage;
+    [Inject] HiveManager _hiveManager;
 
     public CardThemeAsset themeDefault;
     public CardThemeAsset themeAsset;
@@ -92,11 +94,13 @@ public class CardThemeManager : AbstractGameSystem
     }
 
     /// <summary>
-    /// Gives listeners a usable theme before LoadTheme runs.
+    /// Gives listeners a usable theme before LoadTheme runs, once the boot has loaded the theme
+    /// bundle.
     /// </summary>
     void Start()
     {
         themeAsset = themeDefault;
+        _hiveManager.onInitializationComplete += LoadTheme;
     }
 
     public void LoadTheme()

@@ -175,15 +175,17 @@ public class ScreensTests
 	public void AnUnlockedCardThemeIsMadeActiveInTheSettingsAndStaysActive()
 	{
 		using var game = new HostRun();
-		// The collection's reward unlocks the royal theme.
+		// A new profile's cards take the first unlocked theme; the collection's reward unlocks the royal theme.
 		string first = game.Run("/press SettingButton", "/wait 1", "/screen", "/back", "/wait 1", "collection complete all", "/wait 10",
-			"/press SettingButton", "/wait 1", "/press ChangeThemeButton", "/press ChangeThemeButton", "/wait 1", "/screen");
+			"/press SettingButton", "/wait 1", "/press ChangeThemeButton", "/wait 1", "/screen");
 		var screens = Screens(first);
+		Assert.Contains("toggle: card_theme_classic on", screens[0]);
 		Assert.DoesNotContain("toggle: card_theme_royal", screens[0]);
 		Assert.Contains("toggle: card_theme_royal on", screens[1]);
 		Assert.Contains("toggle: card_theme_classic off", screens[1]);
 
-		string second = game.Run("/press SettingButton", "/wait 1", "/screen");
+		string second = game.Run("print card theme", "/press SettingButton", "/wait 1", "/screen");
+		Assert.Contains("ThemeID :card_theme_royal | UnLocked: True | Active: True", second);
 		Assert.Contains("toggle: card_theme_royal on", Screens(second)[0]);
 	}
 }

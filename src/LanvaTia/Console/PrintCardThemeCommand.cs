@@ -28,7 +28,7 @@ namespace LanvaTia.Console
 		
 		public override void Execute(string[] args)
 		{
-			
+			DebugConsole.LogNote(_cardThemeManager.Info);
 		}
 	}
 }
