@@ -14,6 +14,8 @@ public class BootTests
 		string first = game.Run("sub menu gems25", "inventory info simple");
 		Assert.Contains(MainMenu, first);
 		Assert.Contains("Gem: 125", first);
+		// The served manifest's gameService node is taken (no MANIFEST_INVALID, logged as "--- here").
+		Assert.DoesNotContain("--- here", first);
 
 		string second = game.Run("inventory info simple");
 		Assert.Contains(MainMenu, second);
