@@ -208,6 +208,10 @@ static class Program
 			Console.WriteLine($"[screen] toggle: {toggle.gameObject.name} {(toggle.isOn ? "on" : "off")}");
 		foreach (var source in UnityEngine.Object.FindObjectsOfType<UnityEngine.AudioSource>())
 			Console.WriteLine($"[screen] audio: {(source.clip != null ? source.clip.name : "-")}{(source.isPlaying ? " playing" : "")}{(source.mute ? " muted" : "")}");
+		foreach (var particles in UnityEngine.Object.FindObjectsOfType<ParticleSystem>())
+			Console.WriteLine($"[screen] particles: {particles.gameObject.name}");
+		foreach (var skeleton in UnityEngine.Object.FindObjectsOfType<Spine.Unity.SkeletonAnimation>().Where(s => Shown(s) && s.state.GetCurrent(0) != null))
+			Console.WriteLine($"[screen] animation: {skeleton.gameObject.name} {skeleton.state.GetCurrent(0).Animation.Name}");
 	}
 
 	/// <summary>Active, and under no disabled canvas.</summary>

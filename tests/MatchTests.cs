@@ -167,6 +167,18 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void ALowerDetailLevelSwitchesTheTablesParticlesAndAnimationsOffAndTheDefaultBackOn()
+	{
+		using var game = new HostRun();
+		SitDown(game);
+		var screens = game.End("lod low", "/screen", "lod defaul", "/screen").Split("[screen] scenes").Skip(1).ToArray();
+		Assert.DoesNotContain("[screen] particles: Particle", screens[0]);
+		Assert.DoesNotContain("[screen] animation: Spine", screens[0]);
+		foreach (var shown in new[] { "particles: ParticleMedium", "particles: ParticleLow", "animation: SpineMedium", "animation: SpineLow" })
+			Assert.Contains("[screen] " + shown, screens[1]);
+	}
+
+	[Fact]
 	public void TheConsolesSimulationPlaysMatchesBetweenComputerSeats()
 	{
 		using var game = new HostRun();

@@ -16,7 +16,7 @@ public class OpponentSelectTests
 			"/press FightButton", "/wait 5", "/press LogButton", "/focus CommandLine", "inventory info simple");
 		// The first spin is free and fills the three slots; two locks make the respin cost 15 Gems.
 		string screen = output.Substring(output.IndexOf("[screen] scenes"));
-		Assert.Equal(3, Regex.Matches(screen.Substring(0, screen.IndexOf("[screen] scenes", 1)), @"\[screen\] Text: (Krodor|Bearcules|Cleo|Orin)\n").Count);
+		Assert.Equal(3, Regex.Matches(screen.Substring(0, screen.IndexOf("[screen] scenes", 1)), @"\[screen\] Text: (Krodor|Bearcules|Cleo|Morgan)\n").Count);
 		Assert.Contains("[screen] Cost: 15", output);
 		Assert.Contains("Gem: 85", output);
 		Assert.Contains("button: MoreOptionsButton", output);
