@@ -1,4 +1,5 @@
 using LanvaTia.Console;
+using Zenject;
 
 [Category("System")]
 [Alias("Help")]
@@ -9,7 +10,9 @@ public class HelpCommand : DebugConsoleCommand
     /// </summary>
     public string CommandName;
 
-    public override void Execute(string[] args) { DebugConsole.CommandHelp(CommandName); }
+    [Inject] DiContainer _container;
+
+    public override void Execute(string[] args) { DebugConsole.CommandHelp(CommandName, _container); }
 
     public override string HelpInfo()
     {

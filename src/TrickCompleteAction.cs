@@ -27,6 +27,11 @@ public class TrickCompleteAction : BaseGameAction
         // Assigned after TrickWon, so TrickWon must not complete synchronously or FinishState is
         // missed.
         playCardAnim.onTrickComplete = FinishState;
+        // The console's shoot-the-moon cheat: while set, the seat it names shoots the moon on each trick.
+        if (UnityEngine.PlayerPrefs.GetInt("STMCheat") == 1)
+        {
+            Game.GetPlayerAtIndex(UnityEngine.PlayerPrefs.GetInt("STMCheatIndex")).TriggerShootTheMoon();
+        }
     }
 
     public void OnShootTheMoon(TrickPlayer player)

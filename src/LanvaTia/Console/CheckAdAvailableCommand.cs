@@ -10,7 +10,7 @@ namespace LanvaTia.Console
 
 		public override void Execute(string[] args)
 		{
-
+			DebugConsole.LogNote(string.Format("Interstitial ad ready: {0}\nRewarded ad ready: {1}", _adManager.AdReady, _adManager.IsRewardedAdsReady()));
 		}
 
 		public override string HelpInfo()

@@ -42,6 +42,17 @@ namespace LanvaTia.Console
 
 		public override void Execute(string[] args)
 		{
+			var output = string.Empty;
+			foreach (var item in _collectionManager.Inventory.GetActiveCollections)
+			{
+				output += string.Format("{0}: {1} {2:P0}", item.CollectionId, item.Type, item.Progress);
+				foreach (var slot in item.Slots)
+				{
+					output += string.Format(" {0} {1}/{2}", slot.Id, slot.Current, slot.Quantity);
+				}
+				output += "\n";
+			}
+			DebugConsole.LogNote(output);
 		}
 	}
 
@@ -56,6 +67,7 @@ namespace LanvaTia.Console
 
 		public override void Execute(string[] args)
 		{
+			DebugConsole.LogNote(_collectionManager.Database.ToString());
 		}
 	}
 

@@ -413,7 +413,7 @@ namespace LanvaTia.Console
             }
         }
 
-        public static void CommandHelp( string commandName = "" )
+        public static void CommandHelp( string commandName, Zenject.DiContainer m_DIContainer )
         {
             FindAllCommands();
 
@@ -440,8 +440,9 @@ namespace LanvaTia.Console
                 DebugConsoleCommand commandInstance = null;
                 try
                 {
-                    // Help needs no injection, so the instance is created without the container.
+                    // Injected as for running it, since a help text may read the command's injected members.
                     commandInstance = global::System.Activator.CreateInstance(commandType) as DebugConsoleCommand;
+                    m_DIContainer.Inject(commandInstance);
                 }
                 catch (global::System.Exception)
                 {

@@ -614,7 +614,7 @@ namespace LanvaTia.Console
                     }
                 case (CMD_HELP):
                     {
-                        DebugConsole.CommandHelp(options);
+                        DebugConsole.CommandHelp(options, m_DIContainer);
                         break;
                     }
                 default:

@@ -9,11 +9,9 @@ namespace LanvaTia.Console
 		{
 		}
 
-		/// <summary>
-		/// Takes no action; arguments are ignored.
-		/// </summary>
 		public override void Execute(string[] args)
 		{
+			DebugConsole.LogNote(string.Join(" ", args));
 		}
 
 		public override string HelpInfo()

@@ -1,4 +1,6 @@
 using UnityEngine;
+using HutongGames.PlayMaker;
+using LanvaTia.TrickBasedCardGame;
 
 namespace LanvaTia.Console
 {
@@ -34,6 +36,34 @@ namespace LanvaTia.Console
         public const string CHEAT_GAME_RESULT_PLAYER_4_SCORE = "Player4Score";
 
         #endregion
+
+        /// <summary>
+        /// When the running match's trick in play completes, its round ends with these round scores, seat 0
+        /// first, through the round-complete step; the end-of-game check then starts the next round or ends the match.
+        /// </summary>
+        public static void EndRound(params int[] scores)
+        {
+            var game = (CardGameManager)FsmVariables.GlobalVariables.GetFsmObject("GameMgr").Value;
+            CardGameState.StateCompleteDelegate endRound = null;
+            endRound = () =>
+            {
+                game.TrickCompleteState.onComplete -= endRound;
+                for (int i = 0; i < scores.Length; i++)
+                {
+                    game.GetPlayerAtIndex(i).Team.SetScore(scores[i]);
+                }
+                game.ForceNextState(game.RoundCompleteState);
+            };
+            game.TrickCompleteState.onComplete += endRound;
+        }
+
+        /// <summary>
+        /// The score that ends the running match.
+        /// </summary>
+        public static int EndScore
+        {
+            get { return ((CardGameManager)FsmVariables.GlobalVariables.GetFsmObject("GameMgr").Value).EndOfGame.value; }
+        }
     }
 
 }

@@ -5,7 +5,9 @@ using HutongGames.PlayMaker.Actions;
 namespace LanvaTia.Console
 {
 	/// <summary>
-	/// The game result commands below only register console entries; none of them acts yet.
+	/// The game result commands end the running match's round at its trick in play, with the round scores they name
+	/// (the lowest wins): a won round gives the player 0 and each other seat 26, as a moon shot does, a lost round the
+	/// reverse, a tie 0 each; a won or lost game gives the losing seats the score that ends the match.
 	/// </summary>
 	[Category("In game", "Game result")]
 	[Alias("WinGame")]
@@ -15,12 +17,10 @@ namespace LanvaTia.Console
 		{
 		}
 
-		/// <summary>
-		/// Execute is empty; running this command changes nothing.
-		/// </summary>
 		public override void Execute(string[] args)
 		{
-			
+			int end = GameResultCommand.EndScore;
+			GameResultCommand.EndRound(0, end, end, end);
 		}
 
 		public override string HelpInfo()
@@ -39,7 +39,7 @@ namespace LanvaTia.Console
 
 		public override void Execute(string[] args)
 		{
-			
+			GameResultCommand.EndRound(GameResultCommand.EndScore, 0, 0, 0);
 		}
 
 		public override string HelpInfo()
@@ -58,7 +58,7 @@ namespace LanvaTia.Console
 
 		public override void Execute(string[] args)
 		{
-			
+			GameResultCommand.EndRound(0, 26, 26, 26);
 		}
 
 		public override string HelpInfo()
@@ -77,7 +77,7 @@ namespace LanvaTia.Console
 
 		public override void Execute(string[] args)
 		{
-			
+			GameResultCommand.EndRound(26, 0, 0, 0);
 		}
 
 		public override string HelpInfo()
@@ -96,7 +96,7 @@ namespace LanvaTia.Console
 
 		public override void Execute(string[] args)
 		{
-			
+			GameResultCommand.EndRound(0, 0, 0, 0);
 		}
 
 		public override string HelpInfo()
@@ -109,9 +109,6 @@ namespace LanvaTia.Console
 	[Alias("ScoreRound")]
 	public class GameResultRankRoundCommand : DebugConsoleCommand
 	{
-		/// <summary>
-		/// Score fields are declared but Execute never reads them.
-		/// </summary>
 		public int player_1_score;
 		public int player_2_score;
 		public int player_3_score;
@@ -120,12 +117,9 @@ namespace LanvaTia.Console
 		{
 		}
 
-		/// <summary>
-		/// Execute has no body, so the entered scores have no effect.
-		/// </summary>
 		public override void Execute(string[] args)
 		{
-			
+			GameResultCommand.EndRound(player_1_score, player_2_score, player_3_score, player_4_score);
 		}
 
 		public override string HelpInfo()

@@ -85,6 +85,7 @@ namespace LanvaTia.Console
 									progressData.totalSession, rateMeConfig.totalSession,
 									progressData.totalGamePlayed, rateMeConfig.totalGamePlayed,
 									progressData.lastGamePlace, logText3});
+			DebugConsole.LogNote(logText2);
 		}
 	}
 }
