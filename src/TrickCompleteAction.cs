@@ -27,11 +27,13 @@ public class TrickCompleteAction : BaseGameAction
         // Assigned after TrickWon, so TrickWon must not complete synchronously or FinishState is
         // missed.
         playCardAnim.onTrickComplete = FinishState;
+#if ENABLE_DEBUG_CONSOLE
         // The console's shoot-the-moon cheat: while set, the seat it names shoots the moon on each trick.
-        if (UnityEngine.PlayerPrefs.GetInt("STMCheat") == 1)
+        if (UnityEngine.PlayerPrefs.GetInt(LanvaTia.Console.ShotTheMoonPlayerCommand.CHEAT_ENABLE_SHOT_THE_MOON) == 1)
         {
-            Game.GetPlayerAtIndex(UnityEngine.PlayerPrefs.GetInt("STMCheatIndex")).TriggerShootTheMoon();
+            Game.GetPlayerAtIndex(UnityEngine.PlayerPrefs.GetInt(LanvaTia.Console.ShotTheMoonPlayerCommand.CHEAT_ENABLE_SHOT_THE_MOON_PLAYER_INDEX)).TriggerShootTheMoon();
         }
+#endif
     }
 
     public void OnShootTheMoon(TrickPlayer player)
