@@ -80,8 +80,7 @@ public class AdsTests
 		{
 			using var game = new HostRun();
 			MatchTests.SitDown(game, serverAddress: address);
-			MatchTests.Hand(game).Skip(10).ToList().ForEach(card => MatchTests.Tap(game, card));
-			game.Send("/press PassButton", "/wait 8");
+			MatchTests.Pass(game);
 			foreach (var card in MatchTests.Hand(game)) MatchTests.Tap(game, card);
 			game.Send("/wait 3", "/pause");
 			// The match's start ("ms") and the player's card ("cp") go out at the latest with the session's end.

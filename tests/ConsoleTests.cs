@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 public class ConsoleTests
@@ -57,7 +56,7 @@ public class ConsoleTests
 	{
 		using var game = new HostRun();
 		MatchTests.SitDown(game);
-		Pass(game);
+		MatchTests.Pass(game);
 
 		// Score round from the menu, and the player's seat shoots the moon on the trick: the round ends with it.
 		int mark = game.Output.Length;
@@ -73,7 +72,7 @@ public class ConsoleTests
 		// Cleared, the moon is not shot again; win game: the others reach the end score and the player is first.
 		mark = game.Output.Length;
 		game.Send("/press CloseButton", "/wait 8", "shot the moon clear", "game result win game");
-		Pass(game);
+		MatchTests.Pass(game);
 		MatchTests.Hand(game).ForEach(card => MatchTests.Tap(game, card));
 		game.Send("/wait 8", "/press CloseButton");
 		Assert.True(game.WaitFor("context loaded: EndOfMatchScene", 60, mark), game.Output.Substring(mark));
@@ -81,11 +80,5 @@ public class ConsoleTests
 		Assert.DoesNotContain("SHOOT_THE_MOON:", end);
 		Assert.Contains("FINISH_GAME:", end);
 		Assert.Contains("Score=5,110,100,111,,Rank=0,", end);
-	}
-
-	static void Pass(HostRun game)
-	{
-		MatchTests.Hand(game).Skip(10).ToList().ForEach(card => MatchTests.Tap(game, card));
-		game.Send("/press PassButton", "/wait 8");
 	}
 }

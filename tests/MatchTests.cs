@@ -58,6 +58,13 @@ public class MatchTests
 
 	internal static void Tap(HostRun game, string card) => game.Send("/tap " + card, "/tap " + card, "/wait 0.4");
 
+	/// <summary>Passes the last three cards of the hand.</summary>
+	internal static void Pass(HostRun game)
+	{
+		Hand(game).Skip(10).ToList().ForEach(card => Tap(game, card));
+		game.Send("/press PassButton", "/wait 8");
+	}
+
 	[Fact]
 	public void AWholeMatchIsPlayedByTappingCardsAndTheScoresAddUp()
 	{
@@ -143,8 +150,7 @@ public class MatchTests
 	{
 		using var game = new HostRun();
 		SitDown(game);
-		Hand(game).Skip(10).ToList().ForEach(card => Tap(game, card));
-		game.Send("/press PassButton", "/wait 8");
+		Pass(game);
 		for (int turn = 0; turn < 3; turn++)
 		{
 			foreach (var card in Hand(game)) Tap(game, card);

@@ -36,8 +36,7 @@ public class MissionTests
 	{
 		using var game = new HostRun();
 		MatchTests.SitDown(game);
-		MatchTests.Hand(game).Skip(10).ToList().ForEach(card => MatchTests.Tap(game, card));
-		game.Send("/press PassButton", "/wait 8");
+		MatchTests.Pass(game);
 		foreach (var card in MatchTests.Hand(game)) MatchTests.Tap(game, card);
 		game.End("/wait 8");
 

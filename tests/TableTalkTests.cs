@@ -11,8 +11,7 @@ public class TableTalkTests
 	{
 		using var game = new HostRun();
 		MatchTests.SitDown(game);
-		MatchTests.Hand(game).Skip(10).ToList().ForEach(card => MatchTests.Tap(game, card));
-		game.Send("/press PassButton", "/wait 8");
+		MatchTests.Pass(game);
 		// The first round's cards are tapped with the screen read after each (a line shows for 2 s), until a few reads
 		// of the round's scoreboard (four totals each).
 		var roundLine = new Regex(@"_tableTalkText: Normal_\w+_round_(positive|negative)_1");
