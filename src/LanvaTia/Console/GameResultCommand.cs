@@ -43,7 +43,7 @@ namespace LanvaTia.Console
         /// </summary>
         public static void EndRound(params int[] scores)
         {
-            var game = (CardGameManager)FsmVariables.GlobalVariables.GetFsmObject("GameMgr").Value;
+            var game = RunningGame;
             CardGameState.StateCompleteDelegate endRound = null;
             endRound = () =>
             {
@@ -62,7 +62,15 @@ namespace LanvaTia.Console
         /// </summary>
         public static int EndScore
         {
-            get { return ((CardGameManager)FsmVariables.GlobalVariables.GetFsmObject("GameMgr").Value).EndOfGame.value; }
+            get { return RunningGame.EndOfGame.value; }
+        }
+
+        /// <summary>
+        /// The running match, read from the PlayMaker global "GameMgr" as the other in-game commands read it.
+        /// </summary>
+        static CardGameManager RunningGame
+        {
+            get { return (CardGameManager)FsmVariables.GlobalVariables.GetFsmObject("GameMgr").Value; }
         }
     }
 
