@@ -1,3 +1,6 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class ConsoleTests
@@ -80,5 +83,43 @@ public class ConsoleTests
 		Assert.DoesNotContain("SHOOT_THE_MOON:", end);
 		Assert.Contains("FINISH_GAME:", end);
 		Assert.Contains("Score=5,110,100,111,,Rank=0,", end);
+	}
+
+	[Fact]
+	public void GotoEndOfMatchMissionInfoDatabaseAndDealCardDoWhatTheirFormsSay()
+	{
+		using var game = new HostRun();
+		// The welcome greeting answered; the mission database; Go to › End of match with the places typed, then Next;
+		// Deal card with the manifest's template; then the free mode is played.
+		string[] free = MatchTests.PlayFreeMode;
+		MatchTests.SitDown(game, free.Take(4).Concat(new[] { "mission info d b", "inventory info simple", "/press LogButton", "/press Go to",
+			"/press End of match", "/focus opponentId_1", "character_cleo", "/focus opponentId_2", "character_morgan", "/focus opponentId_3",
+			"character_krodor", "/focus myRank", "1", "/focus opponentRank_2", "2", "/focus opponentRank_3", "3", "/press Execute",
+			"/press LogButton", "/wait 10", "/screen", "/focus CommandLine", "inventory info simple", "/press NextButton", "/wait 10",
+			"/press LogButton", "/press In game", "/press Deal card", "/focus dealerID", "queen_and_hearts", "/press Execute", "/press LogButton" })
+			.Concat(free.Skip(4)).ToArray());
+		string output = game.Output.Replace("\r", "");
+		Assert.Contains("[console] Mission index 0:", output);
+		Assert.Contains("Mission index 3:\n{\n\t\"Name\" : mission_first_place", output);
+		Assert.Contains("[screen] Name: Cleo\n[screen] Number: 1\n", output);
+		Assert.Contains("[screen] Name: Morgan\n[screen] Number: 3\n", output);
+		Assert.Contains("[screen] Name: Krodor\n[screen] Number: 4\n", output);
+		Assert.Contains("[screen] Rank: 2\n", output);
+		var gems = Regex.Matches(output, @"^Gem: (\d+)", RegexOptions.Multiline).Select(m => int.Parse(m.Groups[1].Value)).ToList();
+		Assert.True(gems[1] >= gems[0] + 10, string.Join(", ", gems));
+		Assert.Equal(2, Regex.Matches(output, @"context loaded: Main Menu Scene").Count);
+
+		// The template's cards are the player's, in a full hand; the next deal no longer takes it. A dealerID that
+		// names no template deals as usual.
+		var hand = MatchTests.Hand(game);
+		Assert.Equal(13, hand.Count);
+		Assert.Subset(hand.ToHashSet(), new[] { "Q_SPADES", "A_HEARTS", "K_HEARTS", "Q_HEARTS", "J_HEARTS" }.ToHashSet());
+		Assert.DoesNotContain("CHEAT_DEALER_TEMPLATE_ID", File.ReadAllText(Path.Combine(game.Saves, "PlayerPrefs.json")));
+		MatchTests.Pass(game);
+		game.Send("/press LogButton", "/press In game", "/press Deal card", "/focus dealerID", "no_such_template", "/press Execute", "/press LogButton",
+			"/focus CommandLine", "game result win round");
+		MatchTests.Hand(game).ForEach(card => MatchTests.Tap(game, card));
+		game.Send("/wait 8", "/press CloseButton", "/wait 8");
+		Assert.Equal(13, MatchTests.Hand(game).Count);
 	}
 }

@@ -11,7 +11,7 @@ public class MatchTests
 
 	/// <summary>The main menu's Play on the free mode, for a player without the opponent select screen.</summary>
 	// First the welcome quest's greeting is answered, as a player does before sitting down at the table.
-	static readonly string[] PlayFreeMode = { "/wait 3", "/press Next", "/wait 1", "/press YesButton", "/press LogButton", "/press Feature", "/press Inventory", "/press Remove",
+	internal static readonly string[] PlayFreeMode = { "/wait 3", "/press Next", "/wait 1", "/press YesButton", "/press LogButton", "/press Feature", "/press Inventory", "/press Remove",
 		"/choose ItemId feature_opponent_select", "/focus Quantiy", "1", "/press Execute", "/press LogButton", "/press PlayButton" };
 
 	/// <summary>The free mode for a player who owns the feature item too, added through the console's Add Item.</summary>
@@ -240,10 +240,12 @@ public class MatchTests
 		Assert.Equal(place <= 2, screens[^2].Contains("button: RateButton"));
 		Assert.DoesNotContain("button: RateButton", screens[^1]);
 
-		// The win missions (MissionConfig) count only a first place: rank 0 in the end of game's record.
+		// The win missions (MissionConfig) count only a first place: rank 0 in the end of game's record. A mission
+		// that reaches its target is paid on the way back to the menu ("smc") and replaced by one at 0, so it counts too.
 		bool first = rank == 0;
 		string missions = output.Substring(output.LastIndexOf("Mission index 0:", StringComparison.Ordinal));
-		int progress = Regex.Matches(missions, @"^(?:\[console\] )?mission_\w+: \S+ (\d+)/\d+", RegexOptions.Multiline).Take(2).Sum(m => int.Parse(m.Groups[1].Value));
+		int progress = Regex.Matches(missions, @"^(?:\[console\] )?mission_\w+: \S+ (\d+)/\d+", RegexOptions.Multiline).Take(2).Sum(m => int.Parse(m.Groups[1].Value))
+			+ Regex.Matches(output.Substring(eom), @"\[Firebase\] LogEvent smc ").Count;
 		Assert.True(first ? progress > 0 : progress == 0, $"first place: {first}, progress: {progress}\n{missions}");
 	}
 }

@@ -164,7 +164,7 @@ namespace LanvaTia.Console
                     PlayerIndex = index,
                     PlayerName = oppo.name,
                     Rank = thisRank,
-                    AIBundle = bundles.FirstOrDefault(c => c.name.Equals(oppo.id)),
+                    AIBundle = bundles.FirstOrDefault(c => c.name.Equals(oppo.assetName)),
                     PlayerMessage =
                         oppo.GetMessage(_localization.GetString(oppo.localizeGroup,
                             oppo.GetLocalizationMessagePool(player.HasWinReward ? "Lose" : "Win"))),

@@ -29,6 +29,7 @@ namespace LanvaTia.Console
                 output += string.Format("Mission index {0}:\n{1}", index, mission.ToString());
                 index++;
             }
+            DebugConsole.LogNote(output);
         }
 
         public override string HelpInfo()
