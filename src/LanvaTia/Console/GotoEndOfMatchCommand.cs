@@ -104,7 +104,7 @@ namespace LanvaTia.Console
             }
 
             // The AI bundle pack has to be loaded before it is read below, because each opponent
-            // result looks up its BundleAI by opponent id.
+            // result looks up its BundleAI by the opponent's asset name.
             _resources.PrepareResourcePack("BundleAIPack");
             _resources.LoadResources();
             ResourcePack bundlePack = _resources.GetResourcePack("BundleAIPack");
