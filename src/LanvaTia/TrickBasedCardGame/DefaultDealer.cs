@@ -68,7 +68,12 @@ namespace LanvaTia.TrickBasedCardGame
         private int DealCheatTemplate(CardGameManager manager)
         {
             int cardsDealt = 0;
-            string templateId = PlayerPrefs.GetString("CHEAT_DEALER_TEMPLATE_ID", string.Empty);
+            if (!PlayerPrefs.HasKey("CHEAT_DEALER_TEMPLATE_ID"))
+            {
+                return 0;
+            }
+
+            string templateId = PlayerPrefs.GetString("CHEAT_DEALER_TEMPLATE_ID");
             PlayerPrefs.DeleteKey("CHEAT_DEALER_TEMPLATE_ID");
             PlayerPrefs.Save();
             List<CardDealerTemplate> templates;
