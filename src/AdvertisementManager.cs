@@ -234,6 +234,7 @@ public class AdvertisementManager : AbstractGameSystem, IAdSystemListener
     #endregion
     protected void RewardFailed()
     {
+        _shouldShowVid = false;
         if (_adFailCallback != null)
         {
             _adFailCallback();
