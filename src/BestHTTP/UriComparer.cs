@@ -19,7 +19,9 @@ namespace BestHTTP
 
             public int GetHashCode(Uri uri)
             {
-                return uri.ToString().GetHashCode();
+                if (!uri.IsAbsoluteUri)
+                    return uri.ToString().GetHashCode();
+                return uri.GetComponents(UriComponents.Scheme | UriComponents.Host | UriComponents.Port | UriComponents.PathAndQuery, UriFormat.SafeUnescaped).GetHashCode();
             }
         }
     }
