@@ -177,6 +177,7 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
             var heartInput = (HeartInput)(object)UnityEngine.EventSystems.EventSystem.current.currentInputModule;
             if (heartInput != null)
             {
+                heartInput.OnSwipe -= OnSwipe;
                 heartInput.OnSwipe += OnSwipe;
             }
         }
@@ -239,6 +240,15 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
         _collectionManager.BeforeCompleted += OnBeforeCollectionCompleted;
         _collectionManager.Completed += OnCollectionCompleted;
         _collectionManager.ProgressionMessage += OnMessageChanged;
+        if (UnityEngine.EventSystems.EventSystem.current != null)
+        {
+            var heartInput = (HeartInput)(object)UnityEngine.EventSystems.EventSystem.current.currentInputModule;
+            if (heartInput != null)
+            {
+                heartInput.OnSwipe -= OnSwipe;
+                heartInput.OnSwipe += OnSwipe;
+            }
+        }
     }
 
     void OnCollectionActivation(string collectionId)
@@ -285,8 +295,14 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
         _collectionManager.BeforeCompleted -= OnBeforeCollectionCompleted;
         _collectionManager.Completed -= OnCollectionCompleted;
         _collectionManager.ProgressionMessage -= OnMessageChanged;
-        var heartInput = (HeartInput)(object)UnityEngine.EventSystems.EventSystem.current.currentInputModule;
-        heartInput.OnSwipe -= OnSwipe;
+        if (UnityEngine.EventSystems.EventSystem.current != null)
+        {
+            var heartInput = (HeartInput)(object)UnityEngine.EventSystems.EventSystem.current.currentInputModule;
+            if (heartInput != null)
+            {
+                heartInput.OnSwipe -= OnSwipe;
+            }
+        }
         // Leaving the dialog lets completed repeatable collections start again.
         _collectionManager.ReactiveRepeatableCollections();
     }
@@ -344,13 +360,13 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
     [ContextMenu("Init")]
     public void Init(System.Action onCompleted = null)
     {
-        // Stopping a running WaitInit skips its own decrement. The counter is reset here so the
+        // Stopping a running WaitInit skips its own decrement. That decrement is made here so the
         // dialog does not stay locked.
         if (waitInitCoroutine != null)
         {
             StopCoroutine(waitInitCoroutine);
             waitInitCoroutine = null;
-            animationCount = 0;
+            animationCount--;
         }
 
         if (loadItemInListCoroutine != null)
@@ -420,7 +436,7 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
 
             // Story collections fill themselves, so the manual autofill button is hidden for them
             // and for completed collections.
-            isAutofill = collection.Type == CollectionGroupType.Story;
+            isAutofill = collection != null && collection.Type == CollectionGroupType.Story;
             buttonAutofill.gameObject.SetActive(!isAutofill && !isCompleted);
             tmpCollectionDescription.transform.localScale = isCompleted ? Vector3.zero : Vector3.one;
             tmpCollectionCompleted.transform.localScale = isCompleted ? Vector3.one : Vector3.zero;
@@ -448,11 +464,13 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
             yield return new WaitForSeconds(.3f);
             // Decremented before AutoFill, because AutoFill returns at once while the counter is
             // above zero.
+            waitInitCoroutine = null;
             animationCount--;
             AutoFill();
         }
         else
         {
+            waitInitCoroutine = null;
             animationCount--;
         }
 
@@ -598,7 +616,7 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
     //--------------------------------------------------
     public IEnumerator LoadItemInList(System.Action onCompleted = null)
     {
-        if (activeCollection == null) yield break;
+        if (activeCollection == null) { onCompleted.Do(); yield break; }
 
         List<InventoryItem> items = _collectionManager.GetRequireItemInInventoryForCollection(activeCollection.CollectionId);
 
@@ -653,7 +671,7 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
     /// </summary>
     public IEnumerator LoadItemInCircle(System.Action onCompleted = null)
     {
-        if (activeCollection == null) yield break;
+        if (activeCollection == null) { onCompleted.Do(); yield break; }
 
         VirtualGoodsConfig virtualGoods = _gameData.GetGlobalData<VirtualGoodsConfig>();
         List<CollectionItem> items = _collectionManager.GetRequireItemForCollection(activeCollection.CollectionId);
