@@ -337,9 +337,9 @@ public class EndOfmatchSceneController : MonoBehaviour, IGameEventHandler
         // Stops RewardAnimationChain so it cannot later run CheckSafeGuard, show the buttons or
         // fire the end event a second time; ShowRewardAnimation below takes over those steps.
         StopAllCoroutines();
-        // Completing the tween rather than only killing it lets OnComplete fire; the chain it
-        // starts ends up stopped only if the tween had not finished yet.
-        _rewardPanel.DOKill(true);
+        // Killing the tween without completing it keeps OnComplete from starting the chain again;
+        // the final position is set directly below.
+        _rewardPanel.DOKill(false);
         _rewardPanel.localPosition = _rewardPanel_EndPosition;
         _scrollViewTouchBlocker.SetActive(false);
         // Jumps to the last reward page and Refresh makes each page skip to its final state
