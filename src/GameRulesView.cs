@@ -89,7 +89,7 @@ public class GameRulesView : BaseDialog
             // "ruleDescription" entry; otherwise no rule lines are made.
             if (_gameItem.Meta.additionInfo.ContainsKey("ruleDescription"))
             {
-                _tmpCost.text = _gameModeData.Costs.Value.ToString();
+                _tmpCost.text = _gameModeData.Costs != null ? _gameModeData.Costs.Value.ToString() : string.Empty;
                 _tmpGrandPrize.text = grandPrize;
                 ruleDescription = _localization.GetString("GameMode_Context", _gameItem.Meta.additionInfo["ruleDescription"]);
                 _tmpShortRules.text = _localization.GetString("GameMode_Context", _gameItem.Meta.description).ToString();
