@@ -167,7 +167,7 @@ public class GameView : MonoBehaviour
 
         foreach(Sprite icon in _iconsGameName)
         {
-            if (icon.name.Equals(currentGameMode.ModeId))
+            if (currentGameMode != null && icon.name.Equals(currentGameMode.ModeId))
             {
                 _imgGameName.sprite = icon;
                 _imgGameName.SetNativeSize();
