@@ -8,11 +8,11 @@ public class GroupDailog : GroupModule
     public Image imgBlack;
 
     /// <summary>
-    /// Skips the base OnShow, so the handler is neither added to presenting nor removed from
-    /// caching here.
+    /// Skips the base OnShow, so the handler is not removed from caching here.
     /// </summary>
     public override ModuleHandler OnShow(ModuleHandler moduleHandler, params object[] args)
     {
+        presenting.Add(moduleHandler);
         imgBlack.enabled = true;
         // Moves the dimmer to the top before the dialog is presented, so the new dialog draws
         // above it.
@@ -32,6 +32,7 @@ public class GroupDailog : GroupModule
     {
         // With no presented modules left the dimmer is turned off; otherwise the last presented
         // module is raised above the dimmer.
+        presenting.Remove(moduleHandler);
         if (presenting.Count == 0)
         {
             imgBlack.enabled = false;
