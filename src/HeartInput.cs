@@ -97,14 +97,13 @@ public class HeartInput : StandaloneInputModule {
 			float swipeY = endPos.y - touchStartPos.y;
 			float swipeX = endPos.x - touchStartPos.x;
 
-			// Calculate the angle and rotate by -45 degrees.
+			// Calculate the angle and rotate by 45 degrees.
 			// This ensures that angle ranges are balanced for up, down,
 			// left, and right swipe directions.
 			float angle = Mathf.Rad2Deg * Mathf.Atan2(swipeX, swipeY);
 			// Shifting by 45 centres each direction on a 90 degree band; adding 360 keeps the
-			// value positive, e.g. -90 (left) becomes 225 and then Left at 270 and over... -90
-			// gives 225, Down; straight left is -90+360-45=225.
-			angle = (360 + angle - 45) % 360;
+			// value positive, e.g. -90 (left) becomes 315, which is Left.
+			angle = (360 + angle + 45) % 360;
 
 			if (angle < 90) {
 				// OnSwipe always has the logging handler from Awake, so it is never null here.
