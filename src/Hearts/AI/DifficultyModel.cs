@@ -46,8 +46,8 @@ namespace Hearts.AI
         /// <summary>
         /// Picks the playable child with the highest weighted placing score, where the score is
         /// (first*w1 + second*w2 + third*w3 + fourth*w4) divided by the absolute sum of the
-        /// weights. For example, rates 0.5/0.25/0.25/0 with weights 3/1/-1/-3 give
-        /// (1.5+0.25-0.25)/0 and so divide by zero, so the weights must not sum to zero.
+        /// weights, or left undivided when the weights sum to zero. For example, rates
+        /// 0.5/0.25/0.25/0 with weights 3/1/-1/-3 give (1.5+0.25-0.25) = 1.5 undivided.
         /// </summary>
         public Card Determine(Node sumary, TrickPlayer player)
         {
@@ -76,7 +76,7 @@ namespace Hearts.AI
                     float fourthRate = (float) playerReward.nFourth / (float) item.Value.visits;
                     float numerator = firstRate * firstWeight + secondRate * secondWeight + thirdRate * thirdWeight + fourthRate * fourthWeight;
                     float deNominaator = Mathf.Abs(firstWeight + secondWeight + thirdWeight + fourthWeight);
-                    float successRate = numerator / deNominaator;
+                    float successRate = deNominaator > 0f ? numerator / deNominaator : numerator;
                     builder.AppendLine($" Card {item.Key.UniqueID} E: {successRate}  | {item.Value.reward.InfoAt(playerSum)}");
                     // Strict greater-than, so on a tie the first child met is kept.
                     if(successRate > bestSuccessRate)
