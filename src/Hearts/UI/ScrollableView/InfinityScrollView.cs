@@ -248,9 +248,9 @@ namespace Hearts.UI.ScrollableView
                     OnUpdateChildAnimation ();
                 }
                 // Layout can move the content again in the frames after setup, so the page is set
-                // back to 0 until the content has stayed at the page position for more than 5
-                // checks. The counter only grows on frames with no change, so a content that keeps
-                // moving keeps this loop running.
+                // back to 0 whenever the content is away from the page position during the first
+                // checks. The counter grows on every check, so the loop ends after 6 checks even
+                // if the content keeps moving.
                 var isRepositionPage = false;
                 var times = 0; //just for avoid unlimit loop
                 do {
@@ -269,9 +269,8 @@ namespace Hearts.UI.ScrollableView
                             _spacingFromCenter *= _percentageSpacing;
                             OnUpdateChildAnimation ();
                         }
-                    } else {
-                        times++;
                     }
+                    times++;
                     if (times > 5) {
                         isRepositionPage = true;
                     } else {
@@ -370,8 +369,7 @@ namespace Hearts.UI.ScrollableView
                 _content.GetChild (i).gameObject.SetActive (false);
             }
             // The first item is centred at the start edge of the content, measured from its
-            // middle. The vertical branches also use the item width here, so non-square vertical
-            // items start offset by half the width minus half the height.
+            // middle. The vertical branches use the item height here.
             _startContainerPosition = 0;
             if (_scrollType == ScrollType.Horizontal) {
                 if (_scrollDirection == ScrollDirection.LeftToRight) {
@@ -381,9 +379,9 @@ namespace Hearts.UI.ScrollableView
                 }
             } else {
                 if (_scrollDirection == ScrollDirection.TopToBottom) {
-                    _startContainerPosition = (containerHeight * 0.5f) - (itemWidth * 0.5f);
+                    _startContainerPosition = (containerHeight * 0.5f) - (itemHeight * 0.5f);
                 } else if (_scrollDirection == ScrollDirection.BottomToTop) {
-                    _startContainerPosition = (-containerHeight * 0.5f) + (itemWidth * 0.5f);
+                    _startContainerPosition = (-containerHeight * 0.5f) + (itemHeight * 0.5f);
                 }
             }
             // Two views beyond the visible count let one view sit off each edge, so recycling
