@@ -181,6 +181,7 @@ namespace Hearts.UI.ScrollableView
 			for (int i = _containerRect.childCount - 1; i >= 0; i--)
 			{
 				var child = _containerRect.GetChild(i);
+				child.SetParent(null, false);
 				GameObject.Destroy(child.gameObject);
 			}
 		}
