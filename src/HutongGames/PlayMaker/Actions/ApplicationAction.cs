@@ -156,7 +156,11 @@ namespace HutongGames.PlayMaker.Actions
 		
 		private System.Reflection.MethodInfo ResolveMethodInfoFrom( string aethodIdentifier )
 		{
-			Type selectedType = ReflectionUtils.GetGlobalType(  behaviour.Value );
+			Type selectedType = behaviour == null ? null : ReflectionUtils.GetGlobalType(  behaviour.Value );
+			if( selectedType == null )
+			{
+				return null;
+			}
 			// Only public instance methods are searched, matching what the identifier was built
 			// from.
 			MethodInfo[] tempMethodInfoArray = selectedType.GetMethods( BindingFlags.Instance | BindingFlags.Public ).ToArray();	
