@@ -319,6 +319,7 @@ namespace DG.Tweening
 			if (complete) t.DoComplete();
 			t.killed = true;
 		}
+		public static bool IsActive(this Tween t) => t != null && !t.killed;
 		public static bool IsComplete(this Tween t) => t != null && t.complete;
 		public static bool IsPlaying(this Tween t) => t != null && !t.killed && t.playing && !t.complete;
 	}

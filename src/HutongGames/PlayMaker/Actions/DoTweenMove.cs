@@ -23,6 +23,8 @@ namespace HutongGames.PlayMaker.Actions
 
         public Ease ease = Ease.Linear;
 
+        private Tweener tween;
+
         public override void Reset()
         {           
             
@@ -46,14 +48,18 @@ namespace HutongGames.PlayMaker.Actions
             }
 
             // Unset time or delay count as zero, so the move completes immediately.
-            go.transform.DOMove(posValue, time.IsNone ? 0.0f : time.Value)
+            tween = go.transform.DOMove(posValue, time.IsNone ? 0.0f : time.Value)
                 .SetDelay(delay.IsNone ? 0.0f : delay.Value)
                 .SetEase(ease).OnComplete(Finish);
         }
 
         public override void OnExit()
         {
-
+            if (tween != null && tween.IsActive())
+            {
+                tween.Kill();
+            }
+            tween = null;
         }
     }
 }
