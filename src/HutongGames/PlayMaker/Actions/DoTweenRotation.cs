@@ -20,6 +20,8 @@ namespace HutongGames.PlayMaker.Actions
 		public FsmFloat delay;
 		public Ease ease = Ease.Linear;
 
+		private Tween tween;
+
 		public override void Reset()
 		{
 		}
@@ -44,7 +46,7 @@ namespace HutongGames.PlayMaker.Actions
 
 			// RotateMode.Fast takes the shortest path, so a target of 270 degrees from 0 turns -90
 			// instead.
-			go.transform
+			tween = go.transform
 				.DORotate(position, time.IsNone ? 0 : time.Value, RotateMode.Fast)
 				.SetDelay(delay.IsNone ? 0f : delay.Value)
 				.SetEase(ease)
@@ -53,6 +55,11 @@ namespace HutongGames.PlayMaker.Actions
 
 		public override void OnExit()
 		{
+			if (tween != null && tween.IsActive())
+			{
+				tween.Kill();
+			}
+			tween = null;
 		}
 	}
 }
