@@ -226,7 +226,7 @@ namespace Jalnodor.Libraries.DarkMatter.Analytics
                 customParams[i] = customParameters[i-2];
             }
 
-            EventProperties properties = EventProperties.CreateEvent("iap", productID, null, null, usdPrice.ToString());
+            EventProperties properties = EventProperties.CreateEvent("iap", productID, null, null, usdPrice.ToString(System.Globalization.CultureInfo.InvariantCulture));
             properties.setCustomParameters(customParams);
             // CRITICAL keeps the purchase from being chosen first when a full queue must drop
             // events.
