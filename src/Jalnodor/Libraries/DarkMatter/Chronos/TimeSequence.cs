@@ -259,7 +259,7 @@ namespace Jalnodor.Libraries.DarkMatter.Chronos
 			foreach (var timeSpan in timeSpans)
 			{
 				endTime = timeSpan.endTime;
-				if (currentTime >= timeSpan.startTime && currentTime <= timeSpan.endTime)
+				if (currentTime < timeSpan.endTime)
 				{
 					break;
 				}
