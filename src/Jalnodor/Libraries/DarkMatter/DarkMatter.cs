@@ -161,7 +161,7 @@ namespace Jalnodor.Libraries.DarkMatter
                 // The previous ID is kept so the push service can move its token from the old user
                 // to the new one. Done() ends the promise chain, so a rejection goes to RSG's
                 // unhandled-exception handling.
-                string oldUserID = _userID;
+                string oldUserID = userID;
                 _userID = value;
                 PlayerPrefs.SetString(PREFSKEY_USERID, _userID);
 
