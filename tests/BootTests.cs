@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using GameServerStandIn;
 using Xunit;
 
@@ -27,14 +29,31 @@ public class BootTests
 		int port = HostRun.FreePort();
 		string address = "http://127.0.0.1:" + port;
 
-		game.Start(address);
-		for (int tries = 0; tries < 30 && !game.Output.Contains("button: YesButton"); tries++)
+		bool ErrorDialog(int from)
 		{
-			int mark = game.Output.Length;
-			game.Send("/screen", "/wait 2").WaitFor("[screen] scenes", 30, mark);
+			for (int tries = 0; tries < 30 && game.Output.IndexOf("button: YesButton", from, StringComparison.Ordinal) < 0; tries++)
+				game.Send("/screen", "/wait 2").WaitFor("[screen] scenes", 30, game.Output.Length);
+			return game.Output.IndexOf("button: YesButton", from, StringComparison.Ordinal) >= 0;
 		}
-		Assert.Contains("button: YesButton", game.Output);
+
+		game.Start(address);
+		Assert.True(ErrorDialog(0), game.Output);
 		Assert.DoesNotContain(MainMenu, game.Output);
+
+		// A server that answers with a plain-text error (it has no manifest to serve) gets the same dialog.
+		string empty = Directory.CreateTempSubdirectory("hearts-test-").FullName;
+		GameServer.Start(empty, port);
+		try
+		{
+			int retry = game.Output.Length;
+			game.Send("/press YesButton");
+			Assert.True(ErrorDialog(retry), game.Output.Substring(retry));
+		}
+		finally
+		{
+			GameServer.Stop();
+		}
+
 		GameServer.Start(HostRun.Data, port);
 		try
 		{

@@ -113,7 +113,14 @@ namespace Jalnodor.Libraries.DarkMatter
                 // The body is decoded only when there is text.
                 if (!string.IsNullOrEmpty(response.DataAsText))
                 {
-                    data = JSON.Load(response.DataAsText).Make<Dictionary<string, object>>();
+                    try
+                    {
+                        data = JSON.Load(response.DataAsText).Make<Dictionary<string, object>>();
+                    }
+                    catch (Exception)
+                    {
+                        data = null;
+                    }
                 }
                 if (data != null && data.ContainsKey(GAMESERVICER_RESPONSE_KEY_CODE))
                 {
