@@ -42,18 +42,25 @@ namespace Jalnodor.Libraries.DarkMatter
     }
 
     /// <summary>
-    /// Android tokens are returned on every platform; the iOS fields are serialized but never read
-    /// here.
+    /// iOS tokens are returned on iOS; Android tokens are returned on every other platform.
     /// </summary>
     public string devToken {
       get {
+#if UNITY_IOS
+        return m_IOSDevToken;
+#else
         return m_AndroidDevToken;
+#endif
       }
     }
 
     public string prodToken {
       get {
+#if UNITY_IOS
+        return m_IOSProdToken;
+#else
         return m_AndroidProdToken;
+#endif
       }
     }
 
