@@ -532,6 +532,7 @@ namespace Jalnodor.Libraries.DarkMatter
                 }
                 
                 // Only the first value of each header is used.
+                bool isNewInstall = string.IsNullOrEmpty(_installId);
                 _installId = rsp.headers[GameServiceHeaderKeys.INSTALL_ID][0];
                 _userService.userToken = (string) rsp.data[GameServiceResponseKeys.USER_TOKEN];
                 
@@ -547,7 +548,7 @@ namespace Jalnodor.Libraries.DarkMatter
                 // it.
                 nonce = rsp.headers[GameServiceHeaderKeys.NONCE][0];
 
-                if (string.IsNullOrEmpty(installId))
+                if (isNewInstall)
                 {
                     _userService.newUser = true;
                 }
