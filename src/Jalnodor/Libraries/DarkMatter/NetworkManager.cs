@@ -73,11 +73,10 @@ namespace Jalnodor.Libraries.DarkMatter
           isProcessing = true;
           RequestQueueObject queueObject = requestQueue[0];
           HTTPRequest httpRequest = new HTTPRequest(queueObject.request.url, queueObject.request.type, OnRequestResponse);
-            Dictionary<string,string> headers = queueObject.request.headers;
-            // The key check is case-sensitive, so a "Content-Type" header set by the caller would
-            // not be found and a second content-type would be added. The header is also added to
-            // the caller's own dictionary.
-            if(!headers.ContainsKey("content-type")){
+            Dictionary<string,string> headers = new Dictionary<string,string>(queueObject.request.headers);
+            // The key check ignores case, so a content-type header set by the caller in any
+            // capitalisation is kept. The default is added to a copy, not the caller's dictionary.
+            if(!System.Linq.Enumerable.Any(headers.Keys, k => String.Equals(k, "content-type", StringComparison.OrdinalIgnoreCase))){
                 headers.Add("content-type","application/json");
             }
             foreach(KeyValuePair<string,string> item in headers){
