@@ -39,10 +39,9 @@ namespace Jalnodor.Libraries.DarkMatter.Nucleus
             rect.anchorMin = AnchorPositionMin;
             rect.anchorMax = AnchorPositionsMax;
 
-            // Both offsets are required here. Calling .Value on a null Vector2? throws
-            // InvalidOperationException.
-            rect.offsetMin = OffsetPositionMin.Value;
-            rect.offsetMax = OffsetPositionMax.Value;
+            // A null offset falls back to the same defaults as the float overload, (0,0) and (1,1).
+            rect.offsetMin = OffsetPositionMin ?? Vector2.zero;
+            rect.offsetMax = OffsetPositionMax ?? Vector2.one;
         }
 
 
