@@ -49,10 +49,10 @@ namespace Jalnodor.Libraries.DarkMatter
 
     public IPromise<Response> send() {
       var requestPromise = new Promise<Response>();
-      // Resolves with a new, empty Response, so the server reply's data and headers are not passed
+      // Resolves with the server reply, so its data and headers are passed
       // to the caller.
       networkManager.Send(this).Then(response => {
-        requestPromise.Resolve(new Response());
+        requestPromise.Resolve(response);
       }).Catch(error => {
         requestPromise.Reject(error);
       });
