@@ -54,8 +54,8 @@ namespace Jalnodor.Libraries.DarkMatter.StoreFront
 		#region Public Methods
 		public TValue GetMetadataValue<TValue>(string key, TValue defaultValue)
 		{
-			// Throws if the manifest state had no metadata object.
-			if ( metadata.ContainsKey(key) )
+			// Returns the default if the manifest state had no metadata object.
+			if ( metadata != null && metadata.ContainsKey(key) )
 			{
 				// The cast throws when the stored type differs, for example a JSON number decoded
 				// as long but read as int.
