@@ -144,9 +144,9 @@ namespace Jalnodor.Libraries.DarkMatter
 
 				foreach (string id in userIds) {
 					if (userProfiles.ContainsKey (id)) {
-						returnDict.Add (id, userProfiles [id]);
+						returnDict [id] = userProfiles [id];
 					} else {
-						returnDict.Add (id, null);
+						returnDict [id] = null;
 					}
 				}
 
@@ -238,7 +238,7 @@ namespace Jalnodor.Libraries.DarkMatter
                         getUserPromise.Reject(error);
                     })
 					.Done(rsp => {
-						userProfiles.Add (userProfile.userId, userProfile);
+						userProfiles [userProfile.userId] = userProfile;
 						getUserPromise.Resolve (userProfile);
 					});
 
@@ -320,7 +320,7 @@ namespace Jalnodor.Libraries.DarkMatter
 			// Creates the local profile only when it is absent. Either way it is then reset to
 			// initial values.
 			if (!userProfiles.ContainsKey (_darkMatter.userID) || userProfiles [_darkMatter.userID] == null) {
-				userProfiles.Add (_darkMatter.userID, new UserServiceProfile (_darkMatter.userID, _networkManager, _gameService));
+				userProfiles [_darkMatter.userID] = new UserServiceProfile (_darkMatter.userID, _networkManager, _gameService);
 			}
 
 			return userProfiles [_darkMatter.userID].setToInitialValues ();
