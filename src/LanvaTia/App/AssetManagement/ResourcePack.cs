@@ -28,7 +28,7 @@ namespace LanvaTia.App.AssetManagement
             List<T> result = new List<T>();
             for (int i = 0; i < m_Resources.Count; i++)
             {
-                if (m_Resources[i].GetType() == typeof(T))
+                if (m_Resources[i] != null && m_Resources[i].GetType() == typeof(T))
                 {
                     result.Add((T)m_Resources[i]);
                 }
