@@ -48,7 +48,7 @@ namespace LanvaTia.App.Core
 			{
 				foreach (KeyValuePair<CoroutineScope, List<ManagedCoroutine>> keyValue in m_Routines)
 				{
-					keyValue.Value.ForEach((routine) => routine.FixedUpdate(Time.fixedDeltaTime));
+					new List<ManagedCoroutine>(keyValue.Value).ForEach((routine) => routine.FixedUpdate(Time.fixedDeltaTime));
 
 					// Finished routines are removed after stepping, so a routine that ends this
 					// tick is not stepped again.
@@ -63,7 +63,7 @@ namespace LanvaTia.App.Core
 			{
 				foreach (KeyValuePair<CoroutineScope, List<ManagedCoroutine>> keyValue in m_Routines)
 				{
-					keyValue.Value.ForEach((routine) => routine.EndFrameUpdate(Time.deltaTime));
+					new List<ManagedCoroutine>(keyValue.Value).ForEach((routine) => routine.EndFrameUpdate(Time.deltaTime));
 
 					keyValue.Value.RemoveAll(routine => { return routine.IsDone; });
 				}
