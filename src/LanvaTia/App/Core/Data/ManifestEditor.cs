@@ -217,9 +217,8 @@ namespace LanvaTia.App.Core.Data
                     }
                     , folder =>
                     {
-                        // Splitting on forward slash assumes forward-slash separators in the
-                        // returned paths.
-                        caches.Add(folder.Substring(folder.LastIndexOf("/") + 1));
+                        // Only the last path part is kept as the folder name.
+                        caches.Add(Path.GetFileName(folder));
                     }
                     );
                 }
@@ -237,7 +236,7 @@ namespace LanvaTia.App.Core.Data
                         // commas or leading dots, as in "png,prefab".
                         if (exts.Contains(ext))
                         {
-                            caches.Add(file.Substring(file.LastIndexOf("/") + 1).Replace("." + ext, string.Empty));
+                            caches.Add(Path.GetFileName(file).Replace("." + ext, string.Empty));
                         }
                     }
                     , folder =>
@@ -336,9 +335,9 @@ namespace LanvaTia.App.Core.Data
             {
                 return null;
             }
-            // A null field value throws here; the "null" comparison covers values whose text is
-            // that word.
-            string result = (field.GetValue(parentObject)).ToString();
+            // A null field value gives an empty string; the "null" comparison covers values whose
+            // text is that word.
+            string result = Convert.ToString(field.GetValue(parentObject));
             if (string.IsNullOrEmpty(result) || result == "null")
             {
                 return null;
