@@ -161,13 +161,12 @@ namespace LanvaTia.App.Core
         }
 
         /// <summary>
-        /// Because TrimPool runs first and destroys every idle element, the search loop only ever
-        /// sees active ones; acquisition in practice relies on growing.
+        /// Destroyed elements are dropped first; idle elements are reused before the pool grows.
         /// </summary>
         public GameObject AcquireInstantiate(Vector3 position, Quaternion rotation)
         {
-            // Remove destroyed and inactive elements from the pool
-            TrimPool();
+            // Remove destroyed elements from the pool
+            m_ObjectsInPool.RemoveAll(e => e == null);
 
             //Try to find any instance which is deactivated
             foreach (var tGameObjectPoolElement in m_ObjectsInPool)
