@@ -22,6 +22,7 @@ namespace RSG
 		IPromise<TPromised> Catch(Action<Exception> onRejected);
 		void Done();
 		void Done(Action<TPromised> onResolved);
+		void Done(Action<TPromised> onResolved, Action<Exception> onRejected);
 	}
 
 	internal enum PromiseState { Pending, Rejected, Resolved }
@@ -111,7 +112,8 @@ namespace RSG
 			else result.Reject(new InvalidOperationException("A Then callback returned no promise."));
 		}
 
-		public void Done(Action<T> onResolved)
+		// With onRejected given, a rejection goes to it instead of being reported.
+		public void Done(Action<T> onResolved, Action<Exception> onRejected = null)
 		{
 			Subscribe(v =>
 			{
@@ -119,7 +121,13 @@ namespace RSG
 				catch (Exception ex) { Promise.ReportUnhandled(ex); }
 			}, (ex, handled) =>
 			{
-				if (!handled) Promise.ReportUnhandled(ex);
+				if (onRejected == null)
+				{
+					if (!handled) Promise.ReportUnhandled(ex);
+					return;
+				}
+				try { onRejected(ex); }
+				catch (Exception thrown) { Promise.ReportUnhandled(thrown); }
 			});
 		}
 	}
@@ -266,5 +274,6 @@ namespace RSG
 
 		public void Done() => Core.Done(null);
 		public void Done(Action<TPromised> onResolved) => Core.Done(onResolved);
+		public void Done(Action<TPromised> onResolved, Action<Exception> onRejected) => Core.Done(onResolved, onRejected);
 	}
 }

@@ -62,7 +62,7 @@ namespace LanvaTia.App.Core.ManifestUtil
 						_gameData.ClearDefaultData();
 					}
 					GameServiceInitDone(response.success);
-				});
+				}, (Exception ex) => GameServiceInitDone(false));
 			// Progress reaches 1 before the request answers, since nothing here waits on it.
 			_progress = 1.0f;
 			yield break;
