@@ -67,13 +67,13 @@ namespace LanvaTia.App.Core.ScreenManagement
 		}
 
 		/// <summary>
-		/// The fixed 0.1 second wait assumes all scenes finish loading in that time; a slower load
-		/// leaves the scene with no root objects and logs a missing container.
+		/// Waits until every requested scene has finished loading before scanning its root objects
+		/// for the window container.
 		/// </summary>
 		IEnumerator WaitUntilNextFrameThenLoadWindows()
 		{
-			//Wait briefly so the scenes can load.
-			yield return new WaitForSeconds(0.1f);
+			//Wait until the scenes have loaded.
+			yield return new WaitUntil(() => sceneNames.TrueForAll(n => SceneManager.GetSceneByName(n).isLoaded));
 
 			for(int i=0; i<sceneNames.Count; i++)
 			{
