@@ -13,6 +13,9 @@ namespace LanvaTia.App.Core.ScreenManagement
 		{
 			set
 			{
+				if (m_OriginalCanvas != null) {
+					m_OriginalCanvas.onDestroy -= OriginalCanvasDestroyed;
+				}
 				m_OriginalCanvas = value;
 				// Removing before adding keeps one subscription when Initialize runs more than
 				// once.
