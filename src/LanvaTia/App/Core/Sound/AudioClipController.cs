@@ -146,13 +146,13 @@ namespace LanvaTia.App.Core.Sound
                 if (playable.filterEventToStart(eventId))
                 {
                     AudioPlayHandler handler = GetPlayHandler(playable, _audioConfiguration.defaultMusicPlayHander);
-                    handler.handlePlay(playable, _audioManager, eventId, data);
+                    if (handler != null) handler.handlePlay(playable, _audioManager, eventId, data);
                 }
 
                 if (playable.filterEventToStop(eventId))
                 {
                     AudioPlayHandler handler = GetPlayHandler(playable, _audioConfiguration.defaultMusicPlayHander);
-                    handler.handleStop(playable, _audioManager, eventId, data);
+                    if (handler != null) handler.handleStop(playable, _audioManager, eventId, data);
                 }
             }
 
@@ -161,13 +161,13 @@ namespace LanvaTia.App.Core.Sound
                 if (playable.filterEventToStart(eventId))
                 {
                     AudioPlayHandler handler = GetPlayHandler(playable, _audioConfiguration.defaultSoundPlayHandler);
-                    handler.handlePlay(playable, _audioManager, eventId, data);
+                    if (handler != null) handler.handlePlay(playable, _audioManager, eventId, data);
                 }
 
                 if (playable.filterEventToStop(eventId))
                 {
                     AudioPlayHandler handler = GetPlayHandler(playable, _audioConfiguration.defaultSoundPlayHandler);
-                    handler.handleStop(playable, _audioManager, eventId, data);
+                    if (handler != null) handler.handleStop(playable, _audioManager, eventId, data);
                 }
             }
         }
