@@ -105,12 +105,12 @@ namespace LanvaTia.App.Core.Sound
             else if (handleType == PlayHandleType.Scene)
             {
                 var strEventData = data as string;
-                isMatchTransition = _sceneEnterName == strEventData;
+                isMatchTransition = _sceneExitName == strEventData;
             }
             else if (handleType == PlayHandleType.Transition)
             {
                 var contextInfos = data as Dictionary<string, string>;
-                isMatchTransition = IsMatchTransition(transitionIns, contextInfos);
+                isMatchTransition = IsMatchTransition(transitionOuts, contextInfos);
             }
 
 			// Stop mirrors play: with an end fade it fades to zero and then stops, otherwise it
