@@ -1,6 +1,7 @@
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 using UnityEngine;
@@ -38,8 +39,13 @@ namespace LanvaTia.App.Localization
 		{
 			if (ContainsLanguage(language))
 			{
-				// The stored date is parsed with the current culture, the same culture that wrote
-				// it in AddLanguage.
+				// The stored date is parsed in the invariant culture that AddLanguage writes it in,
+				// falling back to the current culture for records written in it earlier.
+				DateTime parsed;
+				if (DateTime.TryParse(m_Records[language], CultureInfo.InvariantCulture, DateTimeStyles.None, out parsed))
+				{
+					return parsed;
+				}
 				return Convert.ToDateTime(m_Records[language]);
 			}
 
@@ -62,7 +68,7 @@ namespace LanvaTia.App.Localization
 			if (FileSystem.WriteBytes(string.Format("{0}/{1}.unity3d", ROOT_FOLDER, language.ToString()), bytes, false, false))
 			{
 				// Without a server date, the current UTC time is recorded instead.
-				var date = lastModified != null ? lastModified.ToString() : System.DateTime.UtcNow.ToString();
+				var date = lastModified != null ? lastModified.Value.ToString(CultureInfo.InvariantCulture) : System.DateTime.UtcNow.ToString(CultureInfo.InvariantCulture);
 
 				if (ContainsLanguage(language))
 				{
