@@ -145,6 +145,8 @@ namespace LanvaTia.App.Localization
 		/// </summary>
 		public void LoadFromServer()
 		{
+			if (m_Repository == null) m_Repository = new LanguageRepository();
+
 			var languageServerData = m_ServerData.GetLanguageServerData(m_Language);
 
 			HttpRequestHelper.GetBytes(languageServerData.url, null, (HttpBytesResponse response) =>
