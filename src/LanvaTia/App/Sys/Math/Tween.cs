@@ -38,6 +38,8 @@ namespace LanvaTia.App.Sys.Math
 				return EaseOutSin(src, dst, step);
 			case TWEEN_FUNCTION.TWEEN_FUNCTION_SIN_EASE_IN_OUT:
 				return EaseInOutSin(src, dst, step);
+			case TWEEN_FUNCTION.TWEEN_FUNCTION_SIN_PI:
+				return SinPi(src, dst, step);
 			case TWEEN_FUNCTION.TWEEN_FUNCTION_CUBIC_EASE_IN:
 				return EaseInCubic(src, dst, step);
 			case TWEEN_FUNCTION.TWEEN_FUNCTION_CUBIC_EASE_OUT:
