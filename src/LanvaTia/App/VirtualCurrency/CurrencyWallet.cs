@@ -92,8 +92,8 @@ namespace LanvaTia.App.VirtualCurrency
 
 			if(matchingCurrencyInWallet == null)
 			{
-				// A copy is stored only when the currency is new. Otherwise the caller's own
-				// object is stored.
+				// A copy is stored when the currency is new. Otherwise a new object holding the
+				// summed quantity is stored.
 				var newCurrencyObj = new CurrencyObject(currency.CurrencyType, currency.Quantity);
 				matchingCurrencyInWallet = newCurrencyObj;
 				m_WalletContents.Add(newCurrencyObj);
@@ -102,7 +102,7 @@ namespace LanvaTia.App.VirtualCurrency
 			{					
 				m_WalletContents.Remove(matchingCurrencyInWallet);
 
-				var newCurrencyObj = currency;
+				var newCurrencyObj = new CurrencyObject(currency.CurrencyType, matchingCurrencyInWallet.Quantity + currency.Quantity);
 
 				matchingCurrencyInWallet = newCurrencyObj;
 				m_WalletContents.Add(newCurrencyObj);

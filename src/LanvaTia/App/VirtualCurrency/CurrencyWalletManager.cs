@@ -29,7 +29,7 @@ namespace LanvaTia.App.VirtualCurrency
 				CurrencyLocalData.currencyObjects.Add (newData);	
 			}
 
-			Wallet.AddToWallet (obj);
+			Wallet.SetCurrency (new CurrencyObject (obj.CurrencyType, obj.Quantity));
 			OnSaveCurrency ();
 		}
 
