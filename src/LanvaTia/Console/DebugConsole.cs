@@ -584,6 +584,7 @@ namespace LanvaTia.Console
 
         private static bool _isUnityLoggingRegistered = false;
         private static bool _isAlreadyWarned = false;
+        private static bool _isEchoingToUnity = false;
 
         /// <summary>
         /// Routes Unity's own log messages into the console message buffer.
@@ -614,6 +615,11 @@ namespace LanvaTia.Console
         /// </summary>
         public static void HandleUnityLog(string msg, string stackTrace, LogType type)
         {
+            // Messages echoed by DefaultOutputVisualLog are already in the buffer.
+            if (_isEchoingToUnity)
+            {
+                return;
+            }
             MessageFilter filterType = MessageFilter.LOG;
             switch (type)
             {
@@ -653,6 +659,7 @@ namespace LanvaTia.Console
         private static void DefaultOutputVisualLog()
         {
             LogInfo msg = _rawMessageBuffer[MessageBufferSize - 1];
+            _isEchoingToUnity = true;
             // The fallback notice is shown only once per session.
             if( !_isAlreadyWarned )
             {
@@ -673,6 +680,7 @@ namespace LanvaTia.Console
                     UnityEngine.Debug.Log(msg.message);
                     break;
             }
+            _isEchoingToUnity = false;
         }
         #endregion
 
