@@ -89,6 +89,7 @@ namespace LanvaTia.Console
                 }
                 else if (field.FieldType.IsEnum)
                 {
+                    m.value = PlayerPrefs.GetString(key, field.GetValue(unfuddleCmd).ToString());
                     _fields.Add(m);
                 }
             }
