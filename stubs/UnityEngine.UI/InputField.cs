@@ -127,6 +127,13 @@ namespace UnityEngine.UI
 			}
 		}
 
+		// Selects an index into options without firing onValueChanged.
+		public void SetValueWithoutNotify(int input)
+		{
+			m_Value = Mathf.Clamp(input, 0, Mathf.Max(0, m_Options.Count - 1));
+			Refresh();
+		}
+
 		public void AddOptions(List<string> options)
 		{
 			foreach (var o in options) m_Options.Add(new OptionData(o));

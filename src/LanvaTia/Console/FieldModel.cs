@@ -160,7 +160,7 @@ namespace LanvaTia.Console
                     else if (Model.Values.Count > 0) Model.value = Convert.ChangeType(Model.Values[0], Model.FieldType);
                 }
 
-                // Rebuilding the options may reset the dropdown selection.
+                // Rebuilding the options reselects the entry matching the current value.
                 SetupDropDow();
             }
         }
@@ -169,6 +169,8 @@ namespace LanvaTia.Console
         {
             dropdowValue.ClearOptions();
             dropdowValue.AddOptions(Model.Values);
+            int index = Model.Values.IndexOf(Convert.ToString(Model.value));
+            if (index >= 0) dropdowValue.SetValueWithoutNotify(index);
             dropdowValue.gameObject.SetActive(true);
         }
     }
