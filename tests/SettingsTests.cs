@@ -31,6 +31,13 @@ public class SettingsTests
 		game.Send("/press Feature", "/press Inventory", "/press Remove", "/choose ItemId Gem", "/focus Quantiy", "40", "/press Execute");
 		Assert.Equal(100, GemsAfterBoot(game, profiles[0], profiles[1], "/press Switch", "/choose profileName default", "/press Execute"));
 		Assert.Equal(60, GemsAfterBoot(game, profiles[0], profiles[1], "/press Switch", "/choose profileName second", "/press Execute"));
+
+		// Loading "default" over itself leaves every profile as it is: no reboot, still the second profile.
+		int mark = game.Output.Length;
+		game.Send(profiles[0], profiles[1], "/press Load", "/choose profileName default", "/press Execute", "/wait 3", "/focus CommandLine", "inventory info simple");
+		Assert.True(game.WaitFor("\nGem: ", 60, mark), game.Output.Substring(mark));
+		Assert.DoesNotContain("Log InitialBoot", game.Output.Substring(mark));
+		Assert.Contains("\nGem: 60", game.Output.Substring(mark));
 		game.End();
 	}
 

@@ -295,10 +295,15 @@ namespace LanvaTia.Console
 
         /// <summary>
         /// Loading overwrites "default": it switches to it, deletes it, copies the chosen profile
-        /// in as "default", then reboots. profileName is not checked first.
+        /// in as "default", then reboots. Does nothing unless profileName is an existing profile
+        /// other than "default".
         /// </summary>
         public override void Execute(string[] args)
         {
+            if (!ProfileNames.Contains(profileName) || profileName == "default")
+            {
+                return;
+            }
             SwitchProfile("default");
             _gameData.DeleteProfileData("default");
             _gameData.CreateProfileDataFromSource(profileName, "default");
