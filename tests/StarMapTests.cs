@@ -17,7 +17,8 @@ public class StarMapTests
 		Assert.Contains("Star: 0", after);
 		Assert.True(int.Parse(after.Substring(5, after.IndexOfAny(new[] { '\r', '\n' }) - 5)) >= 140, after);
 
-		string second = game.Run("star map add star", "/press StarMapButton", "/wait 10", "/press StarMapBackButton",
+		// Active map with no map named changes none: the next star still goes to the second constellation.
+		string second = game.Run("star map active map", "star map add star", "/press StarMapButton", "/wait 10", "/press StarMapBackButton",
 			"star map add star", "/press StarMapButton", "/wait 10");
 		Assert.Contains("StarMap_OnNodeUnlockFinish: 7", second);
 		Assert.Contains("StarMap_ProcessUnlockNode: {\"constellation\":{\"global\":{\"id\":\"constellation_2\"", second);

@@ -25,11 +25,11 @@ namespace LanvaTia.Console
 		public override void Execute(string[] args)
 		{
 			var map = _starMap.models.Find(m => string.Compare(m.Id, Id) == 0);
-			// A missing map is only logged and execution continues; IndexOf then gives -1, so no
-			// map is finished and every map is reset.
+			// A missing map is only logged and no map is changed.
 			if (map == null)
 			{
 				Debug.LogErrorFormat("Can't Find Map {0}", Id);
+				return;
 			}
 
 			var mapIndex = _starMap.models.IndexOf(map);
