@@ -39,9 +39,10 @@ namespace LanvaTia.Console
 				}
 				else
 				{
-					// Removing an entry shifts the list while the loop index still advances, so
-					// the entry after a removed one is not checked in that pass.
+					// Removing an entry shifts the list, so the loop index steps back to check
+					// the entry that moved into the removed one's place.
 					ClearReference(_trackedRefs[i]);
+					--i;
 				}
 			}
 			// With no live match a new weak reference is made, which gets the next number.
