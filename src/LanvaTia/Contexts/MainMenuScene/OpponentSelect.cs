@@ -936,10 +936,10 @@ namespace LanvaTia.Contexts.MainMenuScene
                     {
                         // If slot 2 was already locked, the next slot to spin is slot 3. If both
                         // later slots are locked, the loop ends right after this branch.
-                        if (done2)
-                            OpponentCells[2].StartSpin();
-                        else
+                        if (!done2)
                             OpponentCells[1].StartSpin();
+                        else if (!done3)
+                            OpponentCells[2].StartSpin();
                     }
                 }
                 else if (done1 && !done2 && index == select2 && counter == 30)
