@@ -224,8 +224,8 @@ namespace LanvaTia.GameKit.Achievement.Mission
                         info.rewards = receivedReward;
                         _rewardManager.CacheChestForAnimation(BundleRewardGiveType.SIDE_MISSION_SEQUENCE, info);
 
-                        // Aggregate without a seed throws if the chest gave no rewards.
-                        string missionReward = receivedReward.Select(x => x.RewardId).Aggregate((x, y) => x + "," + y);
+                        // An empty string is sent if the chest gave no rewards.
+                        string missionReward = string.Join(",", receivedReward.Select(x => x.RewardId).ToArray());
                         //Send analytic
                         AnalyticData analyticData = _gameData.GetProfileData<AnalyticData>();
                         SafeguardData safeguardData = _gameData.GetProfileData<SafeguardData>();
