@@ -167,9 +167,8 @@ namespace LanvaTia.GameKit.Achievement.Mission
                 }
             }
 
-            // If no slot holds the mission, index -1 is passed, and removing a missing key from a
-            // Dictionary does nothing. A found slot key is removed entirely, not set to null,
-            // which shrinks the slot count.
+            // If no slot holds the mission, index -1 is passed, and a missing key is left alone.
+            // A found slot is set to null, so the slot count stays.
             _missionRewardManager.RemoveMissionAtSlot(indexSlot);
         }
 

@@ -45,8 +45,7 @@ namespace LanvaTia.GameKit.Achievement.Mission
 
         public void ClearActiveMission()
         {
-            // Indexes by count, so it assumes the keys are still contiguous from 0; a removed slot
-            // makes the indexer throw.
+            // Indexes by count; the keys stay contiguous from 0, as a removed slot is set to null.
             for (int i = 0, cnt = _activeMission.Count; i < cnt; i++)
             {
                 _activeMission[i] = null;
@@ -80,12 +79,13 @@ namespace LanvaTia.GameKit.Achievement.Mission
 
         public void RemoveMissionAtSlot(int slotIndex)
         {
-            _activeMission.Remove(slotIndex);
+            if (_activeMission.ContainsKey(slotIndex))
+                _activeMission[slotIndex] = null;
         }
 
         public void CompleteMission(int index)
         {
-            // Throws if the slot key does not exist, e.g. after RemoveMissionAtSlot.
+            // Throws if the slot key does not exist.
             BaseAchievement completedMission = _activeMission[index];
             _completedMission[index] = completedMission;
 
