@@ -131,7 +131,7 @@ namespace LanvaTia.GameKit.QuestSystem.Graph.State {
       // _activeActionIndex.
       if (!IsSequence) {
         for (int i = 0; i < _activeActions.Count; i++) {
-          ActivateActions(i);
+          ActivateActions(_activeActions[i]);
         }
       }
       else {
@@ -141,7 +141,7 @@ namespace LanvaTia.GameKit.QuestSystem.Graph.State {
           if (_activeActionIndex >= _actions.Count) {
             int index = 0;
             foreach (GraphBaseAction action in _actions) {
-              if (!action.Finished) {
+              if (action.Active && !action.Finished) {
                 _activeActionIndex = index;
                 break;
               }
@@ -159,9 +159,16 @@ namespace LanvaTia.GameKit.QuestSystem.Graph.State {
             _activeActionIndex = 0;
           }
 
-          // This indexes _activeActions, while OnUpdate indexes _actions. Both agree only when
-          // every action is Active.
-          ActiveAction = _activeActions[_activeActionIndex];
+          while (_activeActionIndex < _actions.Count && !_actions[_activeActionIndex].Active) {
+            _activeActionIndex++;
+          }
+
+          if (_activeActionIndex >= _actions.Count) {
+            return;
+          }
+
+          // This indexes _actions, the same list OnUpdate and the save data index.
+          ActiveAction = _actions[_activeActionIndex];
           ActivateActions(ActiveAction);
         }
       }
@@ -196,6 +203,9 @@ namespace LanvaTia.GameKit.QuestSystem.Graph.State {
       // complete.
       if (IsSequence && ActiveAction != null && ActiveAction.Finished) {
         ActiveActionIndex++;
+        while (ActiveActionIndex < _actions.Count && !_actions[ActiveActionIndex].Active) {
+          ActiveActionIndex++;
+        }
         if (ActiveActionIndex < _actions.Count) {
           ActiveAction = _actions[ActiveActionIndex];
           ActivateActions(ActiveAction);
