@@ -127,7 +127,7 @@ namespace LanvaTia.GameKit.StarMap
                 {
                     foreach (var cons in listConstellationViews)
                     {
-                        Destroy(cons.gameObject);
+                        if (cons != null) Destroy(cons.gameObject);
                     }
                     listConstellationViews.Clear();
                 }
@@ -539,7 +539,7 @@ namespace LanvaTia.GameKit.StarMap
                         // previousIndex may be -1 (nothing completed yet) or lie outside the
                         // reachable range after a clamp, so the fade-out is skipped in those
                         // cases.
-                        if (previousIndex >= 0 && previousIndex < totalConstellations)
+                        if (previousIndex >= 0 && previousIndex < totalConstellations && listConstellationViews[previousIndex] != null)
                         {
                             listConstellationViews[previousIndex].SetAlpha(1f - f, false);
                         }
