@@ -162,7 +162,7 @@ namespace LanvaTia.TrickBasedCardGame
 
                 // A card with custom playability is added here, and it may be added again by the
                 // checks below.
-                if (m_CustomCardPlayability.ContainsKey(card.UniqueID))
+                if (m_CustomCardPlayability.ContainsKey(card.UniqueID) && m_CustomCardPlayability[card.UniqueID])
                 {
                     _playableCards.Add(card);
                 }
