@@ -102,6 +102,11 @@ namespace LanvaTia.WebRequest
                 // A load failure that throws is turned into a failed response rather than passed
                 // to the caller.
                 bundle = AssetBundle.LoadFromMemory(response.Data);
+                if (bundle == null)
+                {
+                    success = false;
+                    errorMessage = "Failed to load asset bundle";
+                }
             }
             catch (Exception exception)
             {
