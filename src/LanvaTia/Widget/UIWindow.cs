@@ -66,13 +66,17 @@ namespace LanvaTia.Widget
             }
         }
         /// <summary>
-        /// The callback stays subscribed to OnRemoveComplete, so it also runs on every later
-        /// removal of this reused window.
+        /// The callback is subscribed to OnRemoveComplete for one completion only, then
+        /// unsubscribes itself.
         /// </summary>
         public void Remove(UIWindowEvent removeCompleteCallback = null)
         {
             if (removeCompleteCallback != null)
-                OnRemoveComplete += removeCompleteCallback;
+            {
+                UIWindowEvent oneShot = null;
+                oneShot = () => { OnRemoveComplete -= oneShot; removeCompleteCallback(); };
+                OnRemoveComplete += oneShot;
+            }
 
             if (GetComponent<AppCore.ScreenManagement.AnimationConfig>())
                 GetComponent<AppCore.ScreenManagement.AnimationConfig>().AnimateOut(RemoveComplete);
