@@ -137,17 +137,17 @@ namespace LanvaTia.Widget
                 m_SelectionSnapScaleStep = 0;
                 m_SelectionSnapFrom = m_ScrollRect.horizontalNormalizedPosition;
 
-                // The selection point offset is subtracted when it lies in the left half of the
-                // viewport and added otherwise.
-                float adjust = (m_SelectionCanvasPoint.x < (m_ViewportCanvasSize.x / 2.0f)) ? -m_SelectionCanvasPoint.x : m_SelectionCanvasPoint.x; ;
+                // selectionX is the selection point's offset from the viewport centre.
+                float selectionX = m_SelectionCanvasPoint.x - this.transform.localPosition.x;
+                float adjust = -selectionX;
 
                 float deltadst = (cell.transform.localPosition.x + adjust) - (m_ViewportCanvasSize.x / 2.0f);
 
                 // Converts a pixel distance into horizontalNormalizedPosition by dividing by the
                 // scrollable width; for example, content 1000 wide in a 400 viewport with deltadst
-                // 300 gives 0.5. Content no wider than the viewport gives a zero or negative
-                // divisor.
-                m_SelectionSnapTo = deltadst / (m_ContentPanelRectTransform.sizeDelta.x - m_ViewportCanvasSize.x);
+                // 300 gives 0.5. Content no wider than the viewport keeps the current position.
+                float scrollableWidth = m_ContentPanelRectTransform.sizeDelta.x - m_ViewportCanvasSize.x;
+                m_SelectionSnapTo = (scrollableWidth > 0.0f) ? deltadst / scrollableWidth : m_SelectionSnapFrom;
             }
         }
     }
