@@ -144,22 +144,22 @@ namespace LanvaTia.Widget
                     m_OnScreenPos = m_RectTransform.anchoredPosition;
                     // A WEST drawer opens by moving right by its width; EAST moves left, NORTH
                     // moves down and SOUTH moves up.
-                    m_OnScreenPos.x = m_RectTransform.sizeDelta.x;
+                    m_OnScreenPos.x += m_RectTransform.sizeDelta.x;
                     break;
                 case ORIENTATION.EAST:
                     m_OffScreenPos = m_RectTransform.anchoredPosition;
                     m_OnScreenPos = m_RectTransform.anchoredPosition;
-                    m_OnScreenPos.x = -m_RectTransform.sizeDelta.x;
+                    m_OnScreenPos.x -= m_RectTransform.sizeDelta.x;
                     break;
                 case ORIENTATION.NORTH:
                     m_OffScreenPos = m_RectTransform.anchoredPosition;
                     m_OnScreenPos = m_RectTransform.anchoredPosition;
-                    m_OnScreenPos.y = -m_RectTransform.sizeDelta.y;
+                    m_OnScreenPos.y -= m_RectTransform.sizeDelta.y;
                     break;
                 case ORIENTATION.SOUTH:
                     m_OffScreenPos = m_RectTransform.anchoredPosition;
                     m_OnScreenPos = m_RectTransform.anchoredPosition;
-                    m_OnScreenPos.y = m_RectTransform.sizeDelta.y;
+                    m_OnScreenPos.y += m_RectTransform.sizeDelta.y;
                     break;
             }
         }
