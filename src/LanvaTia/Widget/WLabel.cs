@@ -13,7 +13,7 @@ namespace LanvaTia.Widget
         private Text m_TextLabel;
 
         /// <summary>
-        /// Not serialized and never assigned here, so it stays null unless set elsewhere.
+        /// Not serialized; looked up among the children when first needed.
         /// </summary>
         private LocalizedTextReplace m_LocalizedTextReplace;
 
@@ -31,6 +31,10 @@ namespace LanvaTia.Widget
 
         public void SetTextFromTranslationKey(int aTranslationKey)
         {
+            if (m_LocalizedTextReplace == null)
+            {
+                m_LocalizedTextReplace = GetComponentInChildren<LocalizedTextReplace>(true);
+            }
             m_LocalizedTextReplace.SetTranslationKey(aTranslationKey);
         }
 
