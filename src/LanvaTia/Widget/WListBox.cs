@@ -56,17 +56,16 @@ namespace LanvaTia.Widget
         /// </summary>
         public void InsertRow(string rowText, int index)
         {
-            if (this.transform.childCount == 0)
+            if (m_Content.transform.childCount == 0)
             {
                 AddRow(rowText);
             }
             else
             {
-                // The bound is the child count of this object, while rows are parented under
-                // m_Content.
-                if (index >= this.transform.childCount)
+                // The bound is the child count of m_Content, where rows are parented.
+                if (index >= m_Content.transform.childCount)
                 {
-                    index = (this.transform.childCount - 1);
+                    index = (m_Content.transform.childCount - 1);
                 }
 
                 GameObject cloned = UnityEngine.Object.Instantiate(m_WListBoxRowPrefab);
@@ -97,19 +96,19 @@ namespace LanvaTia.Widget
             row.transform.SetParent(m_Content.transform, false);
             if (OnListBoxRowAdded != null)
             {
-                // The reported index is the child count of this object minus one, which matches
-                // the row's index only when rows are direct children of it.
-                OnListBoxRowAdded(this, row, (this.transform.childCount - 1));
+                // The reported index is the child count of m_Content minus one, the new row's
+                // position among the rows parented there.
+                OnListBoxRowAdded(this, row, (m_Content.transform.childCount - 1));
             }
         }
 
         /// <summary>
-        /// Looks only at direct children of this object. With destroyRow false the detached row is
+        /// Looks only at direct children of m_Content. With destroyRow false the detached row is
         /// left to the caller.
         /// </summary>
         public void RemoveRowAtIndex(int index, bool destroyRow = true)
         {
-            foreach(Transform transform in this.transform)
+            foreach(Transform transform in m_Content.transform)
             {
                 if(transform.GetSiblingIndex() == index)
                 {
@@ -118,6 +117,7 @@ namespace LanvaTia.Widget
                     {
                         UnityEngine.Object.Destroy(transform.gameObject);
                     }
+                    break;
                 }
             }
         }
