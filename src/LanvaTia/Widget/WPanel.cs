@@ -59,12 +59,11 @@ namespace LanvaTia.Widget
         /// <param name="aWidget">UIWidget to be added</param>
         public void AddWidget(UIWidget aWidget)
         {
-			// Reparenting happens only when someone subscribes to OnWidgetAdded. With no
-			// subscriber the call does nothing.
+			// Reparenting always happens; OnWidgetAdded is raised only when someone subscribes.
+			// Passing false keeps local transform values instead of preserving world position.
+			aWidget.transform.SetParent(this.transform, false);
 			if (OnWidgetAdded != null)
 			{
-				// Passing false keeps local transform values instead of preserving world position.
-				aWidget.transform.SetParent(this.transform, false);
 				OnWidgetAdded(this, aWidget);
 			}
         }
@@ -76,11 +75,14 @@ namespace LanvaTia.Widget
         /// <returns>Success of widget removed</returns>
         public bool RemoveWidget(UIWidget aWidget)
         {
-			// Fails if the widget is not a direct child, or if nobody listens to OnWidgetRemoved.
-			if (OnWidgetRemoved != null && aWidget.transform.parent == this.transform)
+			// Fails if the widget is not a direct child.
+			if (aWidget.transform.parent == this.transform)
 			{
 				aWidget.transform.SetParent(null, false);
-				OnWidgetRemoved(this, aWidget);
+				if (OnWidgetRemoved != null)
+				{
+					OnWidgetRemoved(this, aWidget);
+				}
 				return true;
 			}
 			return false;
