@@ -42,6 +42,10 @@ namespace LanvaTia.Widget
         internal void SetRadioButtonPanel(WRadioButtonPanel aRadioButtonPanel)
         {
             m_RadioButtonPanel = aRadioButtonPanel;
+            if (m_Toggle == null)
+            {
+                m_Toggle = GetComponent<Toggle>();
+            }
             if (aRadioButtonPanel == null)
             {
                 m_Toggle.group = null;
@@ -91,8 +95,8 @@ namespace LanvaTia.Widget
         internal override void OnWidgetAwake()
         {
             m_Toggle = GetComponent<Toggle>();
-            // m_Toggle is assigned here, so SetRadioButtonPanel and the setters need Awake to have
-            // run.
+            // m_Toggle is assigned here (SetRadioButtonPanel fetches it itself if called earlier),
+            // so the setters need Awake to have run.
             m_Toggle.onValueChanged.AddListener(OnValueChanged);
         }
 
