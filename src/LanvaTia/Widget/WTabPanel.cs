@@ -197,7 +197,7 @@ namespace LanvaTia.Widget
 
                     // detach from parent and destroy.
                     subpanel.transform.parent = null;
-                    GameObject.DestroyImmediate(subpanel);
+                    GameObject.DestroyImmediate(subpanel.gameObject);
                     break;
                 }
                 
@@ -212,7 +212,7 @@ namespace LanvaTia.Widget
                 if (name.CompareTo (aTabLabel) == 0) {
                 
                     tab.transform.parent = null;
-                    GameObject.DestroyImmediate(tab);
+                    GameObject.DestroyImmediate(tab.gameObject);
                     break;
                 }
                 
@@ -318,7 +318,7 @@ namespace LanvaTia.Widget
 
 
             // If already selected, there is an active panel that needs to be closed.
-            if (m_SelectedTabIndex > -1) {
+            if (m_SelectedTabIndex > -1 && m_SelectedTabIndex < GetSubPanels ().Length) {
                 
                 // The old panel stays visible until its out-animation finishes;
                 // PanelAnimateOutComplete then hides it.
