@@ -59,7 +59,7 @@ public class MatchResultOpponentView : MonoBehaviour {
                 .SetEase(Ease.OutCubic)
                 .SetDelay(_delayShowAnimation + delayShow)
                 .OnComplete(() => {
-                    // Counts arrivals; WaitForAnimation waits for exactly three of them.
+                    // Counts arrivals; WaitForAnimation waits for all of them.
                     _animationCompletion++;
             });
             newOpponentView.Initialize(opponent);
@@ -76,9 +76,8 @@ public class MatchResultOpponentView : MonoBehaviour {
 
     protected IEnumerator WaitForAnimation() {
         yield return new WaitWhile(() => {
-            // With fewer than three opponents the count never reaches 3 and this wait only ends
-            // through SkipAnimation.
-            return _animationCompletion < 3;
+            // Waits until every spawned card has arrived at its show position.
+            return _animationCompletion < _opponentViews.Count;
         });
         foreach (MatchResultOpponentController item in _opponentViews) {
             item.StartAnimation();
@@ -120,5 +119,6 @@ public class MatchResultOpponentView : MonoBehaviour {
         foreach (MatchResultOpponentController opponentView in _opponentViews) {
             opponentView.SkipAnimation();
         }
+        _isAnimating = false;
     }
 }
