@@ -92,7 +92,7 @@ public class MissionItem : MonoBehaviour
 			// The bar starts at the old value. UpdateProgress animates it up to the current one
 			// later.
 			SetProgress(data.MissionOldProgress, data.MissionTarget, data.MissionOldProgress);
-			SetReward(data.RewardType, data.RewardQuantity);
+			SetReward(data.RewardBundleId, data.RewardQuantity);
 			
 			GetComponent<CanvasGroup>().alpha = 1f;
 			GetComponent<Image>().color = _defaultPanelColor;
@@ -250,7 +250,7 @@ public class MissionItem : MonoBehaviour
 					if (item.RewardId == GEM_REWARD_ID)
 					{
 						UIBankRollUser ui = FindObjectOfType<UIBankRollUser>();
-						if (ui != null)
+						if (ui != null && GameObject.Find("IconDiamond") != null)
 						{
 							// Pauses the bank-roll display and blocks input until the flying gem
 							// lands. The gem's tween completion undoes this.
@@ -268,9 +268,8 @@ public class MissionItem : MonoBehaviour
 					StartCoroutine(OnCollectAnimationMoney());
 				}
 				
-				// Aggregate throws on an empty sequence, so this needs AddRewardBundle to return
-				// at least one item.
-				string rewardIds = items.Select(x => x.RewardId).Aggregate((x, y) => { return x + "," + y; });
+				// An empty string is sent if the bundle gave no items.
+				string rewardIds = string.Join(",", items.Select(x => x.RewardId).ToArray());
 				var analyticData = _gameData.GetProfileData<AnalyticData>();
 				SafeguardData safeguardData = _gameData.GetProfileData<SafeguardData>();
 				int matchPlayed = safeguardData.playedMatchNumber - analyticData.GetMissionMeta(viewData.MissionName).startAtMatch;
@@ -307,9 +306,18 @@ public class MissionItem : MonoBehaviour
 					ModuleManager.eventSystem.enabled = true;
 				}
 				
-				// The gem is destroyed after one flight, so later completions on this item find
-				// _flyingDiamond already destroyed.
-				Destroy(_flyingDiamond);
+				// The gem is hidden and returned to this item after its flight, so later
+				// completions on this item can reuse it; an item already destroyed takes the gem
+				// with it.
+				_flyingDiamond.SetActive(false);
+				if (this != null)
+				{
+					_flyingDiamond.transform.SetParent(transform);
+				}
+				else
+				{
+					Destroy(_flyingDiamond);
+				}
 			}).SetDelay(0.1f);
 		}
 		else
