@@ -174,16 +174,6 @@ public class MissionViewController : MonoBehaviour
 
 	protected void Initialize()
 	{
-		// Create mission view base on viewdata
-		foreach (MissionItemViewData viewData in _activeMissionViewData)
-		{
-			MissionItem item = CreateViewWithData(viewData);
-			// Items are placed by their index in the list rather than by the layout group. Index 0
-			// sits at the top of the content rect.
-			item.transform.localPosition = GetPositionItemAtIndex(_activeMissionView.Count);
-			_activeMissionView.Add(item);
-		}
-		
 		// Update size of inventory item
 		VerticalLayoutGroup verticalLayout = _missionItemView.GetComponent<VerticalLayoutGroup>();
 		// The height grows with the count. For example, cell 100, spacing 10 and 3 missions give
@@ -193,6 +183,16 @@ public class MissionViewController : MonoBehaviour
 			Mathf.Max((_cellSize.y + verticalLayout.spacing) * _activeMissionViewData.Count, _minimumSize.y)
 		);
 		_missionItemView.sizeDelta = size;
+
+		// Create mission view base on viewdata
+		foreach (MissionItemViewData viewData in _activeMissionViewData)
+		{
+			MissionItem item = CreateViewWithData(viewData);
+			// Items are placed by their index in the list rather than by the layout group. Index 0
+			// sits at the top of the content rect.
+			item.transform.localPosition = GetPositionItemAtIndex(_activeMissionView.Count);
+			_activeMissionView.Add(item);
+		}
 	}
 
 
@@ -255,6 +255,7 @@ public class MissionViewController : MonoBehaviour
 		    }
 	    }
 
+	    _missionPanel.DOKill(true);
 	    Initialize();
 
 	    _touchBlocker.SetActive(true);
