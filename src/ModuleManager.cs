@@ -208,6 +208,10 @@ public class ModuleManager : AbstractGameSystem
     {
         var groupModule = GetGroupByModuleId(moduleId);
         var handler = groupModule.GetPresentingModule(moduleId);
+        if (handler == null)
+        {
+            return null;
+        }
         return Hide(handler, args);
     }
 
