@@ -61,6 +61,7 @@ public class PlayerUIDispatcher : MonoBehaviour
             _trickPlayer.onTrickWon -= OnTrickWon;
             _trickPlayer.onTrickLose -= OnTrickLose;
             _trickPlayer.onShootTheMoon -= OnPlayerShootTheMoon;
+            _trickPlayer.onPlayerAssignTeam -= OnPlayerAssignTeam;
             _trickPlayer.onHappyAfterTrick -= OnHappyAfterTrick;
             _trickPlayer.onSadAfterTrick -= OnSadAfterTrick;
 
