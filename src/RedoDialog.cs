@@ -143,7 +143,7 @@ public class RedoDialog : BaseDialog
         else if (cost != null && cost.Type == GameMode.GameModeCostType.WATCH_AD)
         {
             PauseTimer();
-            _advertisement.ShowRewardAd("play_game_ad", PerformAction, null);
+            _advertisement.ShowRewardAd("play_game_ad", PerformAction, ResumeTimer);
             return;
         }
 
