@@ -117,6 +117,7 @@ public class ReshuffleCards : BaseDialog , IGameEventHandler
 
     public void OnReshuffle()
     {
+        _tweenTimeCountDown?.Kill();
         Hide(Type.OnReshuffle);
     }
 
