@@ -103,6 +103,10 @@ public class ReviveDialog : BaseDialog
         }
         else
         {
+            if(_tweenTimeCountDown != null)
+            {
+                _tweenTimeCountDown.Kill();
+            }
             Hide(Respone.Accepted);
         }
     }
