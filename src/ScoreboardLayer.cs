@@ -68,7 +68,7 @@ public class ScoreboardLayer : ScoreboardBaseLayer
         // One slot for the round label plus one per player score, filled later by the scroll view.
         _scoreboardAnim.ObjectLastRound = new GameObject[listPlayerViewData.Count + 1];
         // Swaps the first two entries in place, so the header order differs from the row order;
-        // with fewer than two players this throws.
+        // with fewer than two players the list is left as it is.
         SortListItem(listPlayerViewData);
 
         int idx = 0;
@@ -87,6 +87,8 @@ public class ScoreboardLayer : ScoreboardBaseLayer
     /// </summary>
     public System.Collections.Generic.List<ScoreboardViewPlayerData> SortListItem(System.Collections.Generic.List<ScoreboardViewPlayerData> listPlayerViewData)
     {
+        if (listPlayerViewData.Count < 2)
+            return listPlayerViewData;
         ScoreboardViewPlayerData tmp = listPlayerViewData[0];
         listPlayerViewData[0] = listPlayerViewData[1];
         listPlayerViewData[1] = tmp;
