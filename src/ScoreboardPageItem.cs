@@ -7,6 +7,7 @@ public class ScoreboardPageItem : MonoBehaviour
     private int _currentPage;
     private int _totalPageItem;
     private float _distancePage;
+    private float _pageWidth;
     private const int SizeColum = 5;
 
     [SerializeField] public GameObject Container;
@@ -22,9 +23,11 @@ public class ScoreboardPageItem : MonoBehaviour
             _totalPageItem++;
 
         // Widens the container by the page count and offsets it so the first page is in view. Each
-        // call multiplies the current width again.
-        widthItems.sizeDelta = new Vector2(widthItems.sizeDelta.x * _totalPageItem, widthItems.sizeDelta.y);
-        Container.transform.localPosition = new Vector2((widthItems.sizeDelta.x / 2) * (_totalPageItem-1), Container.transform.localPosition.y);
+        // call widens from the width of a single page.
+        if (_pageWidth <= 0f)
+            _pageWidth = widthItems.sizeDelta.x;
+        widthItems.sizeDelta = new Vector2(_pageWidth * _totalPageItem, widthItems.sizeDelta.y);
+        Container.transform.localPosition = new Vector2((_pageWidth / 2) * (_totalPageItem-1), Container.transform.localPosition.y);
 
         // Width of one page, the step used by the next and previous buttons.
         _distancePage = widthItems.sizeDelta.x / _totalPageItem;
@@ -32,7 +35,7 @@ public class ScoreboardPageItem : MonoBehaviour
 
     public void OnClickNextPage()
     {
-        if (_currentPage > _totalPageItem)
+        if (_currentPage >= _totalPageItem - 1)
             return;
 
         _currentPage++;
@@ -41,7 +44,7 @@ public class ScoreboardPageItem : MonoBehaviour
 
     public void OnClickPreviosPage()
     {
-        if (_currentPage < 0 || _currentPage > _totalPageItem)
+        if (_currentPage <= 0 || _currentPage > _totalPageItem)
             return;
         
         _currentPage--;
