@@ -51,6 +51,7 @@ public static class TableTalkExt
 		foreach (string groupId in profile.groupsActive)
 		{
             TableTalkGroup group = global.Group(groupId);
+            if (group == null) continue;
             ProfileTableTalkGroup profileGroup = profile.GroupBy(groupId);
 
             List<TableTalkMessage> messages = group.MessagesFor(character, position);
@@ -68,6 +69,7 @@ public static class TableTalkExt
         foreach (string groupId in profile.groupsActive)
         {
             TableTalkGroup group = global.Group(groupId);
+            if (group == null) continue;
             ProfileTableTalkGroup profileGroup = profile.GroupBy(groupId);
 
             List<TableTalkMessage> messages = group.MessagesFor(character, position);
