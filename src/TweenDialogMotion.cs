@@ -34,9 +34,9 @@ public class TweenDialogMotion : BaseDialogMotion
 		public Sequence Tween (GameObject dialog)
 		{
 			Sequence seq = DOTween.Sequence ();
-			// Only scale is tweened; purpose.postion is never animated, so the dialog stays where
-			// Prepare put it.
+			// Position and scale are tweened together toward the purpose state.
 			seq.Append (dialog.transform.DOScale (this.purpose.scale, duration).SetEase (easeType));
+			seq.Join (dialog.transform.DOLocalMove (this.purpose.postion, duration).SetEase (easeType));
 			CanvasGroup cg = dialog.GetComponent<CanvasGroup> ();
 			if (cg != null) {
 				// Join runs the fade alongside the scale, so the sequence lasts the longer of
