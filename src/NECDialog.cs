@@ -210,9 +210,8 @@ public class NECDialog : BaseDialog
     {
         var storeItem = _store.GetStoreItem(storeItemId);
         string whereFrom = string.Empty;
-        // Aggregate without a seed throws on an empty reward list; one reward gives just its id,
-        // two give "a,b".
-        string rewardIds = rewards.Select(x => x.rewardId).Aggregate((x, y) => x + "," + y);
+        // An empty reward list gives an empty string; one reward gives just its id, two give "a,b".
+        string rewardIds = string.Join(",", rewards.Select(x => x.rewardId).ToArray());
         string cost = string.Empty;
 
         if (storeItem.costType == StoreItem.CostType.WATCH_AD)
