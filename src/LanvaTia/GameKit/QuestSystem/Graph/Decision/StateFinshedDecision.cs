@@ -8,15 +8,15 @@ namespace LanvaTia.GameKit.QuestSystem.Graph.Decision
     public class StateFinshedDecision : GraphBaseDecision
     {
         /// <summary>
-        /// In sequence mode the state is finished only when the active index is on the last active
-        /// action and that action is done. In parallel mode every active action must be finished.
+        /// In sequence mode the state is finished only when the active action is the last active
+        /// action and it is done. In parallel mode every active action must be finished.
         /// </summary>
         public override bool Decide()
         {
             var acts = CurrentState.ActiveActions;
             if (CurrentState.IsSequence)
             {
-                if (CurrentState.ActiveActionIndex == CurrentState.ActiveActions.Count - 1 
+                if (acts.Count > 0 && CurrentState.ActiveAction == acts[acts.Count - 1]
                     && CurrentState.ActiveAction != null && CurrentState.ActiveAction.Finished)
                 {
                     return true;
