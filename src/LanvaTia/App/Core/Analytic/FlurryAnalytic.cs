@@ -162,11 +162,11 @@ namespace LanvaTia.App.Core.Analytic
             {
                 newparams.Add("productID", productID);
             }
-            // float.ToString is never empty, so usdPrice is always added, formatted in the current
+            // float.ToString is never empty, so usdPrice is always added, formatted in the invariant
             // culture.
             if (!string.IsNullOrEmpty(usdPrice.ToString()))
             {
-                newparams.Add("usdPrice", usdPrice.ToString());
+                newparams.Add("usdPrice", usdPrice.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
             if (!string.IsNullOrEmpty(transactionTimeInMillis))
             {
