@@ -146,8 +146,8 @@ namespace LanvaTia.App.Core.Analytic
                 Debug.Log("Log Event: PurchaseEvent (productID:" + productID + ", usdPrice=" + usdPrice + ", transactionTimeInMillis=" + transactionTimeInMillis + ", transactionID=" + transactionID + "), customParameters:" + string.Join(",", customParameters));
             Parameter[] newParams = new Parameter[customParameters.Length + 4];
             newParams[0] = new Parameter("productID", productID);
-            // usdPrice is sent as a string, in current-culture formatting.
-            newParams[1] = new Parameter("usdPrice", usdPrice.ToString());
+            // usdPrice is sent as a string, in invariant-culture formatting.
+            newParams[1] = new Parameter("usdPrice", usdPrice.ToString(System.Globalization.CultureInfo.InvariantCulture));
             newParams[2] = new Parameter("transactionTimeInMillis", transactionTimeInMillis);
             newParams[3] = new Parameter("transactionID", transactionID);
             int numCustomParam = 1;
