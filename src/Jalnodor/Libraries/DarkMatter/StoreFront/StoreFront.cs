@@ -316,7 +316,7 @@ namespace Jalnodor.Libraries.DarkMatter.StoreFront
 				{
 					// The duration is reported in milliseconds, for example 1500.0 for a purchase
 					// that took one and a half seconds.
-					purchaseDuration = (TimeProvider.Current.UtcNow - m_purchaseStartTime).TotalMilliseconds.ToString();
+					purchaseDuration = (TimeProvider.Current.UtcNow - m_purchaseStartTime).TotalMilliseconds.ToString(System.Globalization.CultureInfo.InvariantCulture);
 				}
 
 				DarkMatter.Instance.analytics.SendPurchaseEvent(productID, price, purchaseDuration, transactionID, new string[0]);
