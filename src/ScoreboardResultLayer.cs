@@ -40,6 +40,8 @@ public class ScoreboardResultLayer : ScoreboardBaseLayer
 
     public System.Collections.Generic.List<ScoreboardViewPlayerData> SortListItem(System.Collections.Generic.List<ScoreboardViewPlayerData> listPlayerViewData)
     {
+        if (listPlayerViewData.Count < 2)
+            return listPlayerViewData;
         ScoreboardViewPlayerData tmp = listPlayerViewData[0];
         listPlayerViewData[0] = listPlayerViewData[1];
         listPlayerViewData[1] = tmp;
