@@ -174,7 +174,7 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
         {
             // The swipe hookup depends on the current input module being the game's own module.
             // Without an event system, swiping does nothing.
-            var heartInput = (HeartInput)(object)UnityEngine.EventSystems.EventSystem.current.currentInputModule;
+            var heartInput = (HeartInput)UnityEngine.EventSystems.EventSystem.current.currentInputModule;
             if (heartInput != null)
             {
                 heartInput.OnSwipe -= OnSwipe;
@@ -242,7 +242,7 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
         _collectionManager.ProgressionMessage += OnMessageChanged;
         if (UnityEngine.EventSystems.EventSystem.current != null)
         {
-            var heartInput = (HeartInput)(object)UnityEngine.EventSystems.EventSystem.current.currentInputModule;
+            var heartInput = (HeartInput)UnityEngine.EventSystems.EventSystem.current.currentInputModule;
             if (heartInput != null)
             {
                 heartInput.OnSwipe -= OnSwipe;
@@ -297,7 +297,7 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
         _collectionManager.ProgressionMessage -= OnMessageChanged;
         if (UnityEngine.EventSystems.EventSystem.current != null)
         {
-            var heartInput = (HeartInput)(object)UnityEngine.EventSystems.EventSystem.current.currentInputModule;
+            var heartInput = (HeartInput)UnityEngine.EventSystems.EventSystem.current.currentInputModule;
             if (heartInput != null)
             {
                 heartInput.OnSwipe -= OnSwipe;

@@ -240,8 +240,7 @@ namespace HutongGames.PlayMaker.Actions
 					return m_StirngData.Value;
 				
 				case ParamterType.UnityObject:
-					UnityEngine.Object aTempObject = m_UnityObjectData.Value;
-					return (object)aTempObject;
+					return m_UnityObjectData.Value;
 				
 				case ParamterType.GameObject:
 					return m_GameObjectData.Value;
