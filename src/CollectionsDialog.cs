@@ -928,10 +928,10 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
         foreach (var info in fillInfo)
         {
             // Each filled item is matched by id to its ring slot and its list row, and animated.
-            var item1 = circleItems.FirstOrDefault(x => x.collectionItem.Id == info.ItemFillId);
-            var item2 = listItems.FirstOrDefault(x => x.inventoryItem.ItemId == info.ItemFillId);
+            var itemInCircle = circleItems.FirstOrDefault(x => x.collectionItem.Id == info.ItemFillId);
+            var itemInList = listItems.FirstOrDefault(x => x.inventoryItem.ItemId == info.ItemFillId);
 
-            FillItemAnimation(item2, item1, info.ItemFillQuantity);
+            FillItemAnimation(itemInList, itemInCircle, info.ItemFillQuantity);
         }
     }
 
