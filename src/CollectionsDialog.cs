@@ -170,17 +170,22 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
         }
         _gameEvent.AddListener(this);
 
-        if (UnityEngine.EventSystems.EventSystem.current != null)
+        var heartInput = CurrentHeartInput();
+        if (heartInput != null)
         {
-            // The swipe hookup depends on the current input module being the game's own module.
-            // Without an event system, swiping does nothing.
-            var heartInput = (HeartInput)UnityEngine.EventSystems.EventSystem.current.currentInputModule;
-            if (heartInput != null)
-            {
-                heartInput.OnSwipe -= OnSwipe;
-                heartInput.OnSwipe += OnSwipe;
-            }
+            heartInput.OnSwipe -= OnSwipe;
+            heartInput.OnSwipe += OnSwipe;
         }
+    }
+
+    /// <summary>
+    /// The swipe hookup depends on the current input module being the game's own module. Without
+    /// an event system this is null and swiping does nothing.
+    /// </summary>
+    private static HeartInput CurrentHeartInput()
+    {
+        var eventSystem = UnityEngine.EventSystems.EventSystem.current;
+        return eventSystem != null ? (HeartInput)eventSystem.currentInputModule : null;
     }
 
     public void OnDestroy()
@@ -240,14 +245,11 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
         _collectionManager.BeforeCompleted += OnBeforeCollectionCompleted;
         _collectionManager.Completed += OnCollectionCompleted;
         _collectionManager.ProgressionMessage += OnMessageChanged;
-        if (UnityEngine.EventSystems.EventSystem.current != null)
+        var heartInput = CurrentHeartInput();
+        if (heartInput != null)
         {
-            var heartInput = (HeartInput)UnityEngine.EventSystems.EventSystem.current.currentInputModule;
-            if (heartInput != null)
-            {
-                heartInput.OnSwipe -= OnSwipe;
-                heartInput.OnSwipe += OnSwipe;
-            }
+            heartInput.OnSwipe -= OnSwipe;
+            heartInput.OnSwipe += OnSwipe;
         }
     }
 
@@ -295,13 +297,10 @@ public class CollectionsDialog : BaseDialog, IGameEventHandler
         _collectionManager.BeforeCompleted -= OnBeforeCollectionCompleted;
         _collectionManager.Completed -= OnCollectionCompleted;
         _collectionManager.ProgressionMessage -= OnMessageChanged;
-        if (UnityEngine.EventSystems.EventSystem.current != null)
+        var heartInput = CurrentHeartInput();
+        if (heartInput != null)
         {
-            var heartInput = (HeartInput)UnityEngine.EventSystems.EventSystem.current.currentInputModule;
-            if (heartInput != null)
-            {
-                heartInput.OnSwipe -= OnSwipe;
-            }
+            heartInput.OnSwipe -= OnSwipe;
         }
         // Leaving the dialog lets completed repeatable collections start again.
         _collectionManager.ReactiveRepeatableCollections();
