@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using GameServerStandIn;
 using Xunit;
@@ -29,15 +28,8 @@ public class BootTests
 		int port = HostRun.FreePort();
 		string address = "http://127.0.0.1:" + port;
 
-		bool ErrorDialog(int from)
-		{
-			for (int tries = 0; tries < 30 && game.Output.IndexOf("button: YesButton", from, StringComparison.Ordinal) < 0; tries++)
-				game.Send("/screen", "/wait 2").WaitFor("[screen] scenes", 30, game.Output.Length);
-			return game.Output.IndexOf("button: YesButton", from, StringComparison.Ordinal) >= 0;
-		}
-
 		game.Start(address);
-		Assert.True(ErrorDialog(0), game.Output);
+		Assert.True(ContentTests.WaitForScreen(game, "button: YesButton"), game.Output);
 		Assert.DoesNotContain(MainMenu, game.Output);
 
 		// A server that answers with a plain-text error (it has no manifest to serve) gets the same dialog.
@@ -47,11 +39,12 @@ public class BootTests
 		{
 			int retry = game.Output.Length;
 			game.Send("/press YesButton");
-			Assert.True(ErrorDialog(retry), game.Output.Substring(retry));
+			Assert.True(ContentTests.WaitForScreen(game, "button: YesButton", retry), game.Output.Substring(retry));
 		}
 		finally
 		{
 			GameServer.Stop();
+			Directory.Delete(empty, true);
 		}
 
 		GameServer.Start(HostRun.Data, port);

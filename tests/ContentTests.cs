@@ -99,11 +99,12 @@ public class ContentTests
 		}
 	}
 
-	static bool WaitForScreen(HostRun game, string text)
+	/// <summary>Reads the screen until it shows the text after the given output position; false after 30 reads.</summary>
+	internal static bool WaitForScreen(HostRun game, string text, int from = 0)
 	{
-		for (int tries = 0; tries < 30 && !game.Output.Contains(text); tries++)
+		for (int tries = 0; tries < 30 && game.Output.IndexOf(text, from, StringComparison.Ordinal) < 0; tries++)
 			game.Send("/screen", "/wait 2").WaitFor("[screen] scenes", 30, game.Output.Length);
-		return game.Output.Contains(text);
+		return game.Output.IndexOf(text, from, StringComparison.Ordinal) >= 0;
 	}
 
 	static void Replace(string file, string text, string by)
