@@ -33,13 +33,14 @@ public class ConsoleTests
 	public void TheInfoCommandsAndEchoPrintWhatTheyRead()
 	{
 		using var game = new HostRun();
-		string output = game.Run("rate me show", "collection info", "collection info d b", "echo.hello  world",
+		string output = game.Run("rate me show", "collection info", "collection info d b", "echo.hello  world", "table talk print all",
 			"/press LogButton", "/press Feature", "/press Advertisement", "/press Check Available");
 		Assert.Contains("[console] Condition: Progress --- Config\nState: NotRateYet\nTotal Session: 10000 --- ", output.Replace("\r", ""));
 		Assert.Contains("[console] collection_love: Active 0", output);
 		Assert.Contains("collection_item_rose 0/3", output);
 		Assert.Contains("[console] [CollectionGroup: Id=collection_love, Type=Crafted", output);
 		Assert.Contains("[console] hello world\n", output.Replace("\r", ""));
+		Assert.Contains("[console]  ******* Table Talk ******* \n---- Group Normal : Active ----", output.Replace("\r", ""));
 		Assert.Contains("[console] Interstitial ad ready: True\nRewarded ad ready: True", output.Replace("\r", ""));
 	}
 

@@ -178,6 +178,7 @@ namespace LanvaTia.Console
 					));
                 }
             }
+            DebugConsole.LogNote(strBuilder.ToString());
         }
         public override string HelpInfo()
         {
