@@ -49,13 +49,14 @@ namespace LanvaTia.GameKit.QuestSystem.Graph
                 _fsm.Import(model);
             }
             _fsm.Intialize();
-            _fsm.OnEnter();
+            _isRunUpdate = true;
             // ExitFSM stops the loop after the current frame, which then tears the graph down and
-            // records completion.
+            // records completion. Attached before OnEnter, so an exit from OnEnter is seen too.
             _fsm.exit += () =>
             {
                 _isRunUpdate = false;
             };
+            _fsm.OnEnter();
 
             StartCoroutine(DoUpdate());
             return true;
@@ -69,7 +70,6 @@ namespace LanvaTia.GameKit.QuestSystem.Graph
         }
 
         private IEnumerator DoUpdate() {
-            _isRunUpdate = true;
             // The graph always gets at least one update, even if it exits during OnEnter.
             do
             {
