@@ -233,12 +233,13 @@ namespace LanvaTia.GameKit.RewardSystem
                             rewardQuantitySatisfied = (long)inventory.GetPurchaseQuantityForItem(r.RewardId, rewardQuantitySatisfied);
                             if(rewardQuantitySatisfied > 0)
                             {
-                                // This writes to the shared Reward object from the tier, so the
-                                // reduced quantity stays on that instance.
-                                r.ForceSetItemQuantity(rewardQuantitySatisfied);
-                                ret.Add(r);
+                                // Each grant is a copy of the tier's reward, so a later draw
+                                // or a duplicate pick leaves this quantity as it was given.
+                                Reward.Reward granted = r.Copy();
+                                granted.ForceSetItemQuantity(rewardQuantitySatisfied);
+                                ret.Add(granted);
                                 if(needAddInventory){
-                                    playerStorage.AddItem(r.RewardId, (float)r.GetItemQuantity(true), source);
+                                    playerStorage.AddItem(r.RewardId, (float)granted.GetItemQuantity(true), source);
                                 }
                                 if(!tier.AllowDuplicatedReward){
                                     tobeRemoved.Add(r.RewardId);

@@ -61,5 +61,13 @@ namespace LanvaTia.GameKit.RewardSystem.Reward
 		{
 			_quantity = quantity;
 		}
+
+		/// <summary>
+		/// A copy with its own quantity, for one grant.
+		/// </summary>
+		public Reward Copy()
+		{
+			return (Reward)MemberwiseClone();
+		}
 	}
 }
