@@ -288,16 +288,16 @@ namespace LanvaTia.Widget
 
                     if (m_Timer == 0.0f)
                     {
-                        // The copy is queued before the counter is decremented, so the queued copy
-                        // keeps the old count; e.g. a count of 1 is queued again with 1 and
-                        // repeats forever.
+                        // The counter is decremented before the copy is queued, so the queued copy
+                        // carries the lower count; e.g. a count of 1 is queued again with 0 and
+                        // shown once more.
                         if (m_CurrentTextTickerRequest.m_RequeueWhenFinishedCount > 0 || m_CurrentTextTickerRequest.m_RequeueWhenFinishedCount == -1)
                         {
-                            m_TextTickerReqeust.Enqueue(m_CurrentTextTickerRequest);
                             if (m_CurrentTextTickerRequest.m_RequeueWhenFinishedCount != -1)
                             {
                                 m_CurrentTextTickerRequest.m_RequeueWhenFinishedCount--;
                             }
+                            m_TextTickerReqeust.Enqueue(m_CurrentTextTickerRequest);
                         }
 
                         m_State                                     = State.DEQUEUE;
