@@ -526,11 +526,11 @@ namespace LanvaTia.App.Core.AssetManagement
 
         /// <summary>
         /// Clearing hasDone on the failed entries lets the completion check wait for them again. If
-        /// nothing was pending, the manifest itself failed, so the whole check runs again.
+        /// no bundle failed, the manifest itself failed, so the whole check runs again.
         /// </summary>
         public void RetryDownloadFailedBundle()
         {
-            if (_downloadingBundles.Count != 0)
+            if (!IsDownloadingBundleSuccess())
             {
                 foreach (DownloadingAssetBundle downloading in _downloadingBundles)
                 {
@@ -811,6 +811,7 @@ namespace LanvaTia.App.Core.AssetManagement
                 // references to them become invalid.
                 existing.Unload(true);
                 _loadedAssetBundles.Remove(existing);
+                _loadedBuiltInAssetBundles.Remove(existing);
             }
 
             // Reload the asset bundle in memory
