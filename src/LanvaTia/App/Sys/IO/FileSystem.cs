@@ -237,8 +237,6 @@ namespace LanvaTia.App.Sys.IO
                 path = ResolvePath(path);
             }
 
-            CreateDirectory(path, true);
-
             if (!string.IsNullOrEmpty(GetFileExtension(path)))
             {
                 CreateDirectory(path, true);
