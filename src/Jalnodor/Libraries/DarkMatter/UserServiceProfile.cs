@@ -375,12 +375,23 @@ namespace Jalnodor.Libraries.DarkMatter {
             if(data != null)
             {
                 // Each reply key must be an ItemType name, matched case-insensitively; otherwise
-                // Enum.Parse throws. Storage records land under the type name itself,
-                // "storage_data".
+                // Enum.Parse throws. Storage records are keyed by their own keys under
+                // "storage_data", and each is stored under its key.
                 foreach(KeyValuePair<string, object> kvp in data)
                 {
                     ItemType c = (ItemType)Enum.Parse(typeof(ItemType), kvp.Key, true);
-                    loadFromData(c, kvp.Key, kvp.Value as Dictionary<string, object>);
+                    Dictionary<string, object> value = kvp.Value as Dictionary<string, object>;
+                    if(c == ItemType.storage_data && value != null)
+                    {
+                        foreach(KeyValuePair<string, object> record in value)
+                        {
+                            loadFromData(c, record.Key, record.Value as Dictionary<string, object>);
+                        }
+                    }
+                    else
+                    {
+                        loadFromData(c, kvp.Key, value);
+                    }
                 }
             }
         }
