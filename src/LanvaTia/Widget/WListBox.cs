@@ -73,6 +73,11 @@ namespace LanvaTia.Widget
                 row.SetText(rowText);
                 row.transform.SetParent(m_Content.transform, false);
                 row.transform.SetSiblingIndex(index);
+                // Rows from index on move down one, the selected one with them.
+                if (index <= m_SelectedIndex)
+                {
+                    m_SelectedIndex++;
+                }
                 if (OnListBoxRowAdded != null)
                 {
                     OnListBoxRowAdded(this, row, index);
