@@ -101,7 +101,7 @@ public class TableTalkSystem : MonoBehaviour, IGameEventHandler
 
             int rank = _cardGame.PlayerRankAtRound(player);
 
-            // Rank 0 is first place. Every other rank uses ROUND_2TH.
+            // Rank 0 is first place. Every other rank uses ROUND_COMPLETED_NEGATIVE.
             Message(player.EnemyID, rank == 0 ? TableTalkPosition.ROUND_COMPLETED_POSITIVE : TableTalkPosition.ROUND_COMPLETED_NEGATIVE);
         }
     }
